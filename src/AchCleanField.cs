@@ -1,0 +1,30 @@
+public class AchCleanField : AchievementTypeAbstract
+{
+    public override void Subscribe()
+    {
+        Grid.CleanFieldEvent += OnCleanField;
+    }
+
+    public override void Unsubscribe()
+    {
+        Grid.CleanFieldEvent -= OnCleanField;
+    }
+
+    private void OnCleanField()
+    {
+        MakeProgress(1);
+    }
+
+    protected override void MakeProgress(int dropedTopRowsCount)
+    {
+        if (AchievementIsDone())
+            return;
+
+        int taskValue = m_achievement.achValues[GetCurrentMadeTaskLevel()];
+        m_currentProgress += dropedTopRowsCount;
+        SavedProgress = m_currentProgress;
+
+        if (m_currentProgress >= taskValue)
+            CallBackAction.SafeInvoke();
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DlgExitApp : DlgAbstract
+{
+    public void OnExitAppBtnDown()
+    {
+        Application.Quit();
+    }
+}
