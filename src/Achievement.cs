@@ -91,22 +91,22 @@ public class Achievement
 
     public int GetProgress()
     {
-        return Data.GetInt(gameID + typeID + id + "Progress");
+        return Data.GetInt("" + gameID + typeID + id + "Progress");
     }
 
     public void SetProgress(int progress)
     {
-        Data.SetInt(progress, gameID + typeID + id + "Progress");
+        Data.SetInt(progress, "" + gameID + typeID + id + "Progress");
     }
 
     public int GetAwardedLvl()
     {
-        return Data.GetInt(gameID + typeID + id + "awarded");
+        return Data.GetInt("" + gameID + typeID + id + "awarded");
     }
 
     public void SetAwardedLvl(int lvl)
     {
-        Data.SetInt(lvl, gameID + typeID + id + "awarded");
+        Data.SetInt(lvl, "" + gameID + typeID + id + "awarded");
     }
 
     public bool CurrentTaskIsDone

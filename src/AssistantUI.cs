@@ -281,7 +281,7 @@ public class AssistantUI_getAchievement : IAssistantState
 
     public Sprite GetIcon()
     {
-        return ResourcesLoader.GetGameIconSprite(m_achievement.id);
+        return ResourcesLoader.GetGameIconSprite(m_achievement.gameID);
     }
 
     public void Init(AssistantUI ui, object data)

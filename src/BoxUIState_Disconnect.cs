@@ -28,7 +28,7 @@ public class BoxUIState_Disconnect : IBoxUIState
         m_box.m_openText.gameObject.SetActive(false);
         m_box.m_speedUpPriceText.gameObject.SetActive(false);
         m_box.m_wifiIcon.gameObject.SetActive(true);
-        m_box.m_hardLvlBar.value = m_box.TaskPack.hardLvl;
+        m_box.m_hardLvlBar.value = (float)m_box.TaskPack.hardLvl;
         m_box.m_tasksCountText.SetText("×" + m_box.TaskPack.tasksCount);
     }
 

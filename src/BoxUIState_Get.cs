@@ -46,7 +46,7 @@ public class BoxUIState_Get : IBoxUIState
         m_box.m_boughtIcon.gameObject.SetActive(true);
         m_box.m_hardLvlBar.gameObject.SetActive(true);
         m_box.m_tasksCountText.gameObject.SetActive(true);
-        m_box.m_hardLvlBar.value = m_box.TaskPack.hardLvl;
+        m_box.m_hardLvlBar.value = (float)m_box.TaskPack.hardLvl;
         m_box.m_tasksCountText.SetText("×" + m_box.TaskPack.tasksCount);
         m_box.m_openText.SetText(Localization.Get("phrase_open"));
         // Cleared so that the disconnect state knows the timer still needs restarting once the

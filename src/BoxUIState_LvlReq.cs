@@ -33,7 +33,7 @@ public class BoxUIState_LvlReq : IBoxUIState
         m_box.m_speedUpPriceText.gameObject.SetActive(false);
         m_box.m_boughtIcon.gameObject.SetActive(true);
         m_box.m_lvlReqText.gameObject.SetActive(true);
-        m_box.m_hardLvlBar.value = m_box.TaskPack.hardLvl;
+        m_box.m_hardLvlBar.value = (float)m_box.TaskPack.hardLvl;
         m_box.m_tasksCountText.SetText("×" + m_box.TaskPack.tasksCount);
         // Formatted once when the state is entered and kept, so taps reuse the same text.
         m_lvlReqText = Localization.GetWithFormat("lvl_req", m_box.TaskPack.lvlRequired);

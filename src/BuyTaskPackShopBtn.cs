@@ -23,7 +23,7 @@ public class BuyTaskPackShopBtn : MonoBehaviour
             m_tasksCount.SetText("X" + pack.tasksCount);
             m_priceText.SetText(pack.price);
             m_priceText.color = (User.Gems >= pack.price) ? TabShop.AvaliableColor : TabShop.UnavaliableColor;
-            m_hardLvlSlider.value = pack.hardLvl;
+            m_hardLvlSlider.value = (float)pack.hardLvl;
 
             m_buyBtn.onClick.AddListener(OnBuyBtnDown);
         }

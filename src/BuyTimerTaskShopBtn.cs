@@ -17,7 +17,7 @@ public class BuyTimerTaskShopBtn : BuyTaskPackShopBtn
 		Product productChecker = IAPManager.Products != null ? IAPManager.Products.FirstOrDefault(x => x.definition.id == pack.commonKey) : null;
         m_title.SetText(pack.GetNameTranslate());
 		m_priceText.SetText(productChecker != null ? productChecker.metadata.localizedPriceString : pack.price + "$");
-        m_hardLvlSlider.value = pack.hardLvl;
+        m_hardLvlSlider.value = (float)pack.hardLvl;
 
         RefreshData();
         m_buyBtn.onClick.AddListener(OnBuyBtnDown);

@@ -47,7 +47,7 @@ public class DlgBuyTaskPack : DlgAbstract
     {
         m_taskPackName.SetText(pack.GetNameTranslate());
         m_tasksCountText.SetText("X" + pack.tasksCount);
-        m_difficultySLider.value = pack.hardLvl;
+        m_difficultySLider.value = (float)pack.hardLvl;
 
         SetPriceText(pack.price);
 

@@ -77,7 +77,7 @@ public class DlgLvlUp : DlgAbstract
 
     void SetTaskPackView(TaskPack pack)
     {
-        m_hardLvl.value = pack.hardLvl;
+        m_hardLvl.value = (float)pack.hardLvl;
         m_hardLvl.maxValue = 5;
         m_taskCountText.SetText("×" + pack.tasksCount);
     }

@@ -22,7 +22,7 @@ public class SceneLoader {
         LoadScene(SceneManager.GetActiveScene().name);
     }
 
-    public static void LoadMainMenu(int startTabIndex)
+    public static void LoadMainMenu(int startTabIndex = 2)
     {
         LoadScene("MainMenu");
         Initializer.FirstOpenedTabIndex = startTabIndex;

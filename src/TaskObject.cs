@@ -37,7 +37,7 @@ public class TaskObject : SingletonGameObject<TaskObject>
         }
     }
 
-    public void InitTask(Task task, TaskPack taskPack)
+    public void InitTask(Task task = null, TaskPack taskPack = null)
     {
         MyTask = task;
         MyTaskPack = taskPack;

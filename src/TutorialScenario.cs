@@ -13,7 +13,9 @@ public enum TutorialScenario
     TaskWithLikesForCrate,
     BuyTasksPack,
     BuyFeature,
-    OpenBox
+    OpenBox,
+    AddGame, KeepPlaying, SpeedUpTask, GetAchievement, SeeTask,
+    QuadisTutorial, PentasTutorial, HexusTutorial, MonixTutorial, PentaminoTutorial, QuadrominoTutorial
 }
 
 public abstract class TutorialScenarioAbstract : MonoBehaviour

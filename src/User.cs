@@ -155,7 +155,7 @@ public class User : SingletonGameObject<User>
     {
         base.InitData();
 
-        var pfmMonitor = SingletonGameObject<PostProfileOnNetEveryTime.ProfileEventsMonitor>.ForcedInit();
+        SingletonGameObject<ProfileEventsMonitor>.ForcedInit();
 
         m_isPayer = Data.GetBool("isPayer");
         CurrentLevel = Balance.Instance.GetLevelFor(Data.GetInt(User.LevelKey));
@@ -493,11 +493,11 @@ public class User : SingletonGameObject<User>
 
     public string GetProfileDataString()
     {
-        var map = new PostProfileContainer.ProfileMap(this);
+        var map = new ProfileMap(this);
         return LitJson.JsonMapper.ToJson(map);
     }
 
-    public void RestoreProfile(PostProfileContainer.ProfileMap map)
+    public void RestoreProfile(ProfileMap map)
     {
         var restorer = new PostProfileContainer.RestoreProfile(map);
         restorer.Restore();

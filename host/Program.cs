@@ -1,0 +1,266 @@
+/*
+ * The start of the game: plays the Unity player's part. It registers the scenes, loads the boot
+ * scene, runs frames of 1/60 s, and reads the player's input as commands from standard input, one
+ * a line, printing the screen after each:
+ *   press Class.Method [args]   call a public method on the active component of that class
+ *   click NAME                  a Button's onClick and IPointerClickHandler on the active object
+ *                               NAME ("Parent/NAME" picks one among several)
+ *   drag X1 Y1 X2 Y2            mouse down, moves over several frames, up (world units)
+ *   key escape                  the Escape key and the "Cancel" button
+ *   type NAME TEXT              set the text of the InputField on NAME
+ *   wait SECONDS                let the game run
+ *   pause | resume              the app goes to the background and comes back
+ *   show | quit
+ * Game logs go to standard error; standard output holds only the screens and "! " notes.
+ */
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+namespace Host
+{
+    public static class Program
+    {
+        /// <summary>Game time run after every command before the screen is printed.</summary>
+        const float SettleSeconds = 0.5f;
+        const int DragFrames = 12;
+
+        public static int Main(string[] args)
+        {
+            SceneList.Register();
+            SceneManager.LoadScene(Host.Scenes.BootScene.Name);
+            Player.Run(2f);
+            Console.Write(Screen.Print());
+
+            string line;
+            while ((line = Console.ReadLine()) != null)
+            {
+                line = line.Trim();
+                if (line.Length == 0 || line.StartsWith("#"))
+                {
+                    continue;
+                }
+                if (line == "quit")
+                {
+                    break;
+                }
+
+                Console.WriteLine("> " + line);
+                try
+                {
+                    Execute(line);
+                }
+                catch (Exception e)
+                {
+                    var inner = e is TargetInvocationException && e.InnerException != null ? e.InnerException : e;
+                    Console.WriteLine("! " + inner.GetType().Name + ": " + inner.Message);
+                    Console.Error.WriteLine(inner);
+                }
+                Player.Run(SettleSeconds);
+                Console.Write(Screen.Print());
+            }
+            return 0;
+        }
+
+        static void Execute(string line)
+        {
+            string[] words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+            string rest = line.Substring(words[0].Length).Trim();
+
+            switch (words[0])
+            {
+                case "press": Press(words[1], words.Skip(2).ToArray(), rest.Substring(words[1].Length).Trim()); break;
+                case "click": Click(rest); break;
+                case "drag": Drag(Number(words[1]), Number(words[2]), Number(words[3]), Number(words[4])); break;
+                case "key": Key(words[1]); break;
+                case "type": Type(words[1], rest.Substring(words[1].Length).TrimStart()); break;
+                case "wait": Player.Run(Number(words[1])); break;
+                case "pause": Player.ApplicationFocus(false); Player.ApplicationPause(true); break;
+                case "resume": Player.ApplicationPause(false); Player.ApplicationFocus(true); break;
+                case "show": break;
+                default: Console.WriteLine("! unknown command: " + words[0]); break;
+            }
+        }
+
+        /// <summary>What a Button wired in the editor does: a public method of an active component.</summary>
+        static void Press(string target, string[] args, string argText)
+        {
+            int dot = target.LastIndexOf('.');
+            System.Type type = dot > 0 ? Unity.FindType(target.Substring(0, dot)) : null;
+            if (type == null)
+            {
+                Console.WriteLine("! no class " + target);
+                return;
+            }
+            string methodName = target.Substring(dot + 1);
+
+            var component = ActiveObjects().Select(go => Unity.GetComponent(go, type))
+                .FirstOrDefault(c => c != null && (!(c is Behaviour) || ((Behaviour)c).enabled));
+            if (component == null)
+            {
+                Console.WriteLine("! no active " + type.Name);
+                return;
+            }
+
+            var method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance)
+                .Where(m => m.Name == methodName)
+                .OrderBy(m => m.GetParameters().Length == args.Length ? 0 : 1)
+                .FirstOrDefault();
+            if (method == null)
+            {
+                Console.WriteLine("! " + type.Name + " has no public method " + methodName);
+                return;
+            }
+
+            var parameters = method.GetParameters();
+            var values = new object[parameters.Length];
+            for (int i = 0; i < parameters.Length; i++)
+            {
+                // A single string parameter takes the whole rest of the line.
+                string arg = parameters.Length == 1 && parameters[0].ParameterType == typeof(string) ? argText
+                    : i < args.Length ? args[i] : null;
+                values[i] = arg == null ? DefaultOf(parameters[i]) : Convert(arg, parameters[i].ParameterType);
+            }
+            method.Invoke(component, values);
+        }
+
+        static object DefaultOf(ParameterInfo parameter)
+        {
+            if (parameter.HasDefaultValue)
+            {
+                return parameter.DefaultValue;
+            }
+            return parameter.ParameterType.IsValueType ? Activator.CreateInstance(parameter.ParameterType) : null;
+        }
+
+        static object Convert(string arg, System.Type type)
+        {
+            if (type.IsEnum)
+            {
+                return Enum.Parse(type, arg, true);
+            }
+            return System.Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>A tap on the object: ignored, as on the device, while the EventSystem is off.</summary>
+        static void Click(string name)
+        {
+            var go = FindActive(name, o => o.GetComponent<Button>() != null || o.GetComponents<Component>().Any(c => c is IPointerClickHandler));
+            if (go == null)
+            {
+                Console.WriteLine("! no active object " + name + " to click");
+                return;
+            }
+            if (EventSystem.current != null && !EventSystem.current.enabled)
+            {
+                Console.WriteLine("! input is off (EventSystem disabled)");
+                return;
+            }
+
+            var button = go.GetComponent<Button>();
+            if (button != null)
+            {
+                if (!button.enabled || !button.interactable)
+                {
+                    Console.WriteLine("! " + go.name + " is not interactable");
+                    return;
+                }
+                button.onClick.Invoke();
+            }
+            foreach (var handler in go.GetComponents<Component>().OfType<IPointerClickHandler>().ToList())
+            {
+                handler.OnPointerClick(new PointerEventData(EventSystem.current));
+            }
+        }
+
+        static void Drag(float x1, float y1, float x2, float y2)
+        {
+            var camera = Camera.main;
+            if (camera == null)
+            {
+                Console.WriteLine("! no main camera");
+                return;
+            }
+
+            var from = new Vector3(x1, y1, 0f);
+            var to = new Vector3(x2, y2, 0f);
+            Input.SetMouse(camera.WorldToScreenPoint(from), true);
+            Player.Frame();
+            for (int i = 1; i <= DragFrames; i++)
+            {
+                Input.SetMouse(camera.WorldToScreenPoint(Vector3.Lerp(from, to, (float)i / DragFrames)), true);
+                Player.Frame();
+            }
+            Input.SetMouse(camera.WorldToScreenPoint(to), false);
+            Player.Frame();
+        }
+
+        static void Key(string key)
+        {
+            if (key != "escape")
+            {
+                Console.WriteLine("! unknown key: " + key);
+                return;
+            }
+            Input.SetKeyDown(KeyCode.Escape);
+            Input.SetButtonDown("Cancel");
+            Player.Frame();
+        }
+
+        static void Type(string name, string text)
+        {
+            var go = FindActive(name, o => o.GetComponent<InputField>() != null);
+            if (go == null)
+            {
+                Console.WriteLine("! no active input field " + name);
+                return;
+            }
+            go.GetComponent<InputField>().text = text;
+        }
+
+        static float Number(string word)
+        {
+            return float.Parse(word, CultureInfo.InvariantCulture);
+        }
+
+        static System.Collections.Generic.IEnumerable<GameObject> ActiveObjects()
+        {
+            return Player.RootObjects.ToList().SelectMany(Unity.SelfAndDescendants).Where(go => go.activeInHierarchy);
+        }
+
+        /// <summary>The first active object named so ("A/B": a B somewhere under an A) that fits.</summary>
+        static GameObject FindActive(string path, Func<GameObject, bool> fits)
+        {
+            string[] names = path.Split('/');
+            return ActiveObjects().Where(fits).FirstOrDefault(go => PathEndsWith(go, names));
+        }
+
+        static bool PathEndsWith(GameObject go, string[] names)
+        {
+            if (go.name != names[names.Length - 1])
+            {
+                return false;
+            }
+            var parent = go.transform.parent;
+            for (int i = names.Length - 2; i >= 0; i--)
+            {
+                while (parent != null && parent.name != names[i])
+                {
+                    parent = parent.parent;
+                }
+                if (parent == null)
+                {
+                    return false;
+                }
+                parent = parent.parent;
+            }
+            return true;
+        }
+    }
+}

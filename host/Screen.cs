@@ -1,0 +1,167 @@
+/*
+ * Prints the screen as text: the active scene's name, then every active object that shows
+ * something, in hierarchy order, indented under the nearest shown ancestor: a Text's text, [NAME]
+ * for a Button, <NAME: text> for an InputField, a Slider's value and range. An object placed beside
+ * the camera's view (a tab scrolled away) is off the screen, with all that is under it. Then the
+ * board, when the scene has one: one character a cell, from the SpriteRenderers' positions, chosen
+ * by the cell's tag (Full #, Drawed +, Empty .).
+ */
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace Host
+{
+    public static class Screen
+    {
+        static readonly Dictionary<string, char> s_cellChars = new Dictionary<string, char>
+        {
+            { "Full", '#' }, { "Drawed", '+' }, { "Empty", '.' },
+        };
+
+        public static string Print()
+        {
+            var text = new StringBuilder();
+            text.Append("== ").Append(SceneManager.GetActiveScene().name).Append(" ==\n");
+            foreach (var root in Player.RootObjects.ToList())
+            {
+                PrintObject(root, 0, text);
+            }
+            PrintBoard(text);
+            return text.ToString();
+        }
+
+        static void PrintObject(GameObject go, int depth, StringBuilder text)
+        {
+            if (!go.activeSelf || IsBesideTheView(go))
+            {
+                return;
+            }
+
+            string shown = Shows(go);
+            if (shown != null)
+            {
+                string indent = new string(' ', depth * 2);
+                foreach (var line in shown.Split('\n'))
+                {
+                    text.Append(indent).Append(line.TrimEnd()).Append('\n');
+                }
+                depth++;
+            }
+            for (int i = 0; i < go.transform.childCount; i++)
+            {
+                PrintObject(go.transform.GetChild(i).gameObject, depth, text);
+            }
+        }
+
+        /// <summary>What the object shows, or null when it shows nothing.</summary>
+        static string Shows(GameObject go)
+        {
+            var parts = new List<string>();
+
+            var button = go.GetComponent<Button>();
+            if (button != null && button.enabled)
+            {
+                parts.Add("[" + go.name + "]");
+            }
+
+            var input = go.GetComponent<InputField>();
+            if (input != null && input.enabled)
+            {
+                parts.Add("<" + go.name + ": " + input.text + ">");
+            }
+
+            var label = go.GetComponent<Text>();
+            if (label != null && label.enabled && !string.IsNullOrWhiteSpace(label.text))
+            {
+                parts.Add(label.text);
+            }
+
+            var slider = go.GetComponent<Slider>();
+            if (slider != null && slider.enabled)
+            {
+                parts.Add(string.Format(CultureInfo.InvariantCulture, "slider {0:0.##}/{1:0.##}", slider.value, slider.maxValue));
+            }
+
+            return parts.Count > 0 ? string.Join(" ", parts) : null;
+        }
+
+        /// <summary>True for an object whose centre lies a whole view's width or more to the side.</summary>
+        static bool IsBesideTheView(GameObject go)
+        {
+            var camera = Camera.main;
+            if (camera == null)
+            {
+                return false;
+            }
+
+            float halfWidth = camera.orthographicSize * UnityEngine.Screen.width / UnityEngine.Screen.height;
+            return Mathf.Abs(go.transform.position.x - camera.transform.position.x) >= halfWidth * 1.5f;
+        }
+
+        static void PrintBoard(StringBuilder text)
+        {
+            var cells = Player.RootObjects.SelectMany(Unity.SelfAndDescendants)
+                .Where(go => go.activeInHierarchy && s_cellChars.ContainsKey(go.tag) && go.GetComponent<SpriteRenderer>() != null)
+                .Select(go => (Pos: (Vector2)go.transform.position, Char: s_cellChars[go.tag]))
+                .ToList();
+            if (cells.Count == 0)
+            {
+                return;
+            }
+
+            float step = SmallestGap(cells.Select(c => c.Pos.x));
+            float rowStep = SmallestGap(cells.Select(c => c.Pos.y));
+            float minX = cells.Min(c => c.Pos.x), minY = cells.Min(c => c.Pos.y);
+            int columns = Mathf.RoundToInt((cells.Max(c => c.Pos.x) - minX) / step) + 1;
+            int rows = Mathf.RoundToInt((cells.Max(c => c.Pos.y) - minY) / rowStep) + 1;
+
+            var board = new char[rows, columns];
+            for (int r = 0; r < rows; r++)
+            {
+                for (int c = 0; c < columns; c++)
+                {
+                    board[r, c] = ' ';
+                }
+            }
+            foreach (var cell in cells)
+            {
+                int c = Mathf.RoundToInt((cell.Pos.x - minX) / step);
+                int r = Mathf.RoundToInt((cell.Pos.y - minY) / rowStep);
+                // A filled or drawn mark wins over the empty cell beneath it.
+                if (board[r, c] == ' ' || board[r, c] == '.')
+                {
+                    board[r, c] = cell.Char;
+                }
+            }
+
+            text.Append("board:\n");
+            for (int r = rows - 1; r >= 0; r--)
+            {
+                var line = new StringBuilder("  ");
+                for (int c = 0; c < columns; c++)
+                {
+                    line.Append(board[r, c]);
+                }
+                text.Append(line.ToString().TrimEnd()).Append('\n');
+            }
+        }
+
+        /// <summary>The smallest distance between two different values (1 when all are equal).</summary>
+        static float SmallestGap(IEnumerable<float> values)
+        {
+            var sorted = values.Select(v => (float)Math.Round(v, 3)).Distinct().OrderBy(v => v).ToList();
+            float gap = float.MaxValue;
+            for (int i = 1; i < sorted.Count; i++)
+            {
+                gap = Math.Min(gap, sorted[i] - sorted[i - 1]);
+            }
+            return gap == float.MaxValue || gap < 0.01f ? 1f : gap;
+        }
+    }
+}

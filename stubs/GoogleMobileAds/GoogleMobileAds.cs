@@ -1,0 +1,121 @@
+// Stand-in of the Google Mobile Ads Unity plugin 3.x (GoogleMobileAds.Api): every ad loads at once;
+// showing one writes a log line and reports it watched to the end.
+using System;
+using UnityEngine;
+
+namespace GoogleMobileAds.Api
+{
+    public class AdRequest
+    {
+        private AdRequest()
+        {
+        }
+
+        public class Builder
+        {
+            public AdRequest Build()
+            {
+                return new AdRequest();
+            }
+        }
+    }
+
+    public class Reward : EventArgs
+    {
+        public string Type { get; set; }
+        public double Amount { get; set; }
+    }
+
+    public class RewardBasedVideoAd
+    {
+        private static readonly RewardBasedVideoAd s_instance = new RewardBasedVideoAd();
+
+        private bool m_isLoaded;
+        private string m_adUnitId;
+
+        public event EventHandler<EventArgs> OnAdLoaded;
+        public event EventHandler<Reward> OnAdRewarded;
+        public event EventHandler<EventArgs> OnAdClosed;
+
+        private RewardBasedVideoAd()
+        {
+        }
+
+        public static RewardBasedVideoAd Instance
+        {
+            get { return s_instance; }
+        }
+
+        public void LoadAd(AdRequest request, string adUnitId)
+        {
+            m_adUnitId = adUnitId;
+            m_isLoaded = true;
+            if (OnAdLoaded != null)
+            {
+                OnAdLoaded(this, EventArgs.Empty);
+            }
+        }
+
+        public void Show()
+        {
+            if (!m_isLoaded)
+            {
+                return;
+            }
+
+            m_isLoaded = false;
+            Debug.Log("Google Mobile Ads: rewarded video shown, unit " + m_adUnitId);
+            if (OnAdRewarded != null)
+            {
+                OnAdRewarded(this, new Reward { Type = "reward", Amount = 1 });
+            }
+            if (OnAdClosed != null)
+            {
+                OnAdClosed(this, EventArgs.Empty);
+            }
+        }
+    }
+
+    public class InterstitialAd
+    {
+        private readonly string m_adUnitId;
+        private bool m_isLoaded;
+
+        public event EventHandler<EventArgs> OnAdClosed;
+
+        public InterstitialAd(string adUnitId)
+        {
+            m_adUnitId = adUnitId;
+        }
+
+        public void LoadAd(AdRequest request)
+        {
+            m_isLoaded = true;
+        }
+
+        public bool IsLoaded()
+        {
+            return m_isLoaded;
+        }
+
+        public void Show()
+        {
+            if (!m_isLoaded)
+            {
+                return;
+            }
+
+            m_isLoaded = false;
+            Debug.Log("Google Mobile Ads: interstitial shown, unit " + m_adUnitId);
+            if (OnAdClosed != null)
+            {
+                OnAdClosed(this, EventArgs.Empty);
+            }
+        }
+
+        public void Destroy()
+        {
+            m_isLoaded = false;
+        }
+    }
+}
