@@ -68,7 +68,7 @@ namespace Host
             return 0;
         }
 
-        static void Execute(string line)
+        public static void Execute(string line)
         {
             string[] words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
             string rest = line.Substring(words[0].Length).Trim();

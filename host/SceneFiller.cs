@@ -88,9 +88,13 @@ namespace Host
                 {
                     return null;
                 }
-                if (type == typeof(Transform) || type == typeof(RectTransform))
+                if (type == typeof(Transform))
                 {
                     return NewChild(name, owner);
+                }
+                if (type == typeof(RectTransform))
+                {
+                    return NewChild(name, owner).gameObject.AddComponent<RectTransform>();
                 }
                 if (IsShared(type))
                 {

@@ -2,7 +2,7 @@
  * Prints the screen as text: the active scene's name, then every active object that shows
  * something, in hierarchy order, indented under the nearest shown ancestor: a Text's text, [NAME]
  * for a Button, <NAME: text> for an InputField, a Slider's value and range. An object placed beside
- * the camera's view (a tab scrolled away) is off the screen, with all that is under it. Then the
+ * the camera's view (in a tab scrolled away) is off the screen and not shown. Then the
  * board, when the scene has one: one character a cell, from the SpriteRenderers' positions, chosen
  * by the cell's tag (Full #, Drawed +, Empty .).
  */
@@ -38,12 +38,12 @@ namespace Host
 
         static void PrintObject(GameObject go, int depth, StringBuilder text)
         {
-            if (!go.activeSelf || IsBesideTheView(go))
+            if (!go.activeSelf)
             {
                 return;
             }
 
-            string shown = Shows(go);
+            string shown = IsBesideTheView(go) ? null : Shows(go);
             if (shown != null)
             {
                 string indent = new string(' ', depth * 2);
@@ -120,6 +120,11 @@ namespace Host
             float minX = cells.Min(c => c.Pos.x), minY = cells.Min(c => c.Pos.y);
             int columns = Mathf.RoundToInt((cells.Max(c => c.Pos.x) - minX) / step) + 1;
             int rows = Mathf.RoundToInt((cells.Max(c => c.Pos.y) - minY) / rowStep) + 1;
+
+            if (rows * columns > 10000)
+            {
+                return;
+            }
 
             var board = new char[rows, columns];
             for (int r = 0; r < rows; r++)

@@ -33,33 +33,30 @@ namespace Host.Scenes
                 var prefab = Build.Prefab("GameItem");
                 var item = prefab.AddComponent<GameUIElement>();
 
-                var play = Build.Object<GameUI_canPlayState>("PlayState", prefab.transform);
-                Build.Set(play, "m_gameTitle", Build.Label("Title", play.transform));
+                // Each state carries its game's title, so that the rest of the card shows under it.
+                var play = State<GameUI_canPlayState>("PlayState", prefab.transform, "m_gameTitle");
+                var playButton = Build.Button("Play", play.transform, play, "OnPlayBtnDown");
+                var features = Build.Button("Features", play.transform, play, "OnOpenFeatureDlgBtnDown");
+                var records = Build.Button("Records", play.transform, play, "OnOpenRecordsDlgBtnDown");
+                var help = Build.Button("Help", play.transform, play, "OnOpenHelpDlgBtnDown");
+                var achievements = Build.Button("Achievements_btn", play.transform, play, "OnOpenAchievementDlgBtnDown");
                 // Index 1 is the features button (the features tutorial presses PlayStateButtons[1]).
-                Build.Set(play, "m_btns", new[]
-                {
-                    Build.Button("Play", play.transform, play, "OnPlayBtnDown"),
-                    Build.Button("Features", play.transform, play, "OnOpenFeatureDlgBtnDown"),
-                    Build.Button("Records", play.transform, play, "OnOpenRecordsDlgBtnDown"),
-                    Build.Button("Help", play.transform, play, "OnOpenHelpDlgBtnDown"),
-                    Build.Button("Achievements_btn", play.transform, play, "OnOpenAchievementDlgBtnDown"),
-                });
-                Build.Set(play, "m_featuresCount", Badge("NewFeatures", play.transform));
-                Build.Set(play, "m_achievemntsCount", Badge("NewAchievements", play.transform));
-                Build.Set(play, "m_recordNewLabel", Build.Object<Image>("NewRecord", play.transform));
+                Build.Set(play, "m_btns", new[] { playButton, features, records, help, achievements });
+                Build.Set(play, "m_featuresCount", Badge("NewFeatures", features.transform));
+                Build.Set(play, "m_achievemntsCount", Badge("NewAchievements", achievements.transform));
+                var newRecord = Build.Object<Image>("NewRecord", records.transform);
+                Build.Label("Text", newRecord.transform, "new record");
+                Build.Set(play, "m_recordNewLabel", newRecord);
 
-                var buy = Build.Object<GameUI_canBuyState>("BuyState", prefab.transform);
-                Build.Set(buy, "m_gameName", Build.Label("Title", buy.transform));
+                var buy = State<GameUI_canBuyState>("BuyState", prefab.transform, "m_gameName");
                 Build.Set(buy, "m_gameDescription", Build.Label("Description", buy.transform));
                 Build.Set(buy, "m_gamePriceTxt", Build.LabelOf(Build.Button("Buy", buy.transform, buy, "OnBuyGameBtnDown", "")));
 
-                var locked = Build.Object<GameUI_UnavailableState>("LvlReqState", prefab.transform);
-                Build.Set(locked, "m_gameName", Build.Label("Title", locked.transform));
+                var locked = State<GameUI_UnavailableState>("LvlReqState", prefab.transform, "m_gameName");
                 Build.Set(locked, "m_gameDescription", Build.Label("Description", locked.transform));
                 Build.Set(locked, "m_onLvlText", Build.LabelOf(Build.Button("LvlReq", locked.transform, locked, "OnLvlReqBtnDown", "")));
 
-                var coming = Build.Object<GameUI_ComingState>("ComingState", prefab.transform);
-                Build.Set(coming, "m_gameName", Build.Label("Title", coming.transform));
+                var coming = State<GameUI_ComingState>("ComingState", prefab.transform, "m_gameName");
                 Build.Set(coming, "m_coming", Build.Label("Coming", coming.transform));
 
                 Build.Set(item, "m_playState", play);
@@ -100,8 +97,8 @@ namespace Host.Scenes
                 var title = Build.Label("Game", prefab.transform);
                 Build.Set(card, "m_gameName", title);
                 Build.Set(card, "m_taskDescription", Build.Label("Description", title.transform));
-                Build.Set(card, "m_awardGold", Build.Label("Gold", title.transform));
-                Build.Set(card, "m_awardXp", Build.Label("XP", title.transform));
+                Build.Set(card, "m_awardGold", Award("Gold", title.transform));
+                Build.Set(card, "m_awardXp", Award("XP", title.transform));
                 Build.Set(card, "m_progressBar", Build.Slider("Progress", title.transform));
                 Build.Set(card, "m_hardLvlObjects", Stars(title.transform));
                 SceneFiller.Fill(prefab);
@@ -125,12 +122,25 @@ namespace Host.Scenes
             }).GetComponent<FlyableObject>();
         }
 
+        static T State<T>(string name, Transform card, string titleField) where T : MonoBehaviour
+        {
+            var state = Build.Object<T>(name, card);
+            Build.Set(state, titleField, state.gameObject.AddComponent<Text>());
+            return state;
+        }
+
         /// <summary>A counter badge: an Image with the number as its Text child.</summary>
         public static Image Badge(string name, Transform parent)
         {
             var badge = Build.Object<Image>(name, parent);
             Build.Label("Count", badge.transform);
             return badge;
+        }
+
+        /// <summary>A reward: its caption ("Gold", "XP") with the amount under it.</summary>
+        public static Text Award(string caption, Transform parent)
+        {
+            return Build.Label("Amount", Build.Label(caption, parent, caption).transform);
         }
 
         /// <summary>Five difficulty stars; each one's first child is the filled star.</summary>

@@ -1,6 +1,8 @@
-// Stand-in of the Google Mobile Ads Unity plugin 3.x (GoogleMobileAds.Api): every ad loads at once;
-// showing one writes a log line and reports it watched to the end.
+// Stand-in of the Google Mobile Ads Unity plugin 3.x (GoogleMobileAds.Api): every ad loads;
+// showing one writes a log line and reports it watched to the end. As with the SDK, the rewarded
+// video's events come on a later frame (through an executor object, as the plugin has one).
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace GoogleMobileAds.Api
@@ -46,14 +48,20 @@ namespace GoogleMobileAds.Api
             get { return s_instance; }
         }
 
+        /// <summary>
+        /// The ad is loaded on the next frame: OnAdLoaded comes then.
+        /// </summary>
         public void LoadAd(AdRequest request, string adUnitId)
         {
             m_adUnitId = adUnitId;
-            m_isLoaded = true;
-            if (OnAdLoaded != null)
+            MobileAdsEventExecutor.ExecuteInUpdate(() =>
             {
-                OnAdLoaded(this, EventArgs.Empty);
-            }
+                m_isLoaded = true;
+                if (OnAdLoaded != null)
+                {
+                    OnAdLoaded(this, EventArgs.Empty);
+                }
+            });
         }
 
         public void Show()
@@ -65,14 +73,18 @@ namespace GoogleMobileAds.Api
 
             m_isLoaded = false;
             Debug.Log("Google Mobile Ads: rewarded video shown, unit " + m_adUnitId);
-            if (OnAdRewarded != null)
+            // Watched to the end by the next frame.
+            MobileAdsEventExecutor.ExecuteInUpdate(() =>
             {
-                OnAdRewarded(this, new Reward { Type = "reward", Amount = 1 });
-            }
-            if (OnAdClosed != null)
-            {
-                OnAdClosed(this, EventArgs.Empty);
-            }
+                if (OnAdRewarded != null)
+                {
+                    OnAdRewarded(this, new Reward { Type = "reward", Amount = 1 });
+                }
+                if (OnAdClosed != null)
+                {
+                    OnAdClosed(this, EventArgs.Empty);
+                }
+            });
         }
     }
 
@@ -116,6 +128,38 @@ namespace GoogleMobileAds.Api
         public void Destroy()
         {
             m_isLoaded = false;
+        }
+    }
+
+    /// <summary>
+    /// Runs the SDK's callbacks in a later frame's Update, on a hidden object kept across scenes.
+    /// </summary>
+    internal class MobileAdsEventExecutor : MonoBehaviour
+    {
+        private static MobileAdsEventExecutor s_instance;
+        private static readonly List<Action> s_queue = new List<Action>();
+
+        internal static void ExecuteInUpdate(Action action)
+        {
+            if (s_instance == null)
+            {
+                // Callbacks queued for a destroyed executor belong to a world that is gone.
+                s_queue.Clear();
+                var go = new GameObject("MobileAdsEventExecutor");
+                DontDestroyOnLoad(go);
+                s_instance = go.AddComponent<MobileAdsEventExecutor>();
+            }
+            s_queue.Add(action);
+        }
+
+        private void Update()
+        {
+            Action[] due = s_queue.ToArray();
+            s_queue.Clear();
+            foreach (Action action in due)
+            {
+                action();
+            }
         }
     }
 }

@@ -236,7 +236,7 @@ namespace UnityEngine
         {
             foreach (GameObject go in m_transform.Subtree())
             {
-                if (!go.activeInHierarchy)
+                if (!IsActiveBelow(go))
                 {
                     continue;
                 }
@@ -259,7 +259,7 @@ namespace UnityEngine
             var result = new List<T>();
             foreach (GameObject go in m_transform.Subtree())
             {
-                if (!includeInactive && !go.activeInHierarchy)
+                if (!includeInactive && !IsActiveBelow(go))
                 {
                     continue;
                 }
@@ -272,6 +272,19 @@ namespace UnityEngine
                 }
             }
             return result.ToArray();
+        }
+        // The search skips the objects switched off below this one; this object's own state and its
+        // parents' don't matter, so a dialog can fill its texts before it is shown.
+        private bool IsActiveBelow(GameObject go)
+        {
+            for (Transform t = go.transform; t != null && t != m_transform; t = t.parent)
+            {
+                if (!t.gameObject.activeSelf)
+                {
+                    return false;
+                }
+            }
+            return true;
         }
         #endregion
 
