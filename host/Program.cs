@@ -4,7 +4,8 @@
  * a line, printing the screen after each:
  *   press Class.Method [args]   call a public method on the active component of that class
  *   click NAME                  a Button's onClick and IPointerClickHandler on the active object
- *                               NAME ("Parent/NAME" picks one among several)
+ *                               NAME ("Parent/NAME" picks one among several;
+ *                               Parent: a name or a shown caption)
  *   drag X1 Y1 X2 Y2            mouse down, moves over several frames, up (world units)
  *   key escape                  the Escape key and the "Cancel" button
  *   type NAME TEXT              set the text of the InputField on NAME
@@ -81,7 +82,9 @@ namespace Host
                 case "key": Key(words[1]); break;
                 case "type": Type(words[1], rest.Substring(words[1].Length).TrimStart()); break;
                 case "wait": Player.Run(Number(words[1])); break;
-                case "pause": Player.ApplicationFocus(false); Player.ApplicationPause(true); break;
+                // Paused before the focus goes: the game schedules its box notifications on pause
+                // while AppTimer, which drops the server time on focus loss, still has it.
+                case "pause": Player.ApplicationPause(true); Player.ApplicationFocus(false); break;
                 case "resume": Player.ApplicationPause(false); Player.ApplicationFocus(true); break;
                 case "show": break;
                 default: Console.WriteLine("! unknown command: " + words[0]); break;
@@ -250,7 +253,9 @@ namespace Host
             var parent = go.transform.parent;
             for (int i = names.Length - 2; i >= 0; i--)
             {
-                while (parent != null && parent.name != names[i])
+                // A parent is named, or picked by the caption it shows (a game card by its game's name).
+                while (parent != null && parent.name != names[i]
+                    && (parent.GetComponent<Text>() == null || parent.GetComponent<Text>().text != names[i]))
                 {
                     parent = parent.parent;
                 }

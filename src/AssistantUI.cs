@@ -320,6 +320,19 @@ public class AssistantUI_openBox : IAssistantState
 
     public void Init(AssistantUI ui, object data)
     {
+        m_pack = data as TaskPack;
+        m_box = System.Array.Find((TabsController.instance.Tabs[2] as TabTasks).Boxes, IsBoxOfPack);
+
+        ui.m_mainIcon.gameObject.SetActive(true);
+        ui.m_btnMainText.gameObject.SetActive(true);
+
+        ui.m_priceText.gameObject.SetActive(false);
+        ui.m_startsParrent.SetActive(false);
+        ui.m_rateUsStars.SetActive(false);
+
+        ui.m_mainIcon.sprite = Resources.Load<Sprite>("taskBox");
+        ui.m_description.SetText(m_pack.GetNameTranslate());
+        ui.m_btnMainText.SetText(Localization.Get("phrase_open"));
     }
 
     public void OnBtnUseDown()

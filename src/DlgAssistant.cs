@@ -52,6 +52,7 @@ public class DlgAssistant : DlgAbstract
 			EventManager.AllDlgsClosedEvent.SafeInvoke();
 		}
 		base.Animator.SetTrigger("Close");
+		base.gameObject.SetActive(false);
 	}
 
 	public void Init()

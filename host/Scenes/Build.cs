@@ -48,13 +48,15 @@ namespace Host.Scenes
         }
 
         /// <summary>An Image and a Button, as the editor's UI Button, with a Text child when labelled;
-        /// its onClick calls target.method(argument), set as the editor sets it (see PersistentCall).</summary>
+        /// its onClick calls target.method(argument), set as the editor sets it (see PersistentCall);
+        /// an OnButtonClickTrigger reports each click (the click sound).</summary>
         public static Button Button(string name, Transform parent, UnityEngine.Object target = null, string method = null,
             string label = null, string argument = null)
         {
             var go = Object(name, parent);
             go.AddComponent<Image>();
             var button = go.AddComponent<Button>();
+            go.AddComponent<OnButtonClickTrigger>();
             if (method != null)
             {
                 PersistentCall.Add(button, target, method, argument);

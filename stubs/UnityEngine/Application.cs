@@ -130,58 +130,70 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// A handle on a Java object: each call writes one log line. A call that returns a Java object
-    /// gives a new handle on it, so chained calls go on; other results are default(T).
+    /// A handle on a Java object; no Java runs here. A handle is named after how it was got, keeps
+    /// the calls made on it that return something (an Intent its action, type and extras) and hands
+    /// back a handle named after the call; a static string field reads as its qualified name. A call
+    /// that returns nothing (an action, as startActivity) writes one log line: its target and its
+    /// arguments, each handle with the calls it kept.
     /// </summary>
     public class AndroidJavaObject
     {
-        private readonly string m_className;
+        private readonly string m_name;
+        private readonly System.Collections.Generic.List<string> m_calls = new System.Collections.Generic.List<string>();
 
         public AndroidJavaObject(string className, params object[] args)
         {
-            m_className = className;
+            m_name = args.Length == 0 ? className : className + "(" + Describe(args) + ")";
         }
 
         public void Call(string methodName, params object[] args)
         {
-            LogCall(methodName, args);
+            Console.Error.WriteLine("[AndroidJava] " + this + "." + methodName + "(" + Describe(args) + ")");
         }
 
         public T Call<T>(string methodName, params object[] args)
         {
-            LogCall(methodName, args);
-            return Result<T>(methodName);
+            string call = methodName + "(" + Describe(args) + ")";
+            m_calls.Add(call);
+            return Result<T>(m_name + "." + call);
         }
 
         public T CallStatic<T>(string methodName, params object[] args)
         {
-            LogCall(methodName, args);
-            return Result<T>(methodName);
+            return Result<T>(m_name + "." + methodName + "(" + Describe(args) + ")");
         }
 
         public T GetStatic<T>(string fieldName)
         {
-            LogCall(fieldName, null);
-            return Result<T>(fieldName);
+            return Result<T>(m_name + "." + fieldName);
         }
 
-        private void LogCall(string member, object[] args)
-        {
-            Console.Error.WriteLine("[AndroidJava] " + m_className + "." + member + (args == null ? "" : "(" + string.Join(", ", args) + ")"));
-        }
-
-        private T Result<T>(string member)
+        private static T Result<T>(string name)
         {
             if (typeof(AndroidJavaObject).IsAssignableFrom(typeof(T)))
             {
-                return (T)(object)new AndroidJavaObject(m_className + "." + member);
+                return (T)(object)new AndroidJavaObject(name);
+            }
+            if (typeof(T) == typeof(string))
+            {
+                return (T)(object)name;
             }
             return default(T);
         }
 
+        private static string Describe(object[] args)
+        {
+            var parts = new string[args.Length];
+            for (int i = 0; i < args.Length; i++)
+            {
+                parts[i] = args[i] is string ? "\"" + args[i] + "\"" : Convert.ToString(args[i]);
+            }
+            return string.Join(", ", parts);
+        }
+
         public override string ToString()
         {
-            return m_className;
+            return m_calls.Count == 0 ? m_name : m_name + "{" + string.Join(", ", m_calls) + "}";
         }
     }
 

@@ -1,5 +1,5 @@
 // Stand-in of the Unity engine: Animator, AudioSource, ParticleSystem, Renderer, SpriteRenderer and
-// Canvas. They keep their state and play or draw nothing.
+// Canvas. They keep their state and play or draw nothing; an AudioSource logs what it plays.
 #region __ USINGS __
 using System;
 using System.Collections.Generic;
@@ -55,6 +55,7 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>Nothing is heard here: playing writes one log line, and stopping one while it plays.</summary>
     public class AudioSource : Behaviour
     {
         public bool isPlaying { get; private set; }
@@ -62,10 +63,15 @@ namespace UnityEngine
         public void Play()
         {
             isPlaying = true;
+            Console.Error.WriteLine("[AudioSource.Play] " + name);
         }
 
         public void Stop()
         {
+            if (isPlaying)
+            {
+                Console.Error.WriteLine("[AudioSource.Stop] " + name);
+            }
             isPlaying = false;
         }
     }

@@ -118,6 +118,7 @@ namespace UnityEngine
         OnDestroy,
         OnApplicationPause,
         OnApplicationFocus,
+        OnCollisionEnter2D,
     }
 
     /// <summary>Finds and calls the engine messages by name; MethodInfos are cached per type.</summary>
@@ -136,7 +137,7 @@ namespace UnityEngine
                     Message m = (Message)i;
                     Type[] args = m == Message.OnApplicationPause || m == Message.OnApplicationFocus
                         ? new[] { typeof(bool) }
-                        : Type.EmptyTypes;
+                        : m == Message.OnCollisionEnter2D ? new[] { typeof(Collision2D) } : Type.EmptyTypes;
                     for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
                     {
                         MethodInfo mi = t.GetMethod(Names[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, args, null);

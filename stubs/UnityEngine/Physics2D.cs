@@ -1,5 +1,7 @@
 // Stand-in of the Unity engine: 2D colliders and Physics2D.Raycast as a point query over the
-// enabled colliders (boxes). Rigidbody2D and Collision2D only hold data: no physics is simulated.
+// enabled colliders (boxes). The only physics simulated: a non-kinematic Rigidbody2D falls under
+// gravity, comes to rest on the first collider without a Rigidbody2D that it touches, and both
+// sides get OnCollisionEnter2D. Forces and torques are only recorded.
 namespace UnityEngine
 {
     public class Collider2D : Behaviour
@@ -14,11 +16,29 @@ namespace UnityEngine
 
         internal bool Contains(Vector2 point)
         {
-            Vector2 center = transform.TransformPoint(offset);
-            Vector3 scale = transform.lossyScale;
-            float halfW = System.Math.Abs(LocalSize.x * scale.x) * 0.5f;
-            float halfH = System.Math.Abs(LocalSize.y * scale.y) * 0.5f;
-            return System.Math.Abs(point.x - center.x) <= halfW && System.Math.Abs(point.y - center.y) <= halfH;
+            return System.Math.Abs(point.x - Center.x) <= Half.x && System.Math.Abs(point.y - Center.y) <= Half.y;
+        }
+
+        /// <summary>Whether the two boxes overlap (touching edges do not).</summary>
+        internal bool Overlaps(Collider2D other)
+        {
+            return System.Math.Abs(other.Center.x - Center.x) < Half.x + other.Half.x
+                && System.Math.Abs(other.Center.y - Center.y) < Half.y + other.Half.y;
+        }
+
+        internal Vector2 Center
+        {
+            get { return transform.TransformPoint(offset); }
+        }
+
+        /// <summary>Half the box's width and height in world space.</summary>
+        internal Vector2 Half
+        {
+            get
+            {
+                Vector3 scale = transform.lossyScale;
+                return new Vector2(System.Math.Abs(LocalSize.x * scale.x) * 0.5f, System.Math.Abs(LocalSize.y * scale.y) * 0.5f);
+            }
         }
     }
 
@@ -41,6 +61,38 @@ namespace UnityEngine
     {
         /// <summary>Every layer but "Ignore Raycast" (2).</summary>
         public const int DefaultRaycastLayers = ~(1 << 2);
+
+        /// <summary>Unity's default gravity (down), in units per second squared.</summary>
+        internal const float Gravity = -9.81f;
+
+        /// <summary>One physics step, run by the player loop before Update.</summary>
+        internal static void Simulate(float step)
+        {
+            var colliders = new System.Collections.Generic.List<Collider2D>();
+            var bodies = new System.Collections.Generic.List<Rigidbody2D>();
+            foreach (GameObject go in Player.AllObjects())
+            {
+                if (!go.activeInHierarchy)
+                {
+                    continue;
+                }
+                foreach (Component c in go.m_components)
+                {
+                    if (c is Collider2D col && col.enabled)
+                    {
+                        colliders.Add(col);
+                    }
+                    else if (c is Rigidbody2D body && !body.isKinematic)
+                    {
+                        bodies.Add(body);
+                    }
+                }
+            }
+            foreach (Rigidbody2D body in bodies)
+            {
+                body.Step(step, colliders);
+            }
+        }
 
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction)
         {
@@ -95,6 +147,53 @@ namespace UnityEngine
         public void AddTorque(float torque, ForceMode2D mode)
         {
             appliedTorque += torque;
+        }
+
+        private float m_fallSpeed;
+        private readonly System.Collections.Generic.List<Collider2D> m_contacts = new System.Collections.Generic.List<Collider2D>();
+
+        /// <summary>Falls for one step; where that goes into static colliders it is put back on top of
+        /// them and rests there, and a contact new since the last step sends OnCollisionEnter2D to both sides.</summary>
+        internal void Step(float step, System.Collections.Generic.List<Collider2D> colliders)
+        {
+            Collider2D own = GetComponent<Collider2D>();
+            m_fallSpeed += Physics2D.Gravity * step;
+            transform.position += new Vector3(0f, m_fallSpeed * step, 0f);
+            var touched = own == null ? new System.Collections.Generic.List<Collider2D>()
+                : colliders.FindAll(c => c.GetComponent<Rigidbody2D>() == null && own.Overlaps(c));
+            if (touched.Count == 0)
+            {
+                m_contacts.Clear();
+                return;
+            }
+            float top = 0f;
+            foreach (Collider2D other in touched)
+            {
+                top = System.Math.Max(top, other.Center.y + other.Half.y - (own.Center.y - own.Half.y));
+            }
+            transform.position += new Vector3(0f, top, 0f);
+            m_fallSpeed = 0f;
+            foreach (Collider2D other in touched)
+            {
+                if (!m_contacts.Contains(other))
+                {
+                    Collide(gameObject);
+                    Collide(other.gameObject);
+                }
+            }
+            m_contacts.Clear();
+            m_contacts.AddRange(touched);
+        }
+
+        private static void Collide(GameObject go)
+        {
+            foreach (Component c in go.m_components.ToArray())
+            {
+                if (c is MonoBehaviour mb && mb.m_live)
+                {
+                    Messages.Send(mb, Message.OnCollisionEnter2D, new Collision2D());
+                }
+            }
         }
     }
 

@@ -1,5 +1,5 @@
 // Stand-in of the Unity engine: the player loop. The host runs frames of 1/60 s through it.
-// Frame order: Time; pending Start(); Update(); due coroutines; LateUpdate(); WaitForEndOfFrame
+// Frame order: Time; pending Start(); a physics step; Update(); due coroutines; LateUpdate(); WaitForEndOfFrame
 // coroutines; due Destroy()s; a pending scene load; one-frame input states cleared.
 #region __ USINGS __
 using System;
@@ -38,6 +38,7 @@ namespace UnityEngine
             try
             {
                 RunStarts();
+                Physics2D.Simulate(FrameTime);
                 foreach (MonoBehaviour mb in s_live.ToArray())
                 {
                     if (mb.m_live && mb.m_started)

@@ -115,9 +115,67 @@ namespace UnityEngine.UI
         public Graphic placeholder { get; set; }
     }
 
+    /// <summary>
+    /// A vertical scroll view. The view is its own RectTransform's box (sizeDelta about its position;
+    /// a plain Transform gives an empty view that takes no drags), the content's top at the view's top.
+    /// normalizedPosition.y (1 the top, 0 the bottom) places the content over the height it has more
+    /// than the view; a vertical drag that starts in the view scrolls it. Changes go to onValueChanged.
+    /// </summary>
     public class ScrollRect : UIBehaviour
     {
+        public class ScrollRectEvent : UnityEvent<Vector2>
+        {
+        }
+
+        private Vector2 m_normalizedPosition;
+        private float m_dragY = float.NaN;
+
         public RectTransform content { get; set; }
-        public Vector2 normalizedPosition { get; set; }
+
+        public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
+
+        public Vector2 normalizedPosition
+        {
+            get { return m_normalizedPosition; }
+            set
+            {
+                m_normalizedPosition = value;
+                if (content != null)
+                {
+                    float over = System.Math.Max(0f, content.sizeDelta.y - ViewSize.y);
+                    content.localPosition = new Vector3(content.localPosition.x, ViewSize.y / 2f + (1f - value.y) * over, content.localPosition.z);
+                }
+                onValueChanged.Invoke(value);
+            }
+        }
+
+        private Vector2 ViewSize
+        {
+            get { return transform is RectTransform rect ? rect.sizeDelta : Vector2.zero; }
+        }
+
+        private void Update()
+        {
+            if (!Input.GetMouseButton(0) || Camera.main == null || (EventSystem.current != null && !EventSystem.current.enabled))
+            {
+                m_dragY = float.NaN;
+                return;
+            }
+            Vector3 point = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            if (Input.GetMouseButtonDown(0))
+            {
+                bool inView = System.Math.Abs(point.x - transform.position.x) <= ViewSize.x / 2f
+                    && System.Math.Abs(point.y - transform.position.y) <= ViewSize.y / 2f;
+                m_dragY = inView ? point.y : float.NaN;
+            }
+            float over = content == null ? 0f : content.sizeDelta.y - ViewSize.y;
+            if (float.IsNaN(m_dragY) || over <= 0f || point.y == m_dragY)
+            {
+                return;
+            }
+            float y = Mathf.Clamp01(m_normalizedPosition.y - (point.y - m_dragY) / over);
+            m_dragY = point.y;
+            normalizedPosition = new Vector2(m_normalizedPosition.x, y);
+        }
     }
 }

@@ -1,0 +1,368 @@
+// The services through their stand-ins: the store, the ads, notifications, analytics, audio,
+// vibration, share and the support mail. What the stand-ins do shows in the log, as for a player.
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using Assets.SimpleAndroidNotifications;
+using Host;
+using Host.Scenes;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using Xunit;
+using static StartTests;
+
+public class ServicesTests : GameTest
+{
+    readonly StringWriter m_log = new StringWriter();
+    readonly TextWriter m_stderr = Console.Error;
+
+    public ServicesTests()
+    {
+        Console.SetError(m_log);
+    }
+
+    public override void Dispose()
+    {
+        Console.SetError(m_stderr);
+        UnityPurchasing.TestPaidPurchases = false;
+        base.Dispose();
+    }
+
+    string Log { get { return m_log.ToString(); } }
+
+    static AudioSource Source(string field)
+    {
+        return Build.Get<AudioSource>(AudioController.GetInstance(), field);
+    }
+
+    #region Purchases (S1, S4, X12)
+    [Fact]
+    public void BuyingGemsShowsTheStorePriceAndIsAnsweredUnpaid()
+    {
+        Boot();
+        Assert.Contains("$0.01", Do("click ShopTab"));
+
+        Do("click GemPack1");
+
+        Assert.Contains("not paid", Log);
+        Assert.Equal(30, User.Gems);
+    }
+
+    [Fact]
+    public void BuyingATimerBoxIsAnsweredUnpaid()
+    {
+        Boot();
+        Do("click ShopTab");
+
+        Do("click SuperGold");
+
+        Assert.Contains("Store: purchase of box_super_gold not paid", Log);
+        Assert.DoesNotContain("SuperGold", User.Instance.TimersTasks);
+    }
+
+    [Fact]
+    public void APaidPurchaseIsRefusedByTheValidatorAndGrantsNothing()
+    {
+        Boot();
+        Do("click ShopTab");
+        UnityPurchasing.TestPaidPurchases = true;
+
+        Do("click GemPack1");
+        Do("click SuperGold");
+
+        Assert.Contains("Invalid receipt, not unlocking content", Log);
+        Assert.Equal(30, User.Gems);
+        Assert.DoesNotContain("SuperGold", User.Instance.TimersTasks);
+        Assert.False(User.IsPayer);
+    }
+
+    [Fact]
+    public void RestorePurchasesSaysAndroidHasNone()
+    {
+        Boot();
+        Do("click Settings");
+
+        Do("press DlgSettings.OnRestorePurchaseBtnDown");
+
+        Assert.Contains("RestorePurchases FAIL. Not supported on this platform. Current = Android", Log);
+    }
+    #endregion
+
+    #region Rewarded video (S5)
+    [Fact]
+    public void AWatchedVideoAddsThePacksTasks()
+    {
+        Boot();
+        int before = User.Instance.ActiveTasks.Count;
+        Do("click ShopTab");
+        Do("click VideoPack");
+
+        Do("click Watch");
+
+        Assert.Contains("Video completed. User rewarded", Log);
+        Assert.Equal(before + Balance.Instance.TaskPackDictionary["VideoPack"].tasksCount, User.Instance.ActiveTasks.Count);
+    }
+
+    [Fact]
+    public void UntilTheNextAdHasLoadedTheDialogSaysNoneIsReady()
+    {
+        Boot();
+        Do("click ShopTab");
+        Do("click VideoPack");
+        Do("click Watch");
+
+        string screen = Do("click VideoPack");
+        Assert.Contains("No video available", screen);
+        Assert.DoesNotContain("[Watch]", screen);
+
+        Player.Run(15f);
+        Do("click DlgRewardedVideo/Close");
+        Assert.Contains("Watch a video", Do("click VideoPack"));
+    }
+    #endregion
+
+    #region Notifications (K1)
+    [Fact]
+    public void PauseSchedulesANotificationForACountingBoxAndResumeCancelsIt()
+    {
+        using (ServerStandIn.Start())
+        {
+            BootConnected();
+            Do("click TasksTab");
+            Do("press BoxUI.OnBtnDown");
+
+            Do("pause");
+            var scheduled = Assert.Single(NotificationManager.Scheduled);
+            Assert.InRange(scheduled.Delay.TotalSeconds, 1, Balance.Instance.TaskPackDictionary["Wooden"].cooldown);
+
+            Do("resume");
+            Assert.Empty(NotificationManager.Scheduled);
+        }
+    }
+
+    [Fact]
+    public void NoNotificationWhenNoBoxCountsOrTheSettingIsOff()
+    {
+        using (ServerStandIn.Start())
+        {
+            BootConnected();
+            Do("pause");
+            Assert.Empty(NotificationManager.Scheduled);
+            Do("resume");
+
+            Do("click TasksTab");
+            Do("press BoxUI.OnBtnDown");
+            Do("click Settings");
+            Do("click Notifications");
+            Assert.False(Balance.Instance.TaskPackDictionary["Wooden"].IsTimerEnded);
+            Assert.False(Settings.NotificationsOn);
+            Do("pause");
+            Assert.Empty(NotificationManager.Scheduled);
+        }
+    }
+
+    static void BootConnected()
+    {
+        Boot();
+        for (int i = 0; i < 20 && !AppTimer.IsConnectedToServer; i++)
+        {
+            Player.Run(0.5f);
+        }
+        Assert.True(AppTimer.IsConnectedToServer);
+    }
+
+    /// <summary>The game server's stand-in on a free loopback port, the game pointed at it while it runs.</summary>
+    internal sealed class ServerStandIn : IDisposable
+    {
+        readonly Process m_process;
+
+        ServerStandIn(Process process)
+        {
+            m_process = process;
+        }
+
+        public static ServerStandIn Start()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+
+            string root = AppContext.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "stubs", "GameServer", "GameServer.csproj")))
+            {
+                root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
+            }
+            var start = new ProcessStartInfo("dotnet", "run --project stubs/GameServer -- " + port)
+            {
+                WorkingDirectory = root,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+            };
+            var server = new ServerStandIn(Process.Start(start));
+            server.m_process.OutputDataReceived += (o, e) => { };
+            server.m_process.ErrorDataReceived += (o, e) => { };
+            server.m_process.BeginOutputReadLine();
+            server.m_process.BeginErrorReadLine();
+
+            string url = "http://127.0.0.1:" + port + "/";
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
+            using (var http = new System.Net.Http.HttpClient())
+            {
+                for (int i = 0; i < 120; i++)
+                {
+                    try
+                    {
+                        http.GetStringAsync(url + "index.php?time").Wait();
+                        return server;
+                    }
+                    catch (AggregateException)
+                    {
+                        System.Threading.Thread.Sleep(250);
+                    }
+                }
+            }
+            server.Dispose();
+            throw new InvalidOperationException("the server stand-in did not start");
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+            m_process.Kill(true);
+            m_process.WaitForExit();
+        }
+    }
+    #endregion
+
+    #region Analytics (K4)
+    [Fact]
+    public void AnalyticsLogsNoEventTwiceAfterTheBootSceneRanAgain()
+    {
+        Boot();
+        Do("click ShopTab");
+        Do("click GemPack1");
+        int once = StartPurchaseLines();
+        Assert.NotEqual(0, once);
+
+        Do("click Settings");
+        Do("press DlgSettings.UpdateJson");
+        Player.Run(2f);
+        Do("click ShopTab");
+        Do("click GemPack1");
+
+        Assert.Single(Player.RootObjects, go => go.GetComponent<AnalyticsMonitor>() != null);
+        Assert.Equal(2 * once, StartPurchaseLines());
+    }
+
+    int StartPurchaseLines()
+    {
+        return Log.Split('\n').Count(l => l.Contains("GoogleAnalyticsV3 event") && l.Contains("category=start_purchase"));
+    }
+    #endregion
+
+    #region Music and sounds (K5)
+    [Fact]
+    public void MenuMusicPlaysAndStopsWithTheSetting()
+    {
+        Boot();
+        Assert.True(Source("m_backgroundMusic").isPlaying);
+        Assert.False(Source("m_gameMusic").isPlaying);
+        Do("click Settings");
+
+        Do("click Music");
+        Assert.False(Source("m_backgroundMusic").isPlaying);
+
+        Do("click Music");
+        Assert.True(Source("m_backgroundMusic").isPlaying);
+    }
+
+    [Fact]
+    public void AnySceneButTheMenuPlaysTheGameMusic()
+    {
+        Boot();
+        Do("click Settings");
+
+        Program.Execute("press DlgSettings.UpdateJson");
+        Player.Frame();
+        Assert.Equal(BootScene.Name, UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.True(Source("m_gameMusic").isPlaying);
+        Assert.False(Source("m_backgroundMusic").isPlaying);
+
+        Player.Run(2f);
+        Assert.True(Source("m_backgroundMusic").isPlaying);
+        Assert.False(Source("m_gameMusic").isPlaying);
+    }
+
+    [Fact]
+    public void ClicksSoundOnlyWhileSoundsAreOn()
+    {
+        Boot();
+        Do("click Settings");
+        Do("click Sounds");
+        m_log.GetStringBuilder().Clear();
+
+        Do("click DlgSettings/Close");
+        Assert.DoesNotContain("[AudioSource.Play]", Log);
+
+        Do("click Settings");
+        Do("click Sounds");
+        Assert.Contains("[AudioSource.Play] dlgOpen", Log);
+    }
+    #endregion
+
+    #region Vibration (K6, X10)
+    [Fact]
+    public void ClearedRowsVibrateOnlyOnceTheSwitchIsOn()
+    {
+        var go = new GameObject("Vibration");
+        go.AddComponent<VibrationController>();
+        var switcher = go.AddComponent<UISwitcher>();
+        switcher.isVibrationController = true;
+        var toggle = new GameObject("VibrationToggle");
+        toggle.AddComponent<Animator>();
+        switcher.mySwitcher = toggle.AddComponent<UnityEngine.UI.Toggle>();
+        Player.Frame();
+
+        Grid.DeleteRowsEvent(1);
+        Assert.DoesNotContain("[Handheld.Vibrate]", Log);
+
+        switcher.ChangeSwitcherState();
+        Grid.DeleteRowsEvent(2);
+        Assert.Contains("[Handheld.Vibrate]", Log);
+        Assert.Equal(1, PlayerPrefs.GetInt("VibrationToggle"));
+    }
+    #endregion
+
+    #region Share and support mail (X9, X6)
+    [Fact]
+    public void ShareStartsAnAndroidChooserWithTheShareText()
+    {
+        Boot();
+        Do("click Settings");
+
+        Do("click Share");
+
+        string line = Log.Split('\n').Single(l => l.StartsWith("[AndroidJava]"));
+        Assert.Contains("startActivity(android.content.Intent.createChooser(", line);
+        Assert.Contains("ACTION_SEND", line);
+        Assert.Contains(Localization.Get("dlg_settings_shareText"), line);
+    }
+
+    [Fact]
+    public void SupportOpensAMailToSupportWithTheUserId()
+    {
+        Boot();
+        Do("click Settings");
+
+        Do("click AndroidButtons/Help");
+
+        string line = Log.Split('\n').Single(l => l.StartsWith("[Application.OpenURL]"));
+        Assert.Contains("mailto:support@", line);
+        Assert.Contains(User.ID, line);
+    }
+    #endregion
+}
