@@ -31,6 +31,8 @@ namespace Host
         /// <summary>Game time run after every command before the screen is printed.</summary>
         const float SettleSeconds = 0.5f;
         const int DragFrames = 12;
+        /// <summary>Frames the finger rests at the end before it lifts (a dragged figure grows to full size).</summary>
+        const int HoldFrames = 10;
 
         public static int Main(string[] args)
         {
@@ -198,6 +200,10 @@ namespace Host
             for (int i = 1; i <= DragFrames; i++)
             {
                 Input.SetMouse(camera.WorldToScreenPoint(Vector3.Lerp(from, to, (float)i / DragFrames)), true);
+                Player.Frame();
+            }
+            for (int i = 0; i < HoldFrames; i++)
+            {
                 Player.Frame();
             }
             Input.SetMouse(camera.WorldToScreenPoint(to), false);

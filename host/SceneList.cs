@@ -26,6 +26,11 @@ namespace Host
 
             SceneManager.RegisterScene(BootScene.Name, 0, BootScene.Build);
             SceneManager.RegisterScene(MainMenuScene.Name, MainMenuIndex, MainMenuScene.Build);
+            SceneManager.RegisterScene(QuadrisScene.Name, (int)GameName.Quadris, QuadrisScene.Build);
+            SceneManager.RegisterScene(PentasScene.Name, (int)GameName.Pentas, PentasScene.Build);
+            SceneManager.RegisterScene(HexusScene.Name, (int)GameName.Hexus, HexusScene.Build);
+            SceneManager.RegisterScene(PentaminoScene.Name, (int)GameName.Pentamino, PentaminoScene.Build);
+            SceneManager.RegisterScene(QuadrominoScene.Name, (int)GameName.Quadromino, QuadrominoScene.Build);
 
             Resources.RegisterPrefab("prefabs/AudioController", Prefabs.AudioController());
         }

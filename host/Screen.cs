@@ -4,7 +4,11 @@
  * for a Button, <NAME: text> for an InputField, a Slider's value and range. An object placed beside
  * the camera's view (in a tab scrolled away) is off the screen and not shown. Then the
  * board, when the scene has one: one character a cell, from the SpriteRenderers' positions, chosen
- * by the cell's tag (Full #, Drawed +, Empty .).
+ * by the cell's tag (Full #, Drawed +, Empty .), with each column's and row's world coordinate
+ * (the hex board's odd columns, half a cell lower, take the half rows between the even ones);
+ * a block knocked out of the board (its body no longer kinematic) is off it. Then the figures
+ * waiting in their zones: where each one's centre is, and its blocks around the centre at full size.
+ * A dialog shows only while it is open (in Unity its animation shows and hides it).
  */
 using System;
 using System.Collections.Generic;
@@ -33,12 +37,14 @@ namespace Host
                 PrintObject(root, 0, text);
             }
             PrintBoard(text);
+            PrintFigures(text);
             return text.ToString();
         }
 
         static void PrintObject(GameObject go, int depth, StringBuilder text)
         {
-            if (!go.activeSelf)
+            var dialog = go.GetComponent<DlgAbstract>();
+            if (!go.activeSelf || dialog != null && !dialog.IsOpened)
             {
                 return;
             }
@@ -107,7 +113,8 @@ namespace Host
         static void PrintBoard(StringBuilder text)
         {
             var cells = Player.RootObjects.SelectMany(Unity.SelfAndDescendants)
-                .Where(go => go.activeInHierarchy && s_cellChars.ContainsKey(go.tag) && go.GetComponent<SpriteRenderer>() != null)
+                .Where(go => go.activeInHierarchy && s_cellChars.ContainsKey(go.tag) && go.GetComponent<SpriteRenderer>() != null
+                    && (go.GetComponent<Rigidbody2D>() == null || go.GetComponent<Rigidbody2D>().isKinematic))
                 .Select(go => (Pos: (Vector2)go.transform.position, Char: s_cellChars[go.tag]))
                 .ToList();
             if (cells.Count == 0)
@@ -145,15 +152,36 @@ namespace Host
                 }
             }
 
-            text.Append("board:\n");
+            text.Append("board (x across, y up, in world units):\n     ");
+            for (int c = 0; c < columns; c++)
+            {
+                text.Append(Mathf.Abs(Mathf.RoundToInt(minX + c * step)) % 10);
+            }
+            text.Append('\n');
             for (int r = rows - 1; r >= 0; r--)
             {
-                var line = new StringBuilder("  ");
+                var line = new StringBuilder(string.Format(CultureInfo.InvariantCulture, "{0,4:0.##} ", minY + r * rowStep));
                 for (int c = 0; c < columns; c++)
                 {
                     line.Append(board[r, c]);
                 }
                 text.Append(line.ToString().TrimEnd()).Append('\n');
+            }
+        }
+
+        static void PrintFigures(StringBuilder text)
+        {
+            var figures = Player.RootObjects.SelectMany(Unity.SelfAndDescendants)
+                .Where(go => go.activeInHierarchy).Select(go => go.GetComponent<Figure>())
+                .Where(f => f != null && f.enabled && f.transform.localScale.x > 0.05f).ToList();
+            foreach (var figure in figures)
+            {
+                Vector2 centre = figure.CenterOfFigure;
+                Vector2 offset = figure.GetComponent<BoxCollider2D>().offset;
+                var blocks = figure.transform.Cast<Transform>().Select(b => (Vector2)b.localPosition - offset)
+                    .Select(v => string.Format(CultureInfo.InvariantCulture, "({0:0.##},{1:0.##})", v.x, v.y));
+                text.Append(string.Format(CultureInfo.InvariantCulture, "{0} figure {1} at {2:0.##} {3:0.##}: blocks at its centre + {4}\n",
+                    figure.FigType.ToString().ToLowerInvariant(), figure.name, centre.x, centre.y, string.Join(" ", blocks)));
             }
         }
 

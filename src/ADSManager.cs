@@ -8,10 +8,13 @@ public class ADSManager
 
 	public static void RequestInterstitial()
 	{
+		s_interstitial.Request();
     }
 	
 	public static void TryShowInterstitial()
     {
+		if (User.CanShowInterstitial)
+			s_interstitial.TryShow();
     }
 
     public static void RequestRewardVideo()

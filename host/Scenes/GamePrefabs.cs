@@ -18,8 +18,8 @@ namespace Host.Scenes
 
         static readonly Dictionary<string, GameObject> s_made = new Dictionary<string, GameObject>();
 
-        /// <summary>A board cell: the cell class, a sprite, a kinematic body, a collider, and its hint
-        /// overlay as the first child.</summary>
+        /// <summary>A board cell: the cell class, a sprite, a kinematic body, a collider, an Animator (Monix's
+        /// cells play "Born" and "Draw"), and its hint overlay as the first child.</summary>
         public static GameObject Cell(Type cellClass)
         {
             return Once("Cell_" + cellClass.Name, () =>
@@ -30,6 +30,7 @@ namespace Host.Scenes
                 prefab.AddComponent<SpriteRenderer>();
                 prefab.AddComponent<Rigidbody2D>().isKinematic = true;
                 prefab.AddComponent<BoxCollider2D>();
+                prefab.AddComponent<Animator>();
                 var cell = (GridCell)prefab.AddComponent(cellClass);
                 var hint = Build.Object<SpriteRenderer>("Hint", prefab.transform);
                 hint.gameObject.AddComponent<Animator>();
@@ -74,9 +75,17 @@ namespace Host.Scenes
         /// ("Figure_J_180", "FigureQuadromino_J_180"): all four-block ones, and the single block.</summary>
         public static GameObject[] QuadrisFigures(string prefix, out GameObject singleBlock)
         {
-            var figures = Enum.GetValues(typeof(QuadrisShape)).Cast<QuadrisShape>().Select(shape =>
-                Figure<FigureQuadris>(prefix + shape.ToString().Substring("Figure".Length),
-                    QuadrisFigureHolder.GetFigureShapes(shape)[0].m_points, f => f.m_shapeType = shape)).ToList();
+            return ShapeFigures<FigureQuadris, QuadrisShape>(prefix, shape => QuadrisFigureHolder.GetFigureShapes(shape)[0].m_points,
+                (f, shape) => f.m_shapeType = shape, out singleBlock);
+        }
+
+        /// <summary>A prefab a value of the shape enum, whose last value is the single block (given apart),
+        /// named as QuadrisFigures names them; blocks(shape) places the blocks.</summary>
+        public static GameObject[] ShapeFigures<TFigure, TShape>(string prefix, Func<TShape, IList<Vector2>> blocks,
+            Action<TFigure, TShape> setShape, out GameObject singleBlock) where TFigure : Figure
+        {
+            var figures = Enum.GetValues(typeof(TShape)).Cast<TShape>().Select(shape =>
+                Figure<TFigure>(prefix + shape.ToString().Substring("Figure".Length), blocks(shape), f => setShape(f, shape))).ToList();
             singleBlock = figures.Last();
             figures.RemoveAt(figures.Count - 1);
             return figures.ToArray();

@@ -1,8 +1,11 @@
 // Stand-in of the Unity engine: Animator, AudioSource, ParticleSystem, Renderer, SpriteRenderer and
-// Canvas. They keep their state and play or draw nothing; an AudioSource logs what it plays.
+// Canvas. They keep their state and play or draw nothing; an AudioSource logs what it plays; an
+// Animator calls the animation events that a scene gives the clips its triggers start.
 #region __ USINGS __
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Reflection;
 #endregion // USINGS
 
 namespace UnityEngine
@@ -29,9 +32,52 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>An animation event of the clip a trigger starts: its function, called at its time.</summary>
+        private struct ClipEvent
+        {
+            public string Trigger;
+            public string Function;
+            public float Time;
+        }
+
+        /// <summary>Kept by clones, as the controller's clips are.</summary>
+        private ClipEvent[] m_clipEvents = new ClipEvent[0];
+
+        /// <summary>Stand-in's own, for scene builders: the clip this trigger starts calls function (on the
+        /// object's scripts, as an AnimationEvent does) time seconds after it starts.</summary>
+        public void AddClipEvent(string trigger, string function, float time)
+        {
+            Array.Resize(ref m_clipEvents, m_clipEvents.Length + 1);
+            m_clipEvents[m_clipEvents.Length - 1] = new ClipEvent { Trigger = trigger, Function = function, Time = time };
+        }
+
         public void SetTrigger(string name)
         {
             m_triggers.Add(name);
+            MonoBehaviour runner = GetComponent<MonoBehaviour>();
+            foreach (ClipEvent clipEvent in m_clipEvents)
+            {
+                if (clipEvent.Trigger == name && enabled && runner != null && gameObject.activeInHierarchy)
+                {
+                    runner.StartCoroutine(PlayClip(clipEvent));
+                }
+            }
+        }
+
+        /// <summary>The event fires unless the Animator was turned off while its clip played.</summary>
+        private IEnumerator PlayClip(ClipEvent clipEvent)
+        {
+            yield return new WaitForSeconds(clipEvent.Time);
+            if (!enabled)
+            {
+                yield break;
+            }
+            foreach (MonoBehaviour script in GetComponents<MonoBehaviour>())
+            {
+                MethodInfo method = script.GetType().GetMethod(clipEvent.Function,
+                    BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+                method?.Invoke(script, null);
+            }
         }
 
         public void SetBool(string name, bool value)

@@ -119,6 +119,7 @@ namespace UnityEngine
         OnApplicationPause,
         OnApplicationFocus,
         OnCollisionEnter2D,
+        OnTriggerEnter2D,
     }
 
     /// <summary>Finds and calls the engine messages by name; MethodInfos are cached per type.</summary>
@@ -137,7 +138,8 @@ namespace UnityEngine
                     Message m = (Message)i;
                     Type[] args = m == Message.OnApplicationPause || m == Message.OnApplicationFocus
                         ? new[] { typeof(bool) }
-                        : m == Message.OnCollisionEnter2D ? new[] { typeof(Collision2D) } : Type.EmptyTypes;
+                        : m == Message.OnCollisionEnter2D ? new[] { typeof(Collision2D) }
+                        : m == Message.OnTriggerEnter2D ? new[] { typeof(Collider2D) } : Type.EmptyTypes;
                     for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
                     {
                         MethodInfo mi = t.GetMethod(Names[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, args, null);

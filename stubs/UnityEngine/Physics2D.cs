@@ -1,12 +1,16 @@
 // Stand-in of the Unity engine: 2D colliders and Physics2D.Raycast as a point query over the
 // enabled colliders (boxes). The only physics simulated: a non-kinematic Rigidbody2D falls under
 // gravity, comes to rest on the first collider without a Rigidbody2D that it touches, and both
-// sides get OnCollisionEnter2D. Forces and torques are only recorded.
+// sides get OnCollisionEnter2D; it passes through a trigger collider, and both get OnTriggerEnter2D.
+// Forces and torques are only recorded.
 namespace UnityEngine
 {
     public class Collider2D : Behaviour
     {
         public Vector2 offset { get; set; }
+
+        /// <summary>A trigger stops no falling body; it and the body get OnTriggerEnter2D on contact.</summary>
+        public bool isTrigger { get; set; }
 
         /// <summary>The box in world space: a plain Collider2D counts as a 1x1 box.</summary>
         internal virtual Vector2 LocalSize
@@ -159,8 +163,9 @@ namespace UnityEngine
             Collider2D own = GetComponent<Collider2D>();
             m_fallSpeed += Physics2D.Gravity * step;
             transform.position += new Vector3(0f, m_fallSpeed * step, 0f);
+            EnterTriggers(own, colliders);
             var touched = own == null ? new System.Collections.Generic.List<Collider2D>()
-                : colliders.FindAll(c => c.GetComponent<Rigidbody2D>() == null && own.Overlaps(c));
+                : colliders.FindAll(c => c.GetComponent<Rigidbody2D>() == null && !c.isTrigger && own.Overlaps(c));
             if (touched.Count == 0)
             {
                 m_contacts.Clear();
@@ -183,6 +188,35 @@ namespace UnityEngine
             }
             m_contacts.Clear();
             m_contacts.AddRange(touched);
+        }
+
+        private readonly System.Collections.Generic.List<Collider2D> m_triggers = new System.Collections.Generic.List<Collider2D>();
+
+        private void EnterTriggers(Collider2D own, System.Collections.Generic.List<Collider2D> colliders)
+        {
+            var overlapped = own == null ? new System.Collections.Generic.List<Collider2D>()
+                : colliders.FindAll(c => c.isTrigger && own.Overlaps(c));
+            foreach (Collider2D trigger in overlapped)
+            {
+                if (!m_triggers.Contains(trigger))
+                {
+                    Send(trigger.gameObject, Message.OnTriggerEnter2D, own);
+                    Send(gameObject, Message.OnTriggerEnter2D, trigger);
+                }
+            }
+            m_triggers.Clear();
+            m_triggers.AddRange(overlapped);
+        }
+
+        private static void Send(GameObject go, Message message, object arg)
+        {
+            foreach (Component c in go.m_components.ToArray())
+            {
+                if (c is MonoBehaviour mb && mb.m_live)
+                {
+                    Messages.Send(mb, message, arg);
+                }
+            }
         }
 
         private static void Collide(GameObject go)

@@ -22,28 +22,33 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>
-    /// Objects of an earlier test are gone, but the handlers they put on the game's static events
-    /// and the dialog stack would still be called: a new process starts without them.
+    /// Objects of an earlier test are gone, but what they left in the game's static state would
+    /// still act: handlers on static events, the dialog stack, queued profile events and a pending
+    /// upload. A new process starts without them.
     /// </summary>
     static void ForgetListeners()
     {
+        const BindingFlags statics = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         foreach (Type type in typeof(User).Assembly.GetTypes())
         {
-            if (type.IsGenericTypeDefinition)
+            if (type.ContainsGenericParameters)
             {
                 continue;
             }
-            foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+            foreach (FieldInfo field in type.GetFields(statics))
             {
-                if (typeof(Delegate).IsAssignableFrom(field.FieldType) && !field.IsInitOnly && !field.IsLiteral)
+                if (typeof(Delegate).IsAssignableFrom(field.FieldType) && !field.IsInitOnly)
                 {
                     field.SetValue(null, null);
                 }
+                else if (field.GetValue(null) is System.Collections.IList list && !field.IsInitOnly)
+                {
+                    list.Clear();
+                }
             }
         }
-        var stack = (System.Collections.IList)typeof(DlgAbstract).GetField("m_activeScreens", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-        stack.Clear();
         DlgAbstract.IsAnyDlgOpen = false;
+        typeof(ProfileEventsMonitor).GetField("m_uploadedEvents", statics).SetValue(null, null);
     }
 
     public virtual void Dispose()
