@@ -31,6 +31,7 @@ namespace Host
             SceneManager.RegisterScene(HexusScene.Name, (int)GameName.Hexus, HexusScene.Build);
             SceneManager.RegisterScene(PentaminoScene.Name, (int)GameName.Pentamino, PentaminoScene.Build);
             SceneManager.RegisterScene(QuadrominoScene.Name, (int)GameName.Quadromino, QuadrominoScene.Build);
+            SceneManager.RegisterScene(MonixScene.Name, (int)GameName.Monix, MonixScene.Build);
 
             Resources.RegisterPrefab("prefabs/AudioController", Prefabs.AudioController());
         }

@@ -4,7 +4,7 @@
  * for a Button, <NAME: text> for an InputField, a Slider's value and range. An object placed beside
  * the camera's view (in a tab scrolled away) is off the screen and not shown. Then the
  * board, when the scene has one: one character a cell, from the SpriteRenderers' positions, chosen
- * by the cell's tag (Full #, Drawed +, Empty .), with each column's and row's world coordinate
+ * by the cell's tag (Full #, Drawed + or its block's letter, Empty ., o while a tutorial makes it blink), with each column's and row's world coordinate
  * (the hex board's odd columns, half a cell lower, take the half rows between the even ones);
  * a block knocked out of the board (its body no longer kinematic) is off it. Then the figures
  * waiting in their zones: where each one's centre is, and its blocks around the centre at full size.
@@ -115,7 +115,7 @@ namespace Host
             var cells = Player.RootObjects.SelectMany(Unity.SelfAndDescendants)
                 .Where(go => go.activeInHierarchy && s_cellChars.ContainsKey(go.tag) && go.GetComponent<SpriteRenderer>() != null
                     && (go.GetComponent<Rigidbody2D>() == null || go.GetComponent<Rigidbody2D>().isKinematic))
-                .Select(go => (Pos: (Vector2)go.transform.position, Char: s_cellChars[go.tag]))
+                .Select(go => (Pos: (Vector2)go.transform.position, Char: CellChar(go)))
                 .ToList();
             if (cells.Count == 0)
             {
@@ -167,6 +167,23 @@ namespace Host
                 }
                 text.Append(line.ToString().TrimEnd()).Append('\n');
             }
+        }
+
+        /// <summary>The letters of the block sprites a scene names (Monix's colours): a drawn cell of one shows it.</summary>
+        public static readonly Dictionary<Sprite, char> SpriteChars = new Dictionary<Sprite, char>();
+
+        static char CellChar(GameObject go)
+        {
+            // An empty cell that a running game tutorial makes blink (its hint's Animator bool "Blink").
+            var hint = go.GetComponentInChildren<HintEffectSquare>();
+            if (go.CompareTag("Empty") && hint != null && hint.GetComponent<Animator>().GetBool("Blink")
+                && GameController.instance != null && GameController.instance.Tutorial != null)
+            {
+                return 'o';
+            }
+            Sprite sprite = go.GetComponent<SpriteRenderer>().sprite;
+            char shown;
+            return go.CompareTag("Drawed") && sprite != null && SpriteChars.TryGetValue(sprite, out shown) ? shown : s_cellChars[go.tag];
         }
 
         static void PrintFigures(StringBuilder text)

@@ -91,7 +91,8 @@ namespace Host.Scenes
             return figures.ToArray();
         }
 
-        static GameObject Once(string key, Func<GameObject> make)
+        /// <summary>The prefab made under this key, made by make() the first time.</summary>
+        public static GameObject Once(string key, Func<GameObject> make)
         {
             GameObject prefab;
             if (!s_made.TryGetValue(key, out prefab))

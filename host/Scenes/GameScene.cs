@@ -231,7 +231,8 @@ namespace Host.Scenes
             var footer = Scenes.Build.Object<GameFooter>("Footer", canvas);
 
             var bar = Scenes.Build.Object<TaskProgressbar>("TaskBar", footer.transform);
-            var slider = bar.gameObject.AddComponent<Slider>();
+            // The Slider the bar requires came with it.
+            var slider = bar.GetComponent<Slider>() ?? bar.gameObject.AddComponent<Slider>();
             var task = Scenes.Build.Label("Task", bar.transform);
             Scenes.Build.Set(bar, "m_taskText", task);
             Scenes.Build.Set(bar, "m_progressText", Scenes.Build.Label("Progress", task.transform));

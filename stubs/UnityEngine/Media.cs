@@ -54,12 +54,12 @@ namespace UnityEngine
         public void SetTrigger(string name)
         {
             m_triggers.Add(name);
-            MonoBehaviour runner = GetComponent<MonoBehaviour>();
             foreach (ClipEvent clipEvent in m_clipEvents)
             {
-                if (clipEvent.Trigger == name && enabled && runner != null && gameObject.activeInHierarchy)
+                if (clipEvent.Trigger == name && enabled && gameObject.activeInHierarchy)
                 {
-                    runner.StartCoroutine(PlayClip(clipEvent));
+                    // The clip's time runs on a script of the object: its event's receivers live there.
+                    GetComponent<MonoBehaviour>()?.StartCoroutine(PlayClip(clipEvent));
                 }
             }
         }

@@ -115,7 +115,7 @@ public class DrawGamesTests : GameTest
     public void PentaminoNeedsLevelThreeAndItsPriceThenItsTutorialClearsARowAndAColumnAtOnce()
     {
         StartTests.Boot();
-        Assert.Contains("Level 3 required", StartTests.Do("show"));
+        Assert.Contains("Pentamino\n  Five blocks and gold\n  [LvlReq]\n    Level 3 required", StartTests.Do("show"));
         User.Instance.LevelUp();
         User.Instance.LevelUp();
         User.Instance.ChangeGold(500);
@@ -149,7 +149,7 @@ public class DrawGamesTests : GameTest
         StartTests.Do("click DlgBuyGame/Buy");
         Play("Hexus", TutorialScenario.HexusTutorial);
         Assert.Contains(" 0.5  . . . .", Host.Screen.Print());   // the odd columns half a row lower
-        SetFigures("FigureHexus_I_0", "FigureHexus_P_0");   // (0,0) (0,1) (0,2) (1,2|1)
+        SetFigures("FigureHexus_I_0", "FigureHexus_P_0");   // from an even column: (0,0) (0,1) (0,2) (1,2)
         var place = Place(GameController.СurrentFigure, 0, At(4, 1));
         for (int x = 0; x < 9; x++)
         {

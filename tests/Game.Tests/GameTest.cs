@@ -51,6 +51,19 @@ public abstract class GameTest : IDisposable
         typeof(ProfileEventsMonitor).GetField("m_uploadedEvents", statics).SetValue(null, null);
     }
 
+    /// <summary>The tutorials of the menu and the task hint of a game, marked finished under their own
+    /// keys, as a player who went through them has it: they start on a fresh data folder and would
+    /// take the buttons a test presses.</summary>
+    internal static void FinishMenuTutorials()
+    {
+        foreach (TutorialScenario scenario in new[] { TutorialScenario.AddGame, TutorialScenario.KeepPlaying,
+            TutorialScenario.SpeedUpTask, TutorialScenario.GetAchievement, TutorialScenario.BuyTasksPack,
+            TutorialScenario.BuyFeature, TutorialScenario.SeeTask })
+        {
+            TutorialController.FinishTutorial(scenario);
+        }
+    }
+
     public virtual void Dispose()
     {
         Player.Reset();

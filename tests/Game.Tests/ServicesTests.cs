@@ -128,7 +128,7 @@ public class ServicesTests : GameTest
     [Fact]
     public void PauseSchedulesANotificationForACountingBoxAndResumeCancelsIt()
     {
-        using (ServerStandIn.Start())
+        using (ServerTests.GameServer.Start())
         {
             BootConnected();
             Do("click TasksTab");
@@ -146,7 +146,7 @@ public class ServicesTests : GameTest
     [Fact]
     public void NoNotificationWhenNoBoxCountsOrTheSettingIsOff()
     {
-        using (ServerStandIn.Start())
+        using (ServerTests.GameServer.Start())
         {
             BootConnected();
             Do("pause");
@@ -174,68 +174,6 @@ public class ServicesTests : GameTest
         Assert.True(AppTimer.IsConnectedToServer);
     }
 
-    /// <summary>The game server's stand-in on a free loopback port, the game pointed at it while it runs.</summary>
-    internal sealed class ServerStandIn : IDisposable
-    {
-        readonly Process m_process;
-
-        ServerStandIn(Process process)
-        {
-            m_process = process;
-        }
-
-        public static ServerStandIn Start()
-        {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-
-            string root = AppContext.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "stubs", "GameServer", "GameServer.csproj")))
-            {
-                root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
-            }
-            var start = new ProcessStartInfo("dotnet", "run --project stubs/GameServer -- " + port)
-            {
-                WorkingDirectory = root,
-                RedirectStandardOutput = true,
-                RedirectStandardError = true,
-            };
-            var server = new ServerStandIn(Process.Start(start));
-            server.m_process.OutputDataReceived += (o, e) => { };
-            server.m_process.ErrorDataReceived += (o, e) => { };
-            server.m_process.BeginOutputReadLine();
-            server.m_process.BeginErrorReadLine();
-
-            string url = "http://127.0.0.1:" + port + "/";
-            Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
-            using (var http = new System.Net.Http.HttpClient())
-            {
-                for (int i = 0; i < 120; i++)
-                {
-                    try
-                    {
-                        http.GetStringAsync(url + "index.php?time").Wait();
-                        return server;
-                    }
-                    catch (AggregateException)
-                    {
-                        System.Threading.Thread.Sleep(250);
-                    }
-                }
-            }
-            server.Dispose();
-            throw new InvalidOperationException("the server stand-in did not start");
-        }
-
-        public void Dispose()
-        {
-            Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
-            m_process.Kill(true);
-            m_process.WaitForExit();
-        }
-    }
     #endregion
 
     #region Analytics (K4)

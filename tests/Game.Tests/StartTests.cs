@@ -5,9 +5,14 @@ using Xunit;
 
 public class StartTests : GameTest
 {
-    /// <summary>Starts the game as the host does: the boot scene, then the frames until the menu.</summary>
-    internal static string Boot()
+    /// <summary>Starts the game as the host does: the boot scene, then the frames until the menu; with
+    /// the menu's tutorials finished unless asked for.</summary>
+    internal static string Boot(bool tutorials = false)
     {
+        if (!tutorials)
+        {
+            FinishMenuTutorials();
+        }
         SceneList.Register();
         SceneManager.LoadScene(Host.Scenes.BootScene.Name);
         Player.Run(2f);
