@@ -48,9 +48,10 @@ namespace Host.Scenes
                     new Message("Keep playing your tasks to open new games. Tap to go on.", 2)),
                 Scenario<Scenario3_SpeedUpTimer>(canvas.transform,
                     new Message("No tasks left? Speed up a box to get new ones.")),
+                // Its second message (step 3) waits for a scene click that its steps leave no room for:
+                // the award's button, which it points at, ends it.
                 Scenario<Scenario4_GetAchievement>(canvas.transform,
-                    new Message("You have done an achievement! Open the achievements."),
-                    new Message("Take your award.")),
+                    new Message("You have done an achievement! Open the achievements and take your award.")),
                 Scenario<Scenario5_BuyTaskPack>(canvas.transform,
                     new Message("Get more tasks in the shop."),
                     new Message("Task packs give you new tasks. Tap to go on.", 4),

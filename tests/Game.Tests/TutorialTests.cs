@@ -56,9 +56,21 @@ public class TutorialTests : GameTest
         return Do(string.Format(CultureInfo.InvariantCulture, "drag {0} {1} {2} {3}", from.x, from.y, centre.x, centre.y - 1f));
     }
 
+    /// <summary>A tap on the board's cell where it lies on the screen.</summary>
+    static void Tap(int x, int y)
+    {
+        Vector2 at = Grid.instance.m_grid[x, y].transform.position;
+        Do(string.Format(CultureInfo.InvariantCulture, "drag {0} {1} {0} {1}", at.x, at.y));
+    }
+
     static bool IsFull(Vector2 cell)
     {
         return Grid.instance.m_grid[(int)cell.x, (int)cell.y].CompareTag("Full");
+    }
+
+    static Vector2 V(int x, int y)
+    {
+        return new Vector2(x, y);
     }
     #endregion
 
@@ -246,8 +258,7 @@ public class TutorialTests : GameTest
 
         Assert.True(TutorialController.IsTutorialFinished(TutorialScenario.QuadisTutorial));
         Assert.False(IsFull(V(3, 4)));   // the row is cleared
-        Assert.True(GameObject.Find("Inputs").GetComponent<DragFigure_Tutorial>() == null
-            || !GameObject.Find("Inputs").GetComponent<DragFigure_Tutorial>().enabled);
+        Assert.False(GameObject.Find("Inputs").GetComponent<DragFigure_Tutorial>().enabled);
         var place = GameController.СurrentFigure.GetAvaliablePlaceOnGrid().ToArray();
         Drop(place);
         Assert.True(place.All(IsFull));
@@ -295,16 +306,5 @@ public class TutorialTests : GameTest
         }
         Assert.True(TutorialController.IsTutorialFinished(tutorial));
     }
-
-    static void Tap(int x, int y)
-    {
-        Vector2 at = Grid.instance.m_grid[x, y].transform.position;
-        Do(string.Format(CultureInfo.InvariantCulture, "drag {0} {1} {0} {1}", at.x, at.y));
-    }
     #endregion
-
-    static Vector2 V(int x, int y)
-    {
-        return new Vector2(x, y);
-    }
 }
