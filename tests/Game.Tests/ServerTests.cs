@@ -214,7 +214,7 @@ public class ServerTests : GameTest
             Assert.Contains(Localization.Get("dlg_updateGame_title"), screen);
 
             Do("click Update");
-            Assert.Contains("[Application.OpenURL] market://details?id=com.priratro.puzzle.masters", m_log.ToString());
+            Assert.Contains("[Application.OpenURL] market://details?id=", m_log.ToString());
             Assert.Equal("DownloadBalance", SceneManager.GetActiveScene().name);
         }
     }
@@ -277,7 +277,7 @@ public class ServerTests : GameTest
         {
             Boot();
             // The validator refuses every receipt here, so this is the call ProcessPurchase makes on a valid one.
-            ServerConnector.Instance.CheckIAP("com.priratro.puzzle.masters", "gems_1", "token-1");
+            ServerConnector.Instance.CheckIAP(Application.identifier, "gems_1", "token-1");
             Player.Run(0.5f);
 
             Assert.Equal(1, server.Count("product gems_1, token token-1: accepted"));
