@@ -11,12 +11,16 @@ using Xunit;
 public abstract class GameTest : IDisposable
 {
     protected readonly string DataDir;
+    /// <summary>What the game logged (its standard error) during the test.</summary>
+    protected readonly StringWriter m_log = new StringWriter();
+    readonly TextWriter m_stderr = Console.Error;
 
     protected GameTest()
     {
         DataDir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(DataDir);
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
+        Console.SetError(m_log);
         Player.Reset();
         ForgetListeners();
     }
@@ -66,6 +70,7 @@ public abstract class GameTest : IDisposable
 
     public virtual void Dispose()
     {
+        Console.SetError(m_stderr);
         Player.Reset();
         try { Directory.Delete(DataDir, true); } catch (IOException) { }
     }

@@ -10,20 +10,6 @@ using static StartTests;
 
 public class MenuTests : GameTest
 {
-    readonly StringWriter m_log = new StringWriter();
-    readonly TextWriter m_stderr = Console.Error;
-
-    public MenuTests()
-    {
-        Console.SetError(m_log);
-    }
-
-    public override void Dispose()
-    {
-        Console.SetError(m_stderr);
-        base.Dispose();
-    }
-
     static float ShopScroll()
     {
         return TabShop.instance.GetComponent<ScrollRect>().normalizedPosition.y;

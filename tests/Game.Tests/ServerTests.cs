@@ -19,17 +19,8 @@ using static StartTests;
 
 public class ServerTests : GameTest
 {
-    readonly StringWriter m_log = new StringWriter();
-    readonly TextWriter m_stderr = Console.Error;
-
-    public ServerTests()
-    {
-        Console.SetError(m_log);
-    }
-
     public override void Dispose()
     {
-        Console.SetError(m_stderr);
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
         base.Dispose();
     }

@@ -16,17 +16,8 @@ using static StartTests;
 
 public class ServicesTests : GameTest
 {
-    readonly StringWriter m_log = new StringWriter();
-    readonly TextWriter m_stderr = Console.Error;
-
-    public ServicesTests()
-    {
-        Console.SetError(m_log);
-    }
-
     public override void Dispose()
     {
-        Console.SetError(m_stderr);
         UnityPurchasing.TestPaidPurchases = false;
         base.Dispose();
     }
