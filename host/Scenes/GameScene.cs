@@ -218,6 +218,14 @@ namespace Host.Scenes
 
             var exit = Scenes.Build.Button("Exit", header.transform);
             PersistentCall.Add(exit, exit.gameObject.AddComponent<ExitGame_btn>(), "OnBthDown");
+
+            // The vibration switch: cleared rows vibrate once it is on (the controller lives in this scene only).
+            Scenes.Build.Object<VibrationController>("VibrationController");
+            var vibration = Scenes.Build.Object<UISwitcher>("VibrationSwitch", header.transform);
+            vibration.isVibrationController = true;
+            vibration.mySwitcher = Scenes.Build.Object<Toggle>("VibrationToggle", vibration.transform);
+            vibration.mySwitcher.gameObject.AddComponent<Animator>();
+            Scenes.Build.Button("Vibration", vibration.transform, vibration, "ChangeSwitcherState");
         }
 
         static GameObject Locked(Transform zone, MonoBehaviour handler)

@@ -245,6 +245,20 @@ public class ServicesTests : GameTest
 
     #region Vibration (K6, X10)
     [Fact]
+    public void TheGamesVibrationSwitchMakesAClearedRowVibrate()
+    {
+        Boot();
+        Do("click Quadris/Play");
+        Do("drag 3.5 12 0.5 2");   // the tutorial's placements: the third one clears a row
+        Do("drag 3.5 12 3.5 3");
+        Do("click Vibration");
+        Assert.DoesNotContain("[Handheld.Vibrate]", Log);
+
+        Do("drag 3.5 12 6.5 2");
+        Assert.Contains("[Handheld.Vibrate]", Log);
+    }
+
+    [Fact]
     public void ClearedRowsVibrateOnlyOnceTheSwitchIsOn()
     {
         var go = new GameObject("Vibration");
