@@ -2,10 +2,11 @@
  * The start of the game: plays the Unity player's part. It registers the scenes, loads the boot
  * scene, runs frames of 1/60 s, and reads the player's input as commands from standard input, one
  * a line, printing the screen after each:
- *   press Class.Method [args]   call a public method on the active component of that class
- *   click NAME                  a Button's onClick and IPointerClickHandler on the active object
- *                               NAME ("Parent/NAME" picks one among several;
- *                               Parent: a name or a shown caption)
+ *   press Class.Method [arg]    what a button of the scene is wired to call (a hidden one's too),
+ *                               with the argument the scene gives it
+ *   click NAME                  a Button's onClick and IPointerClickHandler on the object NAME that
+ *                               the screen shows and nothing covers ("Parent/NAME" picks one among
+ *                               several; Parent: a name or a shown caption)
  *   drag X1 Y1 X2 Y2            mouse down, moves over several frames, up (world units)
  *   key escape                  the Escape key and the "Cancel" button
  *   type NAME TEXT              set the text of the InputField on NAME
@@ -22,6 +23,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using Host.Scenes;
 using Object = UnityEngine.Object;
 
 namespace Host
@@ -78,7 +80,7 @@ namespace Host
 
             switch (words[0])
             {
-                case "press": Press(words[1], words.Skip(2).ToArray(), rest.Substring(words[1].Length).Trim()); break;
+                case "press": Press(words[1], rest.Substring(words[1].Length).Trim()); break;
                 case "click": Click(rest); break;
                 case "drag": Drag(Number(words[1]), Number(words[2]), Number(words[3]), Number(words[4])); break;
                 case "key": Key(words[1]); break;
@@ -93,78 +95,43 @@ namespace Host
             }
         }
 
-        /// <summary>What a Button wired in the editor does: a public method of an active component.</summary>
-        static void Press(string target, string[] args, string argText)
+        /// <summary>What a Button of the loaded scene is wired in the editor to call (a hidden one's too),
+        /// with the argument the scene gives it, on an active component in no closed dialog.</summary>
+        static void Press(string target, string argument)
         {
-            int dot = target.LastIndexOf('.');
-            System.Type type = dot > 0 ? Unity.FindType(target.Substring(0, dot)) : null;
-            if (type == null)
+            var call = AllObjects().SelectMany(go => go.GetComponents<PersistentCall>()).FirstOrDefault(c => c.Calls(target, argument));
+            if (call == null)
             {
-                Console.WriteLine("! no class " + target);
+                Console.WriteLine("! no button of this scene calls " + target + (argument.Length > 0 ? " " + argument : ""));
                 return;
             }
-            string methodName = target.Substring(dot + 1);
-
-            var component = ActiveObjects().Select(go => Unity.GetComponent(go, type))
-                .FirstOrDefault(c => c != null && (!(c is Behaviour) || ((Behaviour)c).enabled));
-            if (component == null)
+            var component = call.Target as Component;
+            if (component != null && (!component.gameObject.activeInHierarchy || Screen.IsInAClosedDialog(component.gameObject)
+                || component is Behaviour && !((Behaviour)component).enabled))
             {
-                Console.WriteLine("! no active " + type.Name);
+                Console.WriteLine("! " + target + ": its object is not on the screen");
                 return;
             }
-
-            var method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance)
-                .Where(m => m.Name == methodName)
-                .OrderBy(m => m.GetParameters().Length == args.Length ? 0 : 1)
-                .FirstOrDefault();
-            if (method == null)
+            if (IsInputOff())
             {
-                Console.WriteLine("! " + type.Name + " has no public method " + methodName);
                 return;
             }
-
-            var parameters = method.GetParameters();
-            var values = new object[parameters.Length];
-            for (int i = 0; i < parameters.Length; i++)
-            {
-                // A single string parameter takes the whole rest of the line.
-                string arg = parameters.Length == 1 && parameters[0].ParameterType == typeof(string) ? argText
-                    : i < args.Length ? args[i] : null;
-                values[i] = arg == null ? DefaultOf(parameters[i]) : Convert(arg, parameters[i].ParameterType);
-            }
-            method.Invoke(component, values);
+            call.Invoke();
         }
 
-        static object DefaultOf(ParameterInfo parameter)
-        {
-            if (parameter.HasDefaultValue)
-            {
-                return parameter.DefaultValue;
-            }
-            return parameter.ParameterType.IsValueType ? Activator.CreateInstance(parameter.ParameterType) : null;
-        }
-
-        static object Convert(string arg, System.Type type)
-        {
-            if (type.IsEnum)
-            {
-                return Enum.Parse(type, arg, true);
-            }
-            return System.Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
-        }
-
-        /// <summary>A tap on the object: ignored, as on the device, while the EventSystem is off.</summary>
+        /// <summary>A tap on the object: it reaches only what the screen shows and nothing covers, and
+        /// nothing, as on the device, while the EventSystem is off.</summary>
         static void Click(string name)
         {
-            var go = FindActive(name, o => o.GetComponent<Button>() != null || o.GetComponents<Component>().Any(c => c is IPointerClickHandler));
+            var go = FindActive(name, o => (o.GetComponent<Button>() != null || o.GetComponents<Component>().Any(c => c is IPointerClickHandler))
+                && Screen.IsShown(o) && !IsCovered(o));
             if (go == null)
             {
-                Console.WriteLine("! no active object " + name + " to click");
+                Console.WriteLine("! no object " + name + " shown and uncovered to click");
                 return;
             }
-            if (EventSystem.current != null && !EventSystem.current.enabled)
+            if (IsInputOff())
             {
-                Console.WriteLine("! input is off (EventSystem disabled)");
                 return;
             }
 
@@ -224,10 +191,10 @@ namespace Host
 
         static void Type(string name, string text)
         {
-            var go = FindActive(name, o => o.GetComponent<InputField>() != null);
+            var go = FindActive(name, o => o.GetComponent<InputField>() != null && Screen.IsShown(o) && !IsCovered(o));
             if (go == null)
             {
-                Console.WriteLine("! no active input field " + name);
+                Console.WriteLine("! no input field " + name + " shown and uncovered");
                 return;
             }
             go.GetComponent<InputField>().text = text;
@@ -238,9 +205,57 @@ namespace Host
             return float.Parse(word, CultureInfo.InvariantCulture);
         }
 
+        static System.Collections.Generic.IEnumerable<GameObject> AllObjects()
+        {
+            return Player.RootObjects.ToList().SelectMany(Unity.SelfAndDescendants);
+        }
+
         static System.Collections.Generic.IEnumerable<GameObject> ActiveObjects()
         {
-            return Player.RootObjects.ToList().SelectMany(Unity.SelfAndDescendants).Where(go => go.activeInHierarchy);
+            return AllObjects().Where(go => go.activeInHierarchy);
+        }
+
+        /// <summary>True while the scene's EventSystem is off: the game takes no tap then.</summary>
+        static bool IsInputOff()
+        {
+            bool off = EventSystem.current == null && AllObjects().Any(go => go.GetComponent<EventSystem>() != null);
+            if (off)
+            {
+                Console.WriteLine("! input is off (EventSystem disabled)");
+            }
+            return off;
+        }
+
+        /// <summary>True when something lies over the object: the shadow of the top open dialog covers
+        /// all but that dialog, the tutorial's mask shown over the whole screen covers all but its own
+        /// canvas, which lies over everything.</summary>
+        static bool IsCovered(GameObject go)
+        {
+            var mask = ActiveObjects().Select(o => o.GetComponent<TutorialMask>()).FirstOrDefault(m => m != null);
+            if (mask != null && IsUnder(go, mask.transform.parent))
+            {
+                return false;
+            }
+            if (mask != null && mask.Image.color.a > 0f && mask.Image.sprite == Build.Get<Sprite>(mask, "m_blackSquare"))
+            {
+                return true;
+            }
+            var dialogs = (System.Collections.Generic.List<DlgAbstract>)typeof(DlgAbstract)
+                .GetField("m_activeScreens", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            var top = dialogs.LastOrDefault(d => d != null);
+            return top != null && !IsUnder(go, top.transform);
+        }
+
+        static bool IsUnder(GameObject go, Transform ancestor)
+        {
+            for (var t = go.transform; t != null; t = t.parent)
+            {
+                if (t == ancestor)
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         /// <summary>The first active object named so ("A/B": a B somewhere under an A) that fits.</summary>

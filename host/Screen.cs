@@ -97,6 +97,25 @@ namespace Host
             return parts.Count > 0 ? string.Join(" ", parts) : null;
         }
 
+        /// <summary>True for an active object that the screen shows: not beside the view, in no closed dialog.</summary>
+        public static bool IsShown(GameObject go)
+        {
+            return go.activeInHierarchy && !IsBesideTheView(go) && !IsInAClosedDialog(go);
+        }
+
+        public static bool IsInAClosedDialog(GameObject go)
+        {
+            for (var t = go.transform; t != null; t = t.parent)
+            {
+                var dialog = t.GetComponent<DlgAbstract>();
+                if (dialog != null && !dialog.IsOpened)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
         /// <summary>True for an object whose centre lies a whole view's width or more to the side.</summary>
         static bool IsBesideTheView(GameObject go)
         {

@@ -33,7 +33,26 @@ namespace Host.Scenes
             GetComponent<Button>().onClick.AddListener(Invoke);
         }
 
-        void Invoke()
+        public Object Target
+        {
+            get { return m_target; }
+        }
+
+        /// <summary>True when it calls "Class.Method" (the target's class or a base of it), with this
+        /// argument when one is named.</summary>
+        public bool Calls(string classAndMethod, string argument)
+        {
+            for (var type = m_target.GetType(); type != null; type = type.BaseType)
+            {
+                if (type.Name + "." + m_method == classAndMethod)
+                {
+                    return argument.Length == 0 || argument == (m_argument ?? "");
+                }
+            }
+            return false;
+        }
+
+        public void Invoke()
         {
             var method = m_target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
                 .First(m => m.Name == m_method && m.GetParameters().Length == (string.IsNullOrEmpty(m_argument) ? 0 : 1));

@@ -34,7 +34,8 @@
  *                                -aes-256-cbc -salt -base64" does (MD5 key derivation) with the password
  *                                in DldBadProfile.cs.
  *   iap&userid=U&package=P&product=I&token=T
- *                             -> logs the purchase to check; every one is accepted: answers "1".
+ *                             -> logs the purchase to check; as a purchase-check stand-in it refuses every one:
+ *                                answers "0".
  */
 using System;
 using System.Collections.Generic;
@@ -180,8 +181,8 @@ namespace GameServer
 
                 case "iap":
                     Console.WriteLine("  purchase to check: user " + Param(query, "userid") + ", package " + Param(query, "package")
-                        + ", product " + Param(query, "product") + ", token " + Param(query, "token") + ": accepted");
-                    return "1";
+                        + ", product " + Param(query, "product") + ", token " + Param(query, "token") + ": refused");
+                    return "0";
 
                 default:
                     status = 404;

@@ -1,6 +1,6 @@
 // Stand-in of Unity IAP (UnityEngine.Purchasing): the store. It initializes with the configured
 // products, each at the placeholder price Unity's own fake store shows, and answers every purchase
-// unpaid (OnPurchaseFailed). Only a test may switch it to answer paid.
+// unpaid (OnPurchaseFailed).
 using System;
 using System.Collections.Generic;
 
@@ -32,12 +32,6 @@ namespace UnityEngine.Purchasing
 
     public static class UnityPurchasing
     {
-        /// <summary>
-        /// Set by tests only: the store then answers every purchase paid, calling ProcessPurchase
-        /// with a product whose receipt is set. The game never sets it.
-        /// </summary>
-        public static bool TestPaidPurchases;
-
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
             if (builder.m_products.Count == 0)
@@ -74,18 +68,8 @@ namespace UnityEngine.Purchasing
 
             public void InitiatePurchase(Product product)
             {
-                if (!TestPaidPurchases)
-                {
-                    Debug.Log("Store: purchase of " + product.definition.storeSpecificId + " not paid");
-                    m_listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
-                    return;
-                }
-
-                product.transactionID = Guid.NewGuid().ToString();
-                product.receipt = "{\"Store\":\"" + GooglePlay.Name + "\",\"TransactionID\":\"" + product.transactionID
-                    + "\",\"Payload\":\"" + product.definition.storeSpecificId + "\"}";
-                Debug.Log("Store: purchase of " + product.definition.storeSpecificId + " paid (test)");
-                m_listener.ProcessPurchase(new PurchaseEventArgs(product));
+                Debug.Log("Store: purchase of " + product.definition.storeSpecificId + " not paid");
+                m_listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
             }
 
             /// <summary>

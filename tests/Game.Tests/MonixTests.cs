@@ -18,7 +18,8 @@ public class MonixTests : GameTest
         StartTests.Boot();
         Data.SetBool(true, TutorialScenario.MonixTutorial.ToString());
         StartTests.Do("press MainMenuHeader.AddLevel");
-        StartTests.Do("press DlgLvlUp.CloseDlg");
+        StartTests.Do("drag 0 0 0 0");
+        ShopTasksTests.Reveal();
         StartTests.Do("click Monix/Buy");
         StartTests.Do("click DlgBuyGame/Buy");
         foreach (int id in features)

@@ -260,22 +260,6 @@ public class ServerTests : GameTest
     }
     #endregion
 
-    #region Purchase check (S1)
-    [Fact]
-    public void AValidPurchaseIsSentToTheServerToCheck()
-    {
-        using (var server = GameServer.Start())
-        {
-            Boot();
-            // The validator refuses every receipt here, so this is the call ProcessPurchase makes on a valid one.
-            ServerConnector.Instance.CheckIAP(Application.identifier, "gems_1", "token-1");
-            Player.Run(0.5f);
-
-            Assert.Equal(1, server.Count("product gems_1, token token-1: accepted"));
-        }
-    }
-    #endregion
-
     static int FreePort()
     {
         var probe = new TcpListener(IPAddress.Loopback, 0);

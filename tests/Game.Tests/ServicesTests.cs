@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using Assets.SimpleAndroidNotifications;
 using Host;
 using Host.Scenes;
@@ -16,12 +17,6 @@ using static StartTests;
 
 public class ServicesTests : GameTest
 {
-    public override void Dispose()
-    {
-        UnityPurchasing.TestPaidPurchases = false;
-        base.Dispose();
-    }
-
     string Log { get { return m_log.ToString(); } }
 
     static AudioSource Source(string field)
@@ -58,11 +53,13 @@ public class ServicesTests : GameTest
     public void APaidPurchaseIsRefusedByTheValidatorAndGrantsNothing()
     {
         Boot();
-        Do("click ShopTab");
-        UnityPurchasing.TestPaidPurchases = true;
-
-        Do("click GemPack1");
-        Do("click SuperGold");
+        // What the store would hand back for a paid purchase: the product with a receipt.
+        foreach (Product product in new[] { IAPManager.Products.First(p => p.definition.type == ProductType.Consumable), IAPManager.Products.First(p => p.definition.id == "box_super_gold") })
+        {
+            typeof(Product).GetProperty("receipt").SetValue(product, "{\"Store\":\"GooglePlay\",\"Payload\":\"" + product.definition.storeSpecificId + "\"}");
+            var args = (PurchaseEventArgs)Activator.CreateInstance(typeof(PurchaseEventArgs), BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { product }, null);
+            SingletonGameObject<IAPManager>.Instance.ProcessPurchase(args);
+        }
 
         Assert.Contains("Invalid receipt, not unlocking content", Log);
         Assert.Equal(30, User.Gems);

@@ -13,7 +13,7 @@ public class ShopTasksTests : GameTest
     static TaskPack Pack(string key) => Balance.Instance.TaskPackDictionary[key];
 
     /// <summary>Lets the box land and taps through its cards until the reveal gives the menu back.</summary>
-    static string Reveal()
+    internal static string Reveal()
     {
         for (int i = 0; i < 20 && TasksBox_OpenScene.instance.IsOpen; i++)
         {
