@@ -35,14 +35,6 @@ namespace Assets.SimpleAndroidNotifications
     {
         private static readonly List<NotificationParams> s_scheduled = new List<NotificationParams>();
 
-        /// <summary>
-        /// The notifications scheduled and not cancelled (read by tests).
-        /// </summary>
-        public static IReadOnlyList<NotificationParams> Scheduled
-        {
-            get { return s_scheduled; }
-        }
-
         public static int SendCustom(NotificationParams notificationParams)
         {
             s_scheduled.Add(notificationParams);

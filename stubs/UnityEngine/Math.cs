@@ -262,11 +262,6 @@ namespace UnityEngine
     {
         private static System.Random s_random = new System.Random();
 
-        public static void InitState(int seed)
-        {
-            s_random = new System.Random(seed);
-        }
-
         /// <summary>A float between min and max, both included.</summary>
         public static float Range(float min, float max)
         {

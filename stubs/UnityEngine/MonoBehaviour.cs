@@ -155,11 +155,6 @@ namespace UnityEngine
             return methods[(int)message];
         }
 
-        internal static bool Has(MonoBehaviour mb, Message message)
-        {
-            return Find(mb.GetType(), message) != null;
-        }
-
         internal static void Send(MonoBehaviour mb, Message message, params object[] args)
         {
             MethodInfo mi = Find(mb.GetType(), message);

@@ -139,18 +139,12 @@ namespace UnityEngine
     {
         public bool isKinematic { get; set; }
 
-        /// <summary>The forces and torques applied so far (nothing moves them).</summary>
-        public Vector2 appliedForce { get; private set; }
-        public float appliedTorque { get; private set; }
-
         public void AddForce(Vector2 force, ForceMode2D mode)
         {
-            appliedForce += force;
         }
 
         public void AddTorque(float torque, ForceMode2D mode)
         {
-            appliedTorque += torque;
         }
 
         private float m_fallSpeed;

@@ -1,5 +1,5 @@
 // Stand-in of the Unity engine: PlayerPrefs, kept in Application.persistentDataPath + "/PlayerPrefs.json"
-// as {"ints":{..},"floats":{..},"strings":{..}}, written on every change.
+// as {"ints":{..},"strings":{..}}, written on every change.
 #region __ USINGS __
 using System.Collections.Generic;
 using System.IO;
@@ -19,22 +19,12 @@ namespace UnityEngine
             return Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
         }
 
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            return Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-        }
-
         public static string GetString(string key, string defaultValue = "")
         {
             return Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
         }
 
         public static void SetInt(string key, int value)
-        {
-            Set(key, value);
-        }
-
-        public static void SetFloat(string key, float value)
         {
             Set(key, value);
         }
@@ -47,14 +37,6 @@ namespace UnityEngine
         public static bool HasKey(string key)
         {
             return Values.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            if (Values.Remove(key))
-            {
-                Write();
-            }
         }
 
         public static void DeleteAll()
@@ -116,13 +98,6 @@ namespace UnityEngine
                             values[p.Name] = p.Value.GetInt32();
                         }
                     }
-                    if (root.TryGetProperty("floats", out JsonElement floats))
-                    {
-                        foreach (JsonProperty p in floats.EnumerateObject())
-                        {
-                            values[p.Name] = p.Value.GetSingle();
-                        }
-                    }
                     if (root.TryGetProperty("strings", out JsonElement strings))
                     {
                         foreach (JsonProperty p in strings.EnumerateObject())
@@ -142,7 +117,6 @@ namespace UnityEngine
         private static void Write()
         {
             var ints = new SortedDictionary<string, int>();
-            var floats = new SortedDictionary<string, float>();
             var strings = new SortedDictionary<string, string>();
             foreach (var pair in Values)
             {
@@ -150,16 +124,12 @@ namespace UnityEngine
                 {
                     ints[pair.Key] = i;
                 }
-                else if (pair.Value is float f)
-                {
-                    floats[pair.Key] = f;
-                }
                 else
                 {
                     strings[pair.Key] = (string)pair.Value;
                 }
             }
-            var all = new Dictionary<string, object> { { "ints", ints }, { "floats", floats }, { "strings", strings } };
+            var all = new Dictionary<string, object> { { "ints", ints }, { "strings", strings } };
             File.WriteAllText(s_path, JsonSerializer.Serialize(all, new JsonSerializerOptions { WriteIndented = true }));
         }
         #endregion

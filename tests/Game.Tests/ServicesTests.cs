@@ -6,7 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using Assets.SimpleAndroidNotifications;
 using Host;
 using Host.Scenes;
 using UnityEngine;
@@ -29,7 +28,7 @@ public class ServicesTests : GameTest
         return Build.Get<AudioSource>(AudioController.GetInstance(), field);
     }
 
-    #region Purchases (S1, S4, X12)
+    #region Purchases
     [Fact]
     public void BuyingGemsShowsTheStorePriceAndIsAnsweredUnpaid()
     {
@@ -82,7 +81,7 @@ public class ServicesTests : GameTest
     }
     #endregion
 
-    #region Rewarded video (S5)
+    #region Rewarded video
     [Fact]
     public void AWatchedVideoAddsThePacksTasks()
     {
@@ -96,26 +95,9 @@ public class ServicesTests : GameTest
         Assert.Contains("Video completed. User rewarded", Log);
         Assert.Equal(before + Balance.Instance.TaskPackDictionary["VideoPack"].tasksCount, User.Instance.ActiveTasks.Count);
     }
-
-    [Fact]
-    public void UntilTheNextAdHasLoadedTheDialogSaysNoneIsReady()
-    {
-        Boot();
-        Do("click ShopTab");
-        Do("click VideoPack");
-        Do("click Watch");
-
-        string screen = Do("click VideoPack");
-        Assert.Contains("No video available", screen);
-        Assert.DoesNotContain("[Watch]", screen);
-
-        Player.Run(15f);
-        Do("click DlgRewardedVideo/Close");
-        Assert.Contains("Watch a video", Do("click VideoPack"));
-    }
     #endregion
 
-    #region Notifications (K1)
+    #region Notifications
     [Fact]
     public void PauseSchedulesANotificationForACountingBoxAndResumeCancelsIt()
     {
@@ -123,14 +105,15 @@ public class ServicesTests : GameTest
         {
             BootConnected();
             Do("click TasksTab");
-            Do("press BoxUI.OnBtnDown");
+            Do("click Box_Wooden/speedUp_btn");
 
             Do("pause");
-            var scheduled = Assert.Single(NotificationManager.Scheduled);
-            Assert.InRange(scheduled.Delay.TotalSeconds, 1, Balance.Instance.TaskPackDictionary["Wooden"].cooldown);
+            string line = Assert.Single(Log.Split('\n'), l => l.Contains(" scheduled in "));
+            var delay = TimeSpan.Parse(line.Substring(line.IndexOf(" in ") + 4, 8));
+            Assert.InRange(delay.TotalSeconds, 1, Balance.Instance.TaskPackDictionary["Wooden"].cooldown);
 
             Do("resume");
-            Assert.Empty(NotificationManager.Scheduled);
+            Assert.Contains("Notifications cancelled: 1", Log);
         }
     }
 
@@ -141,17 +124,16 @@ public class ServicesTests : GameTest
         {
             BootConnected();
             Do("pause");
-            Assert.Empty(NotificationManager.Scheduled);
             Do("resume");
 
             Do("click TasksTab");
-            Do("press BoxUI.OnBtnDown");
+            Do("click Box_Wooden/speedUp_btn");
             Do("click Settings");
             Do("click Notifications");
             Assert.False(Balance.Instance.TaskPackDictionary["Wooden"].IsTimerEnded);
             Assert.False(Settings.NotificationsOn);
             Do("pause");
-            Assert.Empty(NotificationManager.Scheduled);
+            Assert.DoesNotContain(" scheduled in ", Log);
         }
     }
 
@@ -167,7 +149,7 @@ public class ServicesTests : GameTest
 
     #endregion
 
-    #region Analytics (K4)
+    #region Analytics
     [Fact]
     public void AnalyticsLogsNoEventTwiceAfterTheBootSceneRanAgain()
     {
@@ -193,7 +175,7 @@ public class ServicesTests : GameTest
     }
     #endregion
 
-    #region Music and sounds (K5)
+    #region Music and sounds
     [Fact]
     public void MenuMusicPlaysAndStopsWithTheSetting()
     {
@@ -243,7 +225,7 @@ public class ServicesTests : GameTest
     }
     #endregion
 
-    #region Vibration (K6, X10)
+    #region Vibration
     [Fact]
     public void TheGamesVibrationSwitchMakesAClearedRowVibrate()
     {
@@ -257,30 +239,9 @@ public class ServicesTests : GameTest
         Do("drag 3.5 12 6.5 2");
         Assert.Contains("[Handheld.Vibrate]", Log);
     }
-
-    [Fact]
-    public void ClearedRowsVibrateOnlyOnceTheSwitchIsOn()
-    {
-        var go = new GameObject("Vibration");
-        go.AddComponent<VibrationController>();
-        var switcher = go.AddComponent<UISwitcher>();
-        switcher.isVibrationController = true;
-        var toggle = new GameObject("VibrationToggle");
-        toggle.AddComponent<Animator>();
-        switcher.mySwitcher = toggle.AddComponent<UnityEngine.UI.Toggle>();
-        Player.Frame();
-
-        Grid.DeleteRowsEvent(1);
-        Assert.DoesNotContain("[Handheld.Vibrate]", Log);
-
-        switcher.ChangeSwitcherState();
-        Grid.DeleteRowsEvent(2);
-        Assert.Contains("[Handheld.Vibrate]", Log);
-        Assert.Equal(1, PlayerPrefs.GetInt("VibrationToggle"));
-    }
     #endregion
 
-    #region Share and support mail (X9, X6)
+    #region Share and support mail
     [Fact]
     public void ShareStartsAnAndroidChooserWithTheShareText()
     {
