@@ -4,7 +4,6 @@
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -34,7 +33,7 @@ public class GameSceneTests : GameTest
     /// <summary>A Quadris "clear rows" task of the user's: clear one row, with a timer when seconds > 0.</summary>
     static Task ClearOneRowTask(int seconds = 0)
     {
-        var task = Balance.Instance.GetTasksListFor((int)GameName.Quadris).First(t => t.taskType == 0).Clone().GenerateValues();
+        var task = Balance.Instance.GetTasksListFor("GameTask").First(t => t.gameID == (int)GameName.Quadris).Clone().GenerateValues();
         SetProperty(task, "TaskValue", 1);
         SetProperty(task, "timer", seconds);
         SetProperty(task, "IsTimer", seconds > 0);
@@ -383,17 +382,20 @@ public class GameSceneTests : GameTest
     [Fact]
     public void TheInterstitialShowsOnLeavingOnlyFromTheLevelThatAllowsIt()
     {
-        var interstitial = (InterstitialADS)typeof(ADSManager).GetField("s_interstitial", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
         StartTests.Boot();
         PlayQuadris();
-        Assert.True(interstitial.IsLoaded());   // requested at the start
-        ADSManager.TryShowInterstitial();
-        Assert.True(interstitial.IsLoaded());   // level 1: not shown
+        Drop(FillAllButPlace());
+        StartTests.Do("wait 1");
+        StartTests.Do("click DlgGameOver/ExitToMenu");
+        Assert.DoesNotContain("interstitial shown", m_log.ToString());   // level 1
 
         User.Instance.LevelUp();
         User.Instance.LevelUp();
-        ADSManager.TryShowInterstitial();
-        Assert.False(interstitial.IsLoaded());
+        PlayQuadris();
+        Drop(FillAllButPlace());
+        StartTests.Do("wait 1");
+        StartTests.Do("click DlgGameOver/ExitToMenu");
+        Assert.Contains("Google Mobile Ads: interstitial shown", m_log.ToString());
     }
 
     [Fact]
