@@ -14,8 +14,17 @@ public enum TutorialScenario
     BuyTasksPack,
     BuyFeature,
     OpenBox,
-    AddGame, KeepPlaying, SpeedUpTask, GetAchievement, SeeTask,
-    QuadisTutorial, PentasTutorial, HexusTutorial, MonixTutorial, PentaminoTutorial, QuadrominoTutorial
+    AddGame,
+    KeepPlaying,
+    SpeedUpTask,
+    GetAchievement,
+    SeeTask,
+    QuadisTutorial,
+    PentasTutorial,
+    HexusTutorial,
+    MonixTutorial,
+    PentaminoTutorial,
+    QuadrominoTutorial
 }
 
 public abstract class TutorialScenarioAbstract : MonoBehaviour

@@ -1,5 +1,5 @@
 /*
- * What every game scene holds (JOBS.md L2), built from a Mode that names the game's own parts: the
+ * What every game scene holds, built from a Mode that names the game's own parts: the
  * start object (GameInitializer), the camera fitted to the board (CameraController), the
  * controller, the board with its cell prefab, the figure spawner with its prefabs and its three
  * zones above the board, the "Inputs" object (the game's input, and its tutorial variant switched

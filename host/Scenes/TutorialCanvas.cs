@@ -1,6 +1,6 @@
 /*
  * The tutorial canvas of the main menu, kept across scenes by its TutorialController: the mask and
- * the scenarios in their order of priority (JOBS.md U1-U7), each with its messages. A message that
+ * the scenarios in their order of priority, each with its messages. A message that
  * a tap moves on carries a SetTutorialStepOnClick with the step it sets (the host's `click
  * Message`); the others go when the button the scenario points at is pressed. A message hides
  * itself at the end of its "Close" clip, as its animation event does.

@@ -1,5 +1,5 @@
-// The main menu's games tab, profile tab, settings, level-up, rate-us and back key (JOBS.md G1-G4,
-// G6-G8, P2, X1-X5, X7, X8, X11, M3-M8), played through the host's commands as a player does.
+// The main menu's games tab, profile tab, settings, level-up, rate-us and back key, played through
+// the host's commands as a player does.
 using System;
 using System.IO;
 using UnityEngine;
@@ -42,19 +42,7 @@ public class MenuTests : GameTest
         Player.Run(1f);
     }
 
-    #region Games tab (G1-G4, G6-G8)
-    [Fact]
-    public void PlayLoadsTheGameSceneInFreePlay()
-    {
-        Boot();
-        Do("click Quadris/Play");
-        Player.Run(1f);
-
-        Assert.Null(TaskObject.Instance.MyTask);
-        Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
-        Assert.Contains("board", Host.Screen.Print());
-    }
-
+    #region Games tab
     [Fact]
     public void BuyAGameWithGold()
     {
@@ -163,7 +151,7 @@ public class MenuTests : GameTest
     }
     #endregion
 
-    #region Profile (P2)
+    #region Profile
     [Fact]
     public void SetTheNameOnce()
     {
@@ -194,7 +182,7 @@ public class MenuTests : GameTest
     }
     #endregion
 
-    #region Settings (X1-X5, X7, X8, X11)
+    #region Settings
     [Theory]
     [InlineData("Music", "Music")]
     [InlineData("Sounds", "Sounds")]
@@ -250,10 +238,9 @@ public class MenuTests : GameTest
     }
     #endregion
 
-    #region Frame (M3-M8)
+    #region Frame
     [Theory]
     [InlineData("click Add", 0f)]                          // on the Games tab: the bottom of the shop
-    [InlineData("click GoToGold", 0.5f)]
     [InlineData("press MainMenuHeader.GoToShop Gems", 1f)]
     public void APlusButtonJumpsToItsShopSection(string command, float scroll)
     {

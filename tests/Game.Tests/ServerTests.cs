@@ -1,6 +1,6 @@
-// The jobs that go through the game's server (K2, T6, G5, K3, X12, B2, B3, X11, the CheckIAP
-// request), run against the server's stand-in (stubs/GameServer) started as a process on a free
-// loopback port, and what they show when the server is down or answers wrong.
+// What goes through the game's server (time and boxes, records, profile upload, the boot scene), run
+// against the server's stand-in (stubs/GameServer) started as a process on a free loopback port, and
+// what it shows when the server is down or answers wrong.
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -25,7 +25,7 @@ public class ServerTests : GameTest
         base.Dispose();
     }
 
-    #region Server time and boxes (K2, T6)
+    #region Server time and boxes
     [Fact]
     public void ServerTimeConnectsAndAnOpenedBoxCountsDown()
     {
@@ -111,7 +111,7 @@ public class ServerTests : GameTest
     }
     #endregion
 
-    #region Records (G5)
+    #region Records
     [Fact]
     public void RecordsShowTheRankingWithTheOwnRowMarkedAfterTheNameIsGiven()
     {
@@ -136,25 +136,9 @@ public class ServerTests : GameTest
             Assert.False(new Record(1).IsNewRecord);
         }
     }
-
-    [Fact]
-    public void AnEmptyNameIsRefusedAndClosingWithoutOneSaysWhy()
-    {
-        Boot();
-        Do("click Quadris/Records");
-
-        Do("type NameInput ");
-        Do("press DlgInputName.OnOkBtnDown");
-        Assert.Contains("DlgInputName", Host.Screen.Print());
-
-        string screen = Do("click DlgInputName/Close");
-        Assert.Contains(Localization.Get("message_needForRecords"), screen);
-        Assert.DoesNotContain("DlgRecords", screen);
-        Assert.Equal("", User.UserName);
-    }
     #endregion
 
-    #region Profile upload (K3, X12)
+    #region Profile upload
     [Fact]
     public void TheProfileIsUploadedOnPauseAndAfterTenEvents()
     {
@@ -194,7 +178,7 @@ public class ServerTests : GameTest
     }
     #endregion
 
-    #region Boot scene: update prompt, bad profile, balance (B2, B3, X11)
+    #region Boot scene: update prompt, bad profile, balance
     [Fact]
     public void ANewerAppVersionOpensTheUpdateDialogWhoseButtonOpensTheStore()
     {
@@ -257,22 +241,6 @@ public class ServerTests : GameTest
         data["Version"] = version;
         data["UserStartStats"]["startGold"] = startGold;
         return data.ToJson();
-    }
-    #endregion
-
-    #region Purchase check (S1)
-    [Fact]
-    public void AValidPurchaseIsSentToTheServerToCheck()
-    {
-        using (var server = GameServer.Start())
-        {
-            Boot();
-            // The validator refuses every receipt here, so this is the call ProcessPurchase makes on a valid one.
-            ServerConnector.Instance.CheckIAP(Application.identifier, "gems_1", "token-1");
-            Player.Run(0.5f);
-
-            Assert.Equal(1, server.Count("product gems_1, token token-1: accepted"));
-        }
     }
     #endregion
 

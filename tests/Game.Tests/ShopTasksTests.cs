@@ -1,4 +1,4 @@
-// The shop, the tasks tab, the task box reveal and the assistant (JOBS.md S2, S3, S6, M9, T1-T7, A1),
+// The shop, the tasks tab, the task box reveal and the assistant,
 // played through the host's commands as a player does.
 using System.Linq;
 using UnityEngine;
@@ -34,7 +34,7 @@ public class ShopTasksTests : GameTest
         Assert.True(AppTimer.IsConnectedToServer);
     }
 
-    #region Shop (S2, S3, S6)
+    #region Shop
     [Fact]
     public void BuyGoldWithGems()
     {
@@ -84,7 +84,7 @@ public class ShopTasksTests : GameTest
     }
     #endregion
 
-    #region The box reveal (M9)
+    #region The box reveal
     [Fact]
     public void TheBoxLandsAndShowsOneCardATapThenGivesTheMenuBack()
     {
@@ -108,7 +108,7 @@ public class ShopTasksTests : GameTest
     }
     #endregion
 
-    #region Tasks tab (T1, T2, T5, T6, T7)
+    #region Tasks tab
     [Fact]
     public void PlayingATaskLoadsItsGameInTaskMode()
     {
@@ -216,7 +216,7 @@ public class ShopTasksTests : GameTest
     }
     #endregion
 
-    #region Timer boxes (T3, T4) and the speed-up price
+    #region Timer boxes and the speed-up price
     [Fact]
     public void OpenAReadyBoxThenSpeedItUpWithGems()
     {
@@ -253,7 +253,7 @@ public class ShopTasksTests : GameTest
     }
     #endregion
 
-    #region Assistant (A1)
+    #region Assistant
     [Fact]
     public void TheAssistantOpensABoxThatIsReady()
     {

@@ -1,4 +1,4 @@
-// The tutorials (JOBS.md U1-U7, C16), played through the host's commands: the menu's scenarios, each
+// The tutorials, played through the host's commands: the menu's scenarios, each
 // started when its condition holds, moved on by a tap on its message or by the button it points at,
 // and saved once finished; the task hint in a game; each game's guided placements.
 using System.Globalization;
@@ -74,7 +74,7 @@ public class TutorialTests : GameTest
     }
     #endregion
 
-    #region Menu (U1-U6)
+    #region Menu
     [Fact]
     public void TheFirstRunIntroShowsTheGamesThenTheTasks()
     {
@@ -215,7 +215,7 @@ public class TutorialTests : GameTest
     }
     #endregion
 
-    #region In a game (U7, C16)
+    #region In a game
     [Fact]
     public void ATaskGameShowsTheTaskOnceThenGoesOn()
     {
