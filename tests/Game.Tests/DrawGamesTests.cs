@@ -123,6 +123,7 @@ public class DrawGamesTests : GameTest
         Player.Run(1f);
         StartTests.Do("click Pentamino/Buy");
         StartTests.Do("click DlgBuyGame/Buy");
+        ShopTasksTests.Reveal();
         StartTests.Do("click Pentamino/Play");
         Assert.Equal("Pentamino", SceneManager.GetActiveScene().name);
 
@@ -147,6 +148,7 @@ public class DrawGamesTests : GameTest
         StartTests.Boot();
         StartTests.Do("click Hexus/Buy");
         StartTests.Do("click DlgBuyGame/Buy");
+        ShopTasksTests.Reveal();
         Play("Hexus", TutorialScenario.HexusTutorial);
         Assert.Contains(" 0.5  . . . .", Host.Screen.Print());   // the odd columns half a row lower
         SetFigures("FigureHexus_I_0", "FigureHexus_P_0");   // from an even column: (0,0) (0,1) (0,2) (1,2)
@@ -171,6 +173,7 @@ public class DrawGamesTests : GameTest
         StartTests.Boot();
         StartTests.Do("click Hexus/Buy");
         StartTests.Do("click DlgBuyGame/Buy");
+        ShopTasksTests.Reveal();
         Play("Hexus", TutorialScenario.HexusTutorial);
         SetFigures("FigureHexus_P_60", "FigureHexus_P_60");
         var figure = GameController.СurrentFigure;

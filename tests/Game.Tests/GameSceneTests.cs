@@ -391,7 +391,9 @@ public class GameSceneTests : GameTest
 
         User.Instance.LevelUp();
         User.Instance.LevelUp();
+        StartTests.Do("wait 1");   // the menu takes taps once it has set up
         PlayQuadris();
+        StartTests.Do("click Close");   // the level's tip
         Drop(FillAllButPlace());
         StartTests.Do("wait 1");
         StartTests.Do("click DlgGameOver/ExitToMenu");

@@ -32,16 +32,6 @@ public class MenuTests : GameTest
         return Host.Screen.Print();
     }
 
-    static void TapUntilTheRevealEnds()
-    {
-        for (int i = 0; i < 20 && TasksBox_OpenScene.instance.IsOpen; i++)
-        {
-            Player.Run(1f);
-            Do("drag 0 0 0 0");
-        }
-        Player.Run(1f);
-    }
-
     #region Games tab
     [Fact]
     public void BuyAGameWithGold()
@@ -228,6 +218,7 @@ public class MenuTests : GameTest
         Boot();
         Do("click Hexus/Buy");
         Do("click DlgBuyGame/Buy");
+        ShopTasksTests.Reveal();
         Do("click Settings");
         Do("press DlgSettings.DeleteSaveData");   // the debug group's button
         Player.Run(2f);
@@ -295,7 +286,7 @@ public class MenuTests : GameTest
         User.Instance.LevelUp();
         ReturnToMenuWith(120);
         Do("drag 0 0 0 0");
-        TapUntilTheRevealEnds();
+        ShopTasksTests.Reveal();
 
         Assert.Contains("Later", Dialog(Do("show"), "DlgRateUs"));
         Assert.Equal(1, Data.GetInt("RateUsCounter"));

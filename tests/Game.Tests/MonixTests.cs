@@ -22,6 +22,7 @@ public class MonixTests : GameTest
         ShopTasksTests.Reveal();
         StartTests.Do("click Monix/Buy");
         StartTests.Do("click DlgBuyGame/Buy");
+        ShopTasksTests.Reveal();
         foreach (int id in features)
         {
             Balance.Instance.GetFeature((int)GameName.Monix, id).BuyFeature();

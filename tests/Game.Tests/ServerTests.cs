@@ -50,6 +50,7 @@ public class ServerTests : GameTest
         User.UserName = "Bob";
         Do("click TasksTab");
         Do("click Box_Wooden/speedUp_btn");
+        ShopTasksTests.Reveal();
 
         Assert.Contains("offline", Do("wait 3"));
         Assert.Contains(Localization.Get("phrase_checkInternet"), Do("click Box_Wooden/speedUp_btn"));
@@ -58,11 +59,11 @@ public class ServerTests : GameTest
         Do("click GamesTab");
         Assert.Contains(Localization.Get("dlg_records_error"), Do("click Quadris/Records"));
 
-        // The server back: the timer asks again (5 s, then 10 s later) and the box counts.
+        // The server back: the timer asks again (after 5 s, 10 s, 20 s...) and the box counts.
         using (GameServer.Start())
         {
             Do("click DlgRecords/Close");
-            Player.Run(10f);
+            Player.Run(20f);
             Assert.True(AppTimer.IsConnectedToServer);
             Assert.DoesNotContain("offline", Do("click TasksTab"));
         }

@@ -125,6 +125,7 @@ public class ServicesTests : GameTest
 
             Do("click TasksTab");
             Do("click Box_Wooden/speedUp_btn");
+            ShopTasksTests.Reveal();
             Do("click Settings");
             Do("click Notifications");
             Assert.False(Balance.Instance.TaskPackDictionary["Wooden"].IsTimerEnded);
