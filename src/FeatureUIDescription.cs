@@ -76,5 +76,6 @@ public class FeatureUIDescription : MonoBehaviour
 
 	private void BuyFeatureBtn(Feature feature)
 	{
+		TabShop.instance.BuyFeature(feature, false);
 	}
 }

@@ -37,5 +37,10 @@ public class GameShopUI : MonoBehaviour {
 
     public void OnOpenAddGameDlgBtnDown()
     {
+        if (IsAvaliableGame)
+        {
+            int price = SingletonGameObject<Balance>.Instance.GetGamePricesFor(User.ActiveGames.Count + 1).price;
+            EventManager.OpenDlgAddGameBtnClick.SafeInvoke(Game, price, false);
+        }
     }
 }

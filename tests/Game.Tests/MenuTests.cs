@@ -105,7 +105,7 @@ public class MenuTests : GameTest
     public void HelpExplainsTheGame()
     {
         Boot();
-        Assert.Contains("How to play Pentas", Dialog(Do("click Pentas/Help"), "DlgHelp"));
+        Assert.Contains("How to play Pentas\n  Draw a figure", Dialog(Do("click Pentas/Help"), "DlgHelp"));
     }
 
     [Fact]
@@ -119,6 +119,25 @@ public class MenuTests : GameTest
         Assert.Equal(400, User.Gold);
         Assert.Equal(1, Balance.Instance.GetFeature(1, 1).CurrentLevel);
         Assert.Contains("[FeatureID_1]\n    1 / 1", screen);
+    }
+
+    [Fact]
+    public void TheFeaturePanelBuysTheNextLevelOfTheFeatureJustBought()
+    {
+        Boot();
+        User.Instance.LevelUp();   // the undo needs level 2
+        Do("click Quadris/Features");
+        Do("click FeatureID_1");
+        Do("click buyButton");
+        Do("click FeatureID_5");
+        Do("click buyButton");     // 500 - 100 - 150 left
+        Assert.Contains("Not enough gold", Dialog(Do("click buyFeatureBtn"), "DlgGoToShop"));
+
+        Do("click DlgGoToShop/Close");
+        User.Instance.ChangeGold(50);
+        Do("click buyFeatureBtn");
+        Assert.Equal(2, Balance.Instance.GetFeature(1, 5).CurrentLevel);
+        Assert.Equal(0, User.Gold);
     }
 
     [Fact]
@@ -160,6 +179,15 @@ public class MenuTests : GameTest
         Assert.Contains("Hexus", dialog);
         Assert.DoesNotContain("Quadris", dialog);   // owned
         Assert.DoesNotContain("Monix", dialog);     // a placeholder until level 2
+    }
+
+    [Fact]
+    public void AddInThePreviewOffersAnOpenGameAtTheNextGamesPrice()
+    {
+        Boot();
+        Do("click MoreGames");
+        Assert.DoesNotContain("DlgBuyGame", Do("click Monix/Add"));   // locked
+        Assert.Contains("Hexus\n  Place figures on a field of hexagons and fill lines to clear them.\n  300", Do("click Hexus/Add"));
     }
     #endregion
 
