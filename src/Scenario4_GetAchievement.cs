@@ -108,13 +108,13 @@ public class Scenario4_GetAchievement : TutorialScenarioAbstract {
     {
         if(dlg is DlgAchievements)
         {
-            EventManager.DlgHasBeenOpenedEvent -= OnAchievementScreenOpened;
             m_achievementDlgBtns = dlg.GetComponentsInChildren<Button>();
             bool buttonFinded = true;
             foreach (var btn in m_achievementDlgBtns)
             {
                 if (btn.name == "GetAward_b" && buttonFinded)
                 {
+                    EventManager.DlgHasBeenOpenedEvent -= OnAchievementScreenOpened;
                     m_activeButton = btn;
                     buttonFinded = false;
                     btn.enabled = true;

@@ -132,6 +132,7 @@ public class TutorialTests : GameTest
             string screen = Menu(2);
             Assert.Contains("Speed up a box", screen);
             Assert.Equal(1, Enabled().Count(b => b == "speedUp_btn"));
+            Assert.DoesNotContain("GoToTasksSection_btn", Enabled());
 
             screen = Do("click Box_Wooden/speedUp_btn");
             Assert.Contains("Open the Wooden box now?", screen);
@@ -160,6 +161,21 @@ public class TutorialTests : GameTest
         Assert.True(TutorialController.IsTutorialFinished(TutorialScenario.GetAchievement));
         Do("click DlgAchievements/Close");
         Assert.Contains("Quadris\n  [Play]", Do("show"));
+    }
+
+    [Fact]
+    public void AnAchievementsDialogWithoutAnAwardLeavesTheTutorialWaitingForTheAward()
+    {
+        Leave(TutorialScenario.GetAchievement);
+        Boot(tutorials: true);
+        Balance.Instance.AchievementsDictionary["Quadris"][0].SetProgress(1000);   // as played
+        Menu();
+
+        Do("click Pentas/Achievements_btn");
+        Do("click DlgAchievements/Close");
+        Do("click Quadris/Achievements_btn");
+        Do("click GetAward_b");
+        Assert.True(TutorialController.IsTutorialFinished(TutorialScenario.GetAchievement));
     }
 
     [Fact]
