@@ -299,7 +299,7 @@ public class MenuTests : GameTest
         Boot();
         string screen = Do("press MainMenuHeader.AddLevel");
         Assert.Equal(2, User.Instance.CurrentLevel.levelValue);
-        Assert.Contains("DlgLvlUp\n  2\n  Monix", screen);
+        Assert.Contains("DlgLvlUp\n  slider 1.5/5\n  2\n  Monix", screen);
     }
 
     [Fact]
