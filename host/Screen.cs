@@ -4,7 +4,8 @@
  * for a Button, <NAME: text> for an InputField, a Slider's value and range. An object placed beside
  * the camera's view (in a tab scrolled away) is off the screen and not shown. Then the
  * board, when the scene has one: one character a cell, from the SpriteRenderers' positions, chosen
- * by the cell's tag (Full #, Drawed + or its block's letter, Empty ., o while a tutorial makes it blink), with each column's and row's world coordinate
+ * by the cell's tag (Full #, Drawed + or its block's letter, Empty ., o while a tutorial makes it blink,
+ * ? while the placement hint shows on it), with each column's and row's world coordinate
  * (the hex board's odd columns, half a cell lower, take the half rows between the even ones);
  * a block knocked out of the board (its body no longer kinematic) is off it. Then the figures
  * waiting in their zones: where each one's centre is, and its blocks around the centre at full size.
@@ -180,6 +181,11 @@ namespace Host
                 && GameController.instance != null && GameController.instance.Tutorial != null)
             {
                 return 'o';
+            }
+            // An empty cell that the placement hint shows on (its hint's last trigger "HintOn", not yet "HintOff").
+            if (go.CompareTag("Empty") && hint != null && hint.GetComponent<Animator>().LastTrigger == "HintOn")
+            {
+                return '?';
             }
             Sprite sprite = go.GetComponent<SpriteRenderer>().sprite;
             char shown;

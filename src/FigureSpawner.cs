@@ -151,7 +151,11 @@ public abstract class FigureSpawner : MonoBehaviour
 
     protected virtual GameObject GetFigureByName(string name)
     {
-        // Returns the first prefab whose name matches, or null when none does.
+        // Returns the single block or the first prefab whose name matches, or null when none does.
+        if (m_singleBlock != null && m_singleBlock.name == name)
+        {
+            return m_singleBlock;
+        }
         foreach(var figure in m_Figures)
         {
             if(figure.name == name)

@@ -1,8 +1,9 @@
 /*
  * Shows the current task's name and progress on a slider, or hides itself when there is no task.
  * Init sets the slider's maximum and value from the task and subscribes to task progress events,
- * which then change only the slider value; OnDisable unsubscribes. The info button raises
- * BtnTaskInfoDownEvent with the task unless a dialog is open or the grid is moving.
+ * which then change the slider value, whose On Value Changed refreshes the label; OnDisable
+ * unsubscribes. The info button raises BtnTaskInfoDownEvent with the task unless a dialog is open
+ * or the grid is moving.
  */
 using System;
 using UnityEngine;
@@ -59,8 +60,6 @@ public class TaskProgressbar : MonoBehaviour
         
         m_taskText.SetText(curTask.GetNameTranslate());
         m_slider.maxValue = curTask.TaskValue;
-        // The label is filled here, but OnTaskMakeProgress changes only the slider, so the label
-        // shows new progress only when RefreshProgressText runs again.
         m_slider.value = curTask.GetProgress();
         RefreshProgressText();
         EventManager.MakeProgressTaskEvent += OnTaskMakeProgress;

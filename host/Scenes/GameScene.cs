@@ -7,7 +7,8 @@
  * cleared blocks fall out, and the UI: the header (score and record, hold zone, next-figure zone,
  * exit button), the footer (task bar with its info button, skip and undo), the timer, the pop-ups,
  * the achievement banner, the one-time tip and the dialogs (exit, task info, task complete, task
- * failed, game over).
+ * failed, game over). Also the undo feature's copy of the board (RollBack) and, in the games drawn
+ * cell by cell, the placement hint (Hint).
  * World layout: cell (x, y) of the board lies at world (x, y), as the game's code has it; the
  * zones are two units above the board's top row: hold on the left, current in the middle, next on
  * the right.
@@ -45,10 +46,15 @@ namespace Host.Scenes
             public Action<Grid> SetGrid;
             /// <summary>Sets the spawner's own fields (Monix's multi-colour block), or null.</summary>
             public Action<FigureSpawner> SetSpawner;
+            /// <summary>The undo feature's RollBack subclass, which keeps the board's copy.</summary>
+            public Type RollBack;
         }
 
         /// <summary>The tip shows once, at the start of this game (by the count of games played before).</summary>
         const int TipGameNumber = 1;
+
+        /// <summary>The seconds of idling before the placement hint shows.</summary>
+        const float HintDelay = 3f;
 
         public static void Build(Mode mode)
         {
@@ -82,6 +88,12 @@ namespace Host.Scenes
             var spawner = Spawner(mode);
             var tutorial = Tutorial(mode);
             var inputs = Inputs(mode, tutorial);
+            Scenes.Build.Object("RollBack").AddComponent(mode.RollBack);
+            // The placement hint, in the games drawn cell by cell: it reads their DrawFigure.
+            if (typeof(DrawFigure).IsAssignableFrom(mode.Input))
+            {
+                Scenes.Build.Set(Scenes.Build.Object<Hint>("Hint"), "m_hintDelay", HintDelay);
+            }
 
             // Cleared blocks fall out of the board on to this trigger, which destroys them.
             var deathArea = Scenes.Build.Object<DeathBlocksArea>("DeathBlocksArea");
@@ -245,6 +257,8 @@ namespace Host.Scenes
             Scenes.Build.Set(bar, "m_taskText", task);
             Scenes.Build.Set(bar, "m_progressText", Scenes.Build.Label("Progress", task.transform));
             Scenes.Build.Set(bar, "m_slider", slider);
+            // The slider's On Value Changed, as set in the editor.
+            slider.onValueChanged.AddListener(value => bar.RefreshProgressText());
             Scenes.Build.Set(footer, "m_progressBar", bar);
             Scenes.Build.Set(footer, "m_helpBtn", Scenes.Build.Button("TaskInfo", footer.transform, bar, "OnTaskInfoBtnDown").gameObject);
 

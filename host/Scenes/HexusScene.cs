@@ -44,6 +44,7 @@ namespace Host.Scenes
                 },
                 Scenario = TutorialScenario.HexusTutorial,
                 TutorialEndStep = 4,
+                RollBack = typeof(RollBackDrawFigure),
             });
         }
 

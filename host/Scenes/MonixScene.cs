@@ -51,8 +51,8 @@ namespace Host.Scenes
                 SetSpawner = spawner => Scenes.Build.Set(spawner, "m_blockMulti", multi),
                 Scenario = TutorialScenario.MonixTutorial,
                 TutorialEndStep = 10,
+                RollBack = typeof(RollBackMonix),
             });
-            Scenes.Build.Object<RollBackMonix>("RollBack");
         }
 
         /// <summary>A block of one colour: its sprite on itself, a collider (a tap on it swaps it with the

@@ -34,6 +34,7 @@ namespace Host.Scenes
                 SetInput = GameScene.SetDrawInput,
                 Scenario = TutorialScenario.PentaminoTutorial,
                 TutorialEndStep = 5,
+                RollBack = typeof(RollBackDrawFigure),
             });
         }
     }

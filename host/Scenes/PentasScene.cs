@@ -33,6 +33,7 @@ namespace Host.Scenes
                 SetInput = GameScene.SetDrawInput,
                 Scenario = TutorialScenario.PentasTutorial,
                 TutorialEndStep = 4,
+                RollBack = typeof(RollBackDrawFigure),
             });
         }
 

@@ -32,6 +32,7 @@ namespace Host.Scenes
                 SetInput = GameScene.SetDragInput,
                 Scenario = TutorialScenario.QuadisTutorial,
                 TutorialEndStep = 4,
+                RollBack = typeof(RollBackMonix),
             });
         }
     }

@@ -33,6 +33,7 @@ namespace Host.Scenes
                 SetInput = GameScene.SetDragInput,
                 Scenario = TutorialScenario.QuadrominoTutorial,
                 TutorialEndStep = 5,
+                RollBack = typeof(RollBackMonix),
             });
         }
     }

@@ -14,6 +14,7 @@ namespace UnityEngine
     {
         [NonSerialized] private readonly Dictionary<string, bool> m_bools = new Dictionary<string, bool>();
         [NonSerialized] private readonly HashSet<string> m_triggers = new HashSet<string>();
+        [NonSerialized] private string m_lastTrigger;
 
         /// <summary>True between StartPlayback and StopPlayback.</summary>
         internal bool IsInPlayback { get; private set; }
@@ -51,9 +52,16 @@ namespace UnityEngine
             m_clipEvents[m_clipEvents.Length - 1] = new ClipEvent { Trigger = trigger, Function = function, Time = time };
         }
 
+        /// <summary>Stand-in's own, for the screen: the last trigger set, which names the state it led to.</summary>
+        public string LastTrigger
+        {
+            get { return m_lastTrigger; }
+        }
+
         public void SetTrigger(string name)
         {
             m_triggers.Add(name);
+            m_lastTrigger = name;
             foreach (ClipEvent clipEvent in m_clipEvents)
             {
                 if (clipEvent.Trigger == name && enabled && gameObject.activeInHierarchy)

@@ -62,6 +62,10 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
+        public class SliderEvent : UnityEvent<float>
+        {
+        }
+
         private float m_minValue;
         private float m_maxValue = 1f;
         private float m_value;
@@ -78,12 +82,23 @@ namespace UnityEngine.UI
             set { m_maxValue = value; this.value = m_value; }
         }
 
-        /// <summary>Kept between minValue and maxValue, as in Unity.</summary>
+        /// <summary>Kept between minValue and maxValue, as in Unity; a change is sent to onValueChanged.</summary>
         public float value
         {
             get { return m_value; }
-            set { m_value = value < m_minValue ? m_minValue : (value > m_maxValue ? m_maxValue : value); }
+            set
+            {
+                float clamped = value < m_minValue ? m_minValue : (value > m_maxValue ? m_maxValue : value);
+                if (clamped == m_value)
+                {
+                    return;
+                }
+                m_value = clamped;
+                onValueChanged.Invoke(m_value);
+            }
         }
+
+        public SliderEvent onValueChanged { get; set; } = new SliderEvent();
     }
 
     public class InputField : Selectable

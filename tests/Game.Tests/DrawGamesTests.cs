@@ -59,6 +59,12 @@ public class DrawGamesTests : GameTest
         Player.Run(0.5f);
     }
 
+    /// <summary>The cells the board shows marked by the placement hint.</summary>
+    static int Hinted(string screen)
+    {
+        return screen.Substring(screen.IndexOf("board (")).Count(c => c == '?');
+    }
+
     /// <summary>Plays the game from the menu, its tutorial done.</summary>
     static void Play(string game, TutorialScenario tutorial)
     {
@@ -109,6 +115,47 @@ public class DrawGamesTests : GameTest
         Assert.True(Is(At(2, 4), "Drawed"));
         Draw(At(2, 1));
         Assert.True(Is(At(2, 1), "Full"));
+    }
+
+    [Fact]
+    public void AfterIdlingTheHintMarksWhereTheFigureFitsUntilATapAndNotOnceSwitchedOff()
+    {
+        StartTests.Boot();
+        Play("Pentas", TutorialScenario.PentasTutorial);
+
+        Assert.Equal(5, Hinted(StartTests.Do("wait 7")));
+        Assert.Equal(0, Hinted(Draw(At(7, 9))));
+
+        Settings.ShowHint = false;   // as the settings' toggle does
+        StartTests.Do("key escape");
+        StartTests.Do("click Restart");
+        Assert.Equal(0, Hinted(StartTests.Do("wait 7")));
+        Assert.False(GameController.instance.IsPause);
+    }
+
+    [Fact]
+    public void UndoGivesTheDrawnCellsBackEmptyAndTheFigureBack()
+    {
+        StartTests.Boot();
+        Balance.Instance.GetFeature((int)GameName.Pentas, 1).BuyFeature();
+        Balance.Instance.GetFeature((int)GameName.Pentas, 5).BuyFeature();   // undo
+        Play("Pentas", TutorialScenario.PentasTutorial);
+        string figure = GameController.СurrentFigure.name;
+        var place = Place(GameController.СurrentFigure, 0, At(3, 4));
+        Draw(place);
+        Assert.True(place.All(c => Is(c, "Full")));
+
+        StartTests.Do("click Undo");
+
+        Assert.True(place.All(c => Is(c, "Empty")));
+        Assert.Equal(figure, GameController.СurrentFigure.name);
+    }
+
+    [Fact]
+    public void NoFeatureTreeSellsTheGoldFigureWhichNothingSpawns()
+    {
+        StartTests.Boot();
+        Assert.All(new[] { "Pentas", "Pentamino" }, game => Assert.DoesNotContain("GoldFigure", Balance.Instance.GetFeaturesDictionaryFor(game).Keys));
     }
 
     [Fact]

@@ -264,6 +264,41 @@ public class GameSceneTests : GameTest
     }
 
     [Fact]
+    public void UndoAfterARowClearPutsTheBoardAndTheFiguresBackTheSingleBlockToo()
+    {
+        StartTests.Boot();
+        PlayQuadris(1, 5);   // next figure, undo
+        FigureSpawner.instance.SetFigureLine("Figure_SingleBlock", GameController.СurrentFigure.name, "");
+        Player.Run(0.5f);
+        string current = GameController.СurrentFigure.name;
+        var place = Place();
+        FillAround(place);
+        Drop(place);
+        StartTests.Do("wait 1");
+
+        StartTests.Do("click Undo");
+
+        Assert.Equal(current, GameController.СurrentFigure.name);
+        Assert.Equal("Figure_SingleBlock", GameController.NextFigure.name);
+        Assert.Equal(Grid.instance.m_columns - place.Count(c => c.y == place.Min(p => p.y)),
+            Grid.instance.m_grid.Cast<GridCell>().Count(c => c.CompareTag("Full")));
+    }
+
+    [Fact]
+    public void TheTaskBarsTextFollowsItsSlider()
+    {
+        StartTests.Boot();
+        Data.SetBool(true, TutorialScenario.QuadisTutorial.ToString());
+        var task = ClearOneRowTask();
+        SetProperty(task, "TaskValue", 2);
+        PlayTask(task);
+        var place = Place();
+        FillAround(place);
+
+        Assert.Contains("slider 1/2\n  Clear 2 rows\n    1 / 2\n", Drop(place));
+    }
+
+    [Fact]
     public void TheTaskInfoDialogPausesTheGameAndItsTimer()
     {
         StartTests.Boot();
