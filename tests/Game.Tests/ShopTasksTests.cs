@@ -71,7 +71,6 @@ public class ShopTasksTests : GameTest
         Assert.Contains("Not enough gems", Do("click DlgBuyGold/Buy"));
         Assert.Equal(500, User.Gold);
 
-        Do("click GamesTab");
         string screen = Do("click goToShopBtn");
         Assert.DoesNotContain("DlgGoToShop", screen);
         Assert.Contains("[GoldPack1]", screen);

@@ -64,4 +64,37 @@ public class StartTests : GameTest
         Assert.Equal(623, User.Gold);
         Assert.NotEqual("623", Data.GetString(User.GoldKey)); // kept B64X-encoded
     }
+
+    [Fact]
+    public void PressCallsOnlyWhatASceneButtonIsWiredToCall()
+    {
+        Boot();
+        Do("press User.ChangeGems 1000");
+        Do("press TabsController.OpenShopTab Gold");   // the footer's button gives "Gems"
+        Assert.Equal(30, User.Gems);
+        Assert.DoesNotContain("$0.01", Host.Screen.Print());
+
+        Assert.Contains("DlgLvlUp", Do("press MainMenuHeader.AddLevel"));   // the hidden debug button
+    }
+
+    [Fact]
+    public void AClickReachesOnlyWhatTheScreenShowsAndNothingCovers()
+    {
+        Boot(tutorials: true);
+        Do("click Quadris/Play");   // under the tutorial's full-screen mask
+        Do("click Message");
+        Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+        Assert.Contains("Wooden", Do("click Message"));
+
+        Assert.DoesNotContain("DlgPreviewGames", Do("click MoreGames"));   // on the Games tab, scrolled away
+        Do("click DlgExitApp/Exit");   // a closed dialog
+        Do("click Settings");
+        Assert.Contains("Wooden", Do("click ProfileTab"));   // under the dialog's shadow
+        Assert.DoesNotContain("[Application.Quit]", m_log.ToString());
+
+        Do("click Close");
+        Do("press MainMenuHeader.AddLevel");
+        Do("drag 0 0 0 0");   // the level's reward: a task box, with input off
+        Assert.Contains("Wooden", Do("click ProfileTab"));
+    }
 }
