@@ -262,7 +262,8 @@ namespace Host
         static GameObject FindActive(string path, Func<GameObject, bool> fits)
         {
             string[] names = path.Split('/');
-            return ActiveObjects().Where(fits).FirstOrDefault(go => PathEndsWith(go, names));
+            // The name first: what fits (shown, uncovered) looks over the whole scene.
+            return ActiveObjects().Where(go => PathEndsWith(go, names)).FirstOrDefault(fits);
         }
 
         static bool PathEndsWith(GameObject go, string[] names)
