@@ -104,7 +104,7 @@ public class MenuTests : GameTest
     {
         Boot();
         User.Instance.LevelUp();   // the undo needs level 2
-        Do("click Quadris/Features");
+        Assert.DoesNotContain("[buyFeatureBtn]", Do("click Quadris/Features"));   // no Buy until a buy
         Do("click FeatureID_1");
         Do("click buyButton");
         Do("click FeatureID_5");
