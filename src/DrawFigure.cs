@@ -31,7 +31,7 @@ public class DrawFigure : MonoBehaviour {
 					if (m_drawedCells.Count == GameController.СurrentFigure.transform.childCount) {
 						Grid.instance.PlayerMove(m_drawedCells);
 						m_drawedCells.Clear();
-						m_isFigureWasDrown = false;
+						m_isFigureWasDrown = true;
 					}
 				} else {
 					ResetAllDrawedSquares();

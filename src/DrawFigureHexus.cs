@@ -21,7 +21,7 @@ public class DrawFigureHexus : DrawFigure {
                     if (m_drawedCells.Count == GameController.СurrentFigure.transform.childCount) {
                         Grid.instance.PlayerMove(m_drawedCells);
                         m_drawedCells.Clear();
-                        m_isFigureWasDrown = false;
+                        m_isFigureWasDrown = true;
                     }
                 } else {
 					ResetAllDrawedSquares();

@@ -102,8 +102,10 @@ public abstract class GameController : MonoBehaviour
 
     private void OnDisable()
     {
-        // Unsubscribes the achievements; InitAchievements(true) in Init is the matching subscribe.
-        InitAchievements(false);
+        // Unsubscribes the achievements; InitAchievements(true) in Init is the matching subscribe,
+        // so a controller disabled before Init has none.
+        if (m_game != null)
+            InitAchievements(false);
 
         GameTimer.TimerEndedEvent -= OnTimerEnded;
     }

@@ -16,12 +16,18 @@ public class GameControllerHexus : GameController
 	{
 		if (HoldZoneAvailable)
 		{
+			if (СurrentFigure == null || SecondFigure == null || СurrentFigure == SecondFigure)
+				return false;
+
 			if (СurrentFigure.GetAvaliablePlaceOnGrid().Count < СurrentFigure.transform.childCount &&
 				SecondFigure.GetAvaliablePlaceOnGrid().Count < SecondFigure.transform.childCount)
 				return true;
 		}
 		else
 		{
+			if (СurrentFigure == null)
+				return false;
+
 			if (СurrentFigure.GetAvaliablePlaceOnGrid().Count < СurrentFigure.transform.childCount)
 				return true;
 		}

@@ -23,7 +23,7 @@ public class GridMonix : Grid {
     public override void PlayerMove(List<GridCell> cells) {
         m_allMatchedCells.Clear();
         m_allMatchedCells.AddRange(GetMatchedCellsOnRow((int)cells[0].transform.position.y));
-        m_allMatchedCells.AddRange(GetMatchedCellsOnColumn((int)cells[0].transform.position.x));
+        m_allMatchedCells.AddRange(GetMatchedCellsOnColumn((int)cells[0].transform.position.x).FindAll(cell => !m_allMatchedCells.Contains(cell)));
 
         
         if (m_allMatchedCells.Count > 0) {

@@ -92,7 +92,7 @@ public class GridQuadromino : Grid {
 
 	private void InstantiateRowWithEffect(int y)
 	{
-		for (int x = 0; x < m_rows; x++)
+		for (int x = 0; x < m_columns; x++)
 		{
 			if (m_grid[x, y] == null)
 				InstantiateCell(x, y);

@@ -49,9 +49,10 @@ public class HandTutorial : MonoBehaviour
 
     public void MoveThroughPoints(List<Vector2> points)
     {
-        // Only one loop runs at a time; a new path replaces the old one.
+        // Only one loop runs at a time; a new path replaces the old one, and the old loop's moves
+        // and fades stop with it.
         if (m_moveRoutine != null)
-            StopCoroutine(m_moveRoutine);
+            StopAllCoroutines();
 		m_moveRoutine = StartCoroutine(Movement(points));
     }
 

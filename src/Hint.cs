@@ -109,6 +109,7 @@ public class Hint : MonoBehaviour {
     {
 		m_isPause = pause;
 		if (m_isPause) {
+			GameHeader.instance.SetHoldZoneHint(false);
 			HideHint();
 		} else {
 			// Resuming pushes the timer ahead, so the wait after unpausing is twice the delay; for

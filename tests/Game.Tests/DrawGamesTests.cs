@@ -117,6 +117,25 @@ public class DrawGamesTests : GameTest
         Assert.True(Is(At(2, 1), "Full"));
     }
 
+    /// <summary>Once a stroke has drawn the whole figure, it draws nothing more until the finger lifts.</summary>
+    [Theory]
+    [InlineData(GameName.Pentas, "FigurePentas_I", "drag 0 0 6 0")]
+    [InlineData(GameName.Hexus, "FigureHexus_I_0", "drag 0 0 0 5")]
+    public void AStrokeGoingOnPastTheDrawnFigureDrawsNoMore(GameName game, string figure, string stroke)
+    {
+        StartTests.Boot();
+        Data.SetBool(true, game + "Tutorial");
+        SceneLoader.LoadScene((int)game);   // as bought
+        Player.Run(1f);
+        SetFigures(figure, figure);
+        int blocks = GameController.СurrentFigure.transform.childCount;
+
+        StartTests.Do(stroke);
+
+        Assert.Equal(blocks, Grid.instance.m_grid.Cast<GridCell>().Count(c => c.CompareTag("Full")));
+        Assert.Equal(0, Grid.instance.m_grid.Cast<GridCell>().Count(c => c.CompareTag("Drawed")));
+    }
+
     [Fact]
     public void AfterIdlingTheHintMarksWhereTheFigureFitsUntilATapAndNotOnceSwitchedOff()
     {

@@ -298,6 +298,31 @@ public class TutorialTests : GameTest
         Assert.True(IsFull(V(5, 2)));
     }
 
+    [Fact]
+    public void TheHandGivenANewPathLeavesTheOldPathsMoveAtOnce()
+    {
+        Boot();
+        SceneLoader.LoadScene((int)GameName.Pentas);   // its tutorial moves the hand through the first figure
+        Player.Run(1f);
+        var hand = HandTutorial.instance.transform;
+        int moving = 0;
+        for (int i = 0; i < 300 && moving < 2; i++)   // until the hand moves along its path
+        {
+            Vector2 last = hand.position;
+            Player.Frame();
+            moving = (Vector2)hand.position != last ? moving + 1 : 0;
+        }
+        Assert.Equal(2, moving);
+
+        var path = new System.Collections.Generic.List<Vector2> { V(7, 7), V(6, 7) };
+        HandTutorial.instance.MoveThroughPoints(path);
+        for (int i = 0; i < 20; i++)
+        {
+            Player.Frame();
+            Assert.Equal(path[0], (Vector2)hand.position);   // fading in at the new path's start
+        }
+    }
+
     /// <summary>The games played by taps on cells: each guided figure drawn on its blinking cells (cells
     /// given as x, y pairs, in order); a cell off them is not drawn.</summary>
     [Theory]
