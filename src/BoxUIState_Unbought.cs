@@ -48,6 +48,10 @@ public class BoxUIState_Unbought : IBoxUIState
 			{
 				this.ToGetState();
 			}
+			else
+			{
+				this.ToTimerState();
+			}
 		}
 	}
 

@@ -34,7 +34,11 @@ public class DlgPreviewGames : DlgAbstract
 
         for (int i = 0; i < m_gameButtons.Length; i++)
         {
-            m_gameButtons[i].InitContent(m_gameList[i].Value);
+            // A button with no game left in the list is hidden.
+            if (i < m_gameList.Count)
+                m_gameButtons[i].InitContent(m_gameList[i].Value);
+            else
+                m_gameButtons[i].gameObject.SetActive(false);
         }
 
         m_titleText.SetText(Localization.Get("dlg_gamesPreview_title"));

@@ -94,9 +94,9 @@ public class SliderPoolController : MonoBehaviour
     {
         ItemsCount = itemsCount;
 
-        // Content height counts heights and gaps for count-1 rows plus padding. Example: 10 items,
-        // height 100, spacing 10, top and bottom 20 give 900 + 90 + 40 = 1030.
-        int countOfHeights = ItemsCount > 0 ? ItemsCount - 1 : 0;
+        // Content height counts the heights of all rows, the gaps between them and the padding.
+        // Example: 10 items, height 100, spacing 10, top and bottom 20 give 1000 + 90 + 40 = 1130.
+        int countOfHeights = ItemsCount;
         int spacing = ItemsCount == 0 ? 0 : (ItemsCount - 1) * m_spacing;
         int toBeSizeY = ItemHeight * countOfHeights + m_top + m_bottom + spacing;
 

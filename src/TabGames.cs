@@ -31,6 +31,7 @@ public class TabGames : TabAbstract
 
     public override void Init()
     {
+        MyAutoSlider.OnValueChanged -= m_childSizer.ChangeContentChildsScale;
         MyAutoSlider.OnValueChanged += m_childSizer.ChangeContentChildsScale;
 
         CreateElements();

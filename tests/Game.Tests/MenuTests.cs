@@ -160,6 +160,23 @@ public class MenuTests : GameTest
     }
 
     [Fact]
+    public void ThePreviewHidesTheTilesLeftWithoutAGame()
+    {
+        string file = Path.Combine(DataDir, "server-balance.json");
+        var balance = LitJson.JsonMapper.ToObject(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "BalanceLocalCopy.json")));
+        ((System.Collections.IDictionary)balance["Games"]).Remove("Quadromino");   // five playable games for six tiles
+        File.WriteAllText(file, balance.ToJson());
+        using (ServerTests.GameServer.Start("--balance", file))
+        {
+            Boot();
+            string dialog = Dialog(Do("click MoreGames"), "DlgPreviewGames");
+
+            Assert.Contains("Hexus", dialog);
+            Assert.Equal(3, dialog.Split("[Add]").Length - 1);   // Hexus, Monix, Pentamino
+        }
+    }
+
+    [Fact]
     public void AddInThePreviewOffersAnOpenGameAtTheNextGamesPrice()
     {
         Boot();

@@ -146,6 +146,23 @@ public class ShopTasksTests : GameTest
     }
 
     [Fact]
+    public void ABoxBoughtWhileItsTimerRunsCountsDown()
+    {
+        using (Server.Start())
+        {
+            BootConnected();
+            Data.SetInt(AppTimer.AppTime + 600, "EndTimerSuperGold");
+            Do("click TasksTab");
+
+            User.Instance.AddTimerTask("SuperGold");   // what a paid purchase does
+
+            var box = TabsController.instance.Tabs[2].GetComponentsInChildren<BoxUI>().First(b => b.m_packKey == "SuperGold");
+            Assert.IsType<BoxUIState_Timer>(box.m_currentState);
+            Assert.Contains("09:5", Do("wait 2"));
+        }
+    }
+
+    [Fact]
     public void ABoxLockedByLevelSaysSoAndOpensOnTheLevelUp()
     {
         Boot();
@@ -198,6 +215,8 @@ public class ShopTasksTests : GameTest
         Do("click TasksTab");
         var tasks = User.Instance.ActiveTasks;
         Assert.Equal(14, tasks.Count);
+        var content = TabsController.instance.Tabs[2].GetComponentInChildren<SliderPoolController>().MyScrollRect.content;
+        Assert.Equal(14 * 2 + 13 * 1, content.sizeDelta.y);   // rows of 2, spacing 1
 
         // Down to the end of the list and back to its top, six units (two rows) a drag.
         var shown = new System.Collections.Generic.List<int>();
