@@ -120,7 +120,7 @@ public class AnalyticsMonitor : MonoBehaviour
         {
             Analytics.LogEvent("buy_slot",
                 new AnalyticParameter("ParameterValue", User.Instance.PurchasedSlotsCount),
-                new AnalyticParameter("ParameterValue", price));
+                new AnalyticParameter("price", price));
 
         };
         EventManager.GameWasBougthEvent += (game, isAssistant) =>

@@ -76,16 +76,17 @@ public class AppTimer : SingletonGameObject<AppTimer>
                 yield return www;
                 Debug.Log(www.text);
 
-                if (www.isDone && string.IsNullOrEmpty(www.error))
+                if (www.isDone && string.IsNullOrEmpty(www.error) && www.text.Contains(":"))
                 {
                     string[] parsedAnswer = www.text.Split(':');
 
                     string hash = SHA1Tool.SHA1(SHA1Tool.SHA1(salt) + SHA1Tool.SHA1(parsedAnswer[0].ToLower()));
                     Debug.Log(hash + "____" + parsedAnswer[1]);
 
-                    if (hash == parsedAnswer[1])
+                    int time;
+                    if (hash == parsedAnswer[1] && int.TryParse(parsedAnswer[0], out time))
                     {
-                        AppTime = int.Parse(parsedAnswer[0]);
+                        AppTime = time;
                         IsConnectedToServer = true;
                         break;
                     }

@@ -29,6 +29,6 @@ public class ApplicationInfo
 
     public static void SaveVersion()
     {
-        Data.SetString(CurrAppVersion().ToString("0.0", new CultureInfo("en-US")), s_key);
+        Data.SetString(CurrAppVersion().ToString(new CultureInfo("en-US")), s_key);
     }
 }

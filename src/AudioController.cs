@@ -63,7 +63,7 @@ public class AudioController : MonoBehaviour
     {
         //one_shots
 
-        m_soundsSources.Add("Click", m_dlgOpen);
+        m_soundsSources.Add("Click", m_btnClick);
         m_soundsSources.Add("ObjFly", m_coinsFly);
         m_soundsSources.Add("Purchase", m_successfulPurchase);
         m_soundsSources.Add("LvlUp", m_lvlUp);
@@ -201,7 +201,7 @@ public class AudioController : MonoBehaviour
 
     private void OnMusicStateChanged(bool state)
     {
-        PlayMusic("MenuMusic", state);
+        PlayMusic(SceneManager.GetActiveScene().name == "MainMenu" ? "MenuMusic" : "GameMusic", state);
     }
 
     private void OnPlayerMove(int score, int rows, int combo)

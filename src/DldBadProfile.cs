@@ -36,10 +36,12 @@ public class DldBadProfile : DlgAbstract
 		using (request)
 		{
 			yield return request;
+			// Answered: OK may send the request again unless the profile is cleared.
+			this.m_coroutineWasStarted = false;
 			if (!string.IsNullOrEmpty(request.error))
 			{
 			}
-			else if (OpenSSL.OpenSSLDecrypt(request.text, this.m_password).Substring(0, 1) == "1")
+			else if (OpenSSL.OpenSSLDecrypt(request.text, this.m_password).StartsWith("1"))
 			{
 				Data.DeleteAllData();
 				this.CloseDlg();

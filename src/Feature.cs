@@ -174,7 +174,7 @@ public class Feature
         Sprite sprite = ResourcesLoader.Get<Sprite>(string.Format(path, resourceKey));
         if (sprite == null)
         {
-            sprite = ResourcesLoader.Get<Sprite>("featuress/feature_icon_default");
+            sprite = ResourcesLoader.Get<Sprite>("features/feature_icon_default");
         }
         return sprite;
     }

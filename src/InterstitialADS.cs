@@ -14,6 +14,13 @@ public class InterstitialADS {
         if (IsLoaded())
             return;
 
+        // An ad still loading, or one that failed to load, is let go before the new one.
+        if (m_interstitial != null)
+        {
+            m_interstitial.OnAdClosed -= OnInterstitialClosed;
+            m_interstitial.Destroy();
+        }
+
         string unitId = "YOUR_ADMOB_INTERSTITIAL_UNIT_ID";
         m_interstitial = new InterstitialAd(unitId);
         var request = new AdRequest.Builder().Build();

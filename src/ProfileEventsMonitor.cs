@@ -70,7 +70,8 @@ public class ProfileEventsMonitor : SingletonGameObject<ProfileEventsMonitor>
     }
 
     /// <summary>
-    /// Pausing acts as a flush point and sends whatever is queued, regardless of MAX_EVENTS.
+    /// Pausing acts as a flush point and sends whatever is queued, regardless of MAX_EVENTS, unless
+    /// an upload is still pending.
     /// </summary>
     private void OnApplicationPause(bool pause)
     {
@@ -152,7 +153,7 @@ public class ProfileEventsMonitor : SingletonGameObject<ProfileEventsMonitor>
         EventsCount++;
 
         // While an upload is pending, events keep queuing past ten. The next upload starts at the
-        // first AddEvent after the callback, or on pause.
+        // first AddEvent after the callback, or on a pause after it.
         if (m_events.Count >= MAX_EVENTS && m_uploadedEvents == null)
         {
             SendProfileIfThereAreEvents();
@@ -161,7 +162,8 @@ public class ProfileEventsMonitor : SingletonGameObject<ProfileEventsMonitor>
 
     private void SendProfileIfThereAreEvents()
     {
-        if (m_events.Count > 0)
+        // One upload at a time: its callback removes just the events it sent.
+        if (m_events.Count > 0 && m_uploadedEvents == null)
         {
             m_uploadedEvents = new List<ProfileEvent>(m_events);
             ServerConnector.Instance.UpdateProfile(OnProfileHasBeenUpdated);
@@ -174,6 +176,13 @@ public class ProfileEventsMonitor : SingletonGameObject<ProfileEventsMonitor>
     /// </summary>
     void OnProfileHasBeenUpdated(WWW www)
     {
+        // A failed upload keeps the events for the next one.
+        if (!string.IsNullOrEmpty(www.error))
+        {
+            m_uploadedEvents = null;
+            return;
+        }
+
         if (m_events.Count == 0 || m_uploadedEvents.Count == 0)
         {
             return;

@@ -65,6 +65,7 @@ public class RewardedVideoGoogleADS : IRewardedVideo {
     public void OnVideoRewarded()
     {
         OnVideoRewardedCallBack.SafeInvoke();
+        OnVideoRewardedCallBack = null;
         Request();
     }
 }

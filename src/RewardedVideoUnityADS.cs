@@ -31,8 +31,9 @@ public class RewardedVideoUnityADS : IRewardedVideo
 
     public void TryShow(Action callback)
     {
+        // No ad shown, no reward to wait for.
+        this.OnVideoRewardedCallback = IsReady() ? callback : null;
         TryShow();
-        this.OnVideoRewardedCallback = callback;
     }
 
     private void HandleShowResult(ShowResult result)
@@ -49,6 +50,8 @@ public class RewardedVideoUnityADS : IRewardedVideo
                 Debug.LogError("Video failed to show.");
                 break;
         }
+        // Only a finished video rewards; the callback is used once.
+        OnVideoRewardedCallback = null;
     }
 
 	public void OnVideoRewarded()

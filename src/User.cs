@@ -168,6 +168,7 @@ public class User : SingletonGameObject<User>
 
         m_purchasedFeatures = Data.GetObjectOrNew<List<Feature>>(User.FeaturesKey);
 
+        m_records.Clear();
         foreach (GameName gameName in Enum.GetValues(typeof(GameName)))
         {
             m_records.Add(new Record((int)gameName));

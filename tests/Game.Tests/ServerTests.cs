@@ -161,6 +161,29 @@ public class ServerTests : GameTest
     }
 
     [Fact]
+    public void AFailedUploadKeepsItsEventsAndAPauseDuringAnUploadSendsNothingTwice()
+    {
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + FreePort() + "/");
+        Boot();
+        User.Instance.ChangeGold(1);
+        Do("pause");
+        Do("resume");
+        Assert.NotEmpty(ProfileEventsMonitor.Events);
+
+        using (var server = GameServer.Start())
+        {
+            Host.Program.Execute("pause");
+            Host.Program.Execute("resume");
+            Host.Program.Execute("pause");   // before the first upload is answered
+            Player.Run(1f);
+
+            Assert.Equal(1, server.Count("profile of " + User.ID));
+            Assert.Empty(ProfileEventsMonitor.Events);
+            Assert.DoesNotContain("Exception", m_log.ToString());
+        }
+    }
+
+    [Fact]
     public void SettingsUploadAndDeleteTheProfileOnTheServer()
     {
         using (var server = GameServer.Start())
@@ -200,11 +223,17 @@ public class ServerTests : GameTest
     {
         File.WriteAllText(Path.Combine(DataDir, "device-id.txt"), "flagged-player");
         Data.SetString("Ann", User.UserNameKey);
+        using (GameServer.Start("--bad-profile", "flagged-player"))
+        {
+            Assert.Contains(Localization.Get("dlg_badProfile_title"), Boot());
+        }
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + FreePort() + "/");
+        Do("click Ok");   // the server down: nothing is cleared, and OK may be pressed again
+        Player.Run(2f);
+        Assert.Contains(Localization.Get("dlg_badProfile_title"), Do("show"));
+
         using (var server = GameServer.Start("--bad-profile", "flagged-player"))
         {
-            string screen = Boot();
-            Assert.Contains(Localization.Get("dlg_badProfile_title"), screen);
-
             Do("click Ok");
             Player.Run(2f);
 
@@ -232,6 +261,7 @@ public class ServerTests : GameTest
 
             Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
             Assert.Equal(9, Balance.Instance.StartStats.startGold);
+            Assert.Equal(Enum.GetValues(typeof(GameName)).Length, User.Instance.UserRecords.Count);   // read again, not added again
         }
     }
 

@@ -219,7 +219,7 @@ public class ServicesTests : GameTest
 
         Do("click Settings");
         Do("click Sounds");
-        Assert.Contains("[AudioSource.Play] dlgOpen", Log);
+        Assert.Contains("[AudioSource.Play] btnClick", Log);
     }
     #endregion
 
