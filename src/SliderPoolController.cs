@@ -96,9 +96,8 @@ public class SliderPoolController : MonoBehaviour
 
         // Content height counts the heights of all rows, the gaps between them and the padding.
         // Example: 10 items, height 100, spacing 10, top and bottom 20 give 1000 + 90 + 40 = 1130.
-        int countOfHeights = ItemsCount;
         int spacing = ItemsCount == 0 ? 0 : (ItemsCount - 1) * m_spacing;
-        int toBeSizeY = ItemHeight * countOfHeights + m_top + m_bottom + spacing;
+        int toBeSizeY = ItemHeight * ItemsCount + m_top + m_bottom + spacing;
 
         m_ScrollRect.content.sizeDelta = new Vector2(m_ScrollRect.content.sizeDelta.x, toBeSizeY);
         // Resets the reference point, so the next OnScrollRectMoving measures movement from the
