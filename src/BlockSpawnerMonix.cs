@@ -40,12 +40,12 @@ public class BlockSpawnerMonix : FigureSpawner {
         GameController.NextFigure.GetComponent<Animator>().SetTrigger("BornNext");
         GameController.NextFigure.enabled = false;
         yield return new WaitForSeconds(0.1f);
-		GameController.СurrentFigure = InstantiateFigure(GetCurrFigureToSpawn (), m_currentFigureZone.position);
-        GameController.СurrentFigure.GetComponent<Animator>().SetTrigger("BornCurrent");
-        GameController.СurrentFigure.enabled = false; 
-		GameController.СurrentFigure.SetFigureType(FigureType.Current); 
+		GameController.CurrentFigure = InstantiateFigure(GetCurrFigureToSpawn (), m_currentFigureZone.position);
+        GameController.CurrentFigure.GetComponent<Animator>().SetTrigger("BornCurrent");
+        GameController.CurrentFigure.enabled = false; 
+		GameController.CurrentFigure.SetFigureType(FigureType.Current); 
         GameController.NextFigure.SetFigureType(FigureType.Next);
-		GameController.СurrentFigure.enabled = true; 
+		GameController.CurrentFigure.enabled = true; 
 		GameController.NextFigure.enabled = true; 
     }
     
@@ -64,7 +64,7 @@ public class BlockSpawnerMonix : FigureSpawner {
     public override void SetFigureLine(string nextFigureName, string currentFigureName, string holdFigureName) {
         base.SetFigureLine(nextFigureName, currentFigureName, holdFigureName);
 
-        GameController.СurrentFigure.GetComponent<Animator>().SetTrigger("BornCurrent");
+        GameController.CurrentFigure.GetComponent<Animator>().SetTrigger("BornCurrent");
         GameController.NextFigure.GetComponent<Animator>().SetTrigger("BornNext");
     }
 }

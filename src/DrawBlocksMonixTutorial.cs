@@ -32,7 +32,7 @@ public class DrawBlocksMonixTutorial : DrawFigure
         Vector2 position = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         hit = Physics2D.Raycast(position, Vector2.zero, 0, m_layer.value);
         var cell = hit.collider != null ? hit.collider.GetComponent<GridCellMonix>() : null;
-        if (cell != null && cell.tag == "Empty" && GameController.instance.Tutorial.CompareCellWithCurrentFigure(cell.GridСoordinates))
+        if (cell != null && cell.tag == "Empty" && GameController.instance.Tutorial.CompareCellWithCurrentFigure(cell.GridCoordinates))
         {
             return true;
         }

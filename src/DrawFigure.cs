@@ -28,7 +28,7 @@ public class DrawFigure : MonoBehaviour {
 				newGridCell.SetState(GridCellState.Drawed); 
                 m_drawedCells.Add(newGridCell);
 				if (CheckDrawedFigure(newGridCell.transform.position)) {
-					if (m_drawedCells.Count == GameController.СurrentFigure.transform.childCount) {
+					if (m_drawedCells.Count == GameController.CurrentFigure.transform.childCount) {
 						Grid.instance.PlayerMove(m_drawedCells);
 						m_drawedCells.Clear();
 						m_isFigureWasDrown = true;
@@ -45,9 +45,9 @@ public class DrawFigure : MonoBehaviour {
 	}	
 	
 	protected virtual bool CheckDrawedFigure(Vector2 drawedCellPosition) {
-		Figure.Shape[] figureShapes = GameController.СurrentFigure.Shapes;
+		Figure.Shape[] figureShapes = GameController.CurrentFigure.Shapes;
 		
-		int currFigureSquaresCount = GameController.СurrentFigure.transform.childCount;
+		int currFigureSquaresCount = GameController.CurrentFigure.transform.childCount;
 		for (int i = 0; i < currFigureSquaresCount; i++) {
 			for(int j = 0; j < figureShapes.Length; j++) {
 				int checkValue = 0;

@@ -17,8 +17,8 @@ public class DrawFigureHexus : DrawFigure {
                 GridCell newGridCell = hit.collider.GetComponent<GridCell>();
                 newGridCell.SetState(GridCellState.Drawed);
                 m_drawedCells.Add(newGridCell);
-                if (CheckDrawedFigure(newGridCell.GridСoordinates)) {
-                    if (m_drawedCells.Count == GameController.СurrentFigure.transform.childCount) {
+                if (CheckDrawedFigure(newGridCell.GridCoordinates)) {
+                    if (m_drawedCells.Count == GameController.CurrentFigure.transform.childCount) {
                         Grid.instance.PlayerMove(m_drawedCells);
                         m_drawedCells.Clear();
                         m_isFigureWasDrown = true;
@@ -36,14 +36,14 @@ public class DrawFigureHexus : DrawFigure {
 
     protected override bool CheckDrawedFigure(Vector2 drawedCellPosition) {
         int shapeIndex = drawedCellPosition.x % 2 == 0 ? 1 : 0;
-        Figure.Shape figureShape = GameController.СurrentFigure.Shapes[shapeIndex];
+        Figure.Shape figureShape = GameController.CurrentFigure.Shapes[shapeIndex];
 
-        int currFigureSquaresCount = GameController.СurrentFigure.transform.childCount;
+        int currFigureSquaresCount = GameController.CurrentFigure.transform.childCount;
         for (int i = 0; i < currFigureSquaresCount; i++) {
             int checkValue = 0;
 			Vector2 startFigurePoint = drawedCellPosition - figureShape.m_points[i];
 			int checkShapeIndex = startFigurePoint.x % 2 == 0 ? 0 : 1;
-			Figure.Shape checkShape = GameController.СurrentFigure.Shapes[checkShapeIndex];
+			Figure.Shape checkShape = GameController.CurrentFigure.Shapes[checkShapeIndex];
 
 			for (int k = 0; k < checkShape.m_points.Count; k++) {
 				Vector2 checkGridPosition = startFigurePoint + checkShape.m_points[k];

@@ -10,15 +10,15 @@ public class DrawFigure_Tutorial : DrawFigure {
 			if (IsHitOnEmptyCell(out hit)) {
 				GridCell newGridCell = hit.collider.GetComponent<GridCell>();
 				
-				if (!GameController.instance.Tutorial.CompareCellWithCurrentFigure(newGridCell.GridСoordinates)) {
+				if (!GameController.instance.Tutorial.CompareCellWithCurrentFigure(newGridCell.GridCoordinates)) {
 					return;
 				}
 
 				newGridCell.SetState(GridCellState.Drawed); 				
 				m_drawedCells.Add(newGridCell);
 
-                if (CheckDrawedFigure(newGridCell.GridСoordinates)) {
-                    if (m_drawedCells.Count == GameController.СurrentFigure.transform.childCount) {
+                if (CheckDrawedFigure(newGridCell.GridCoordinates)) {
+                    if (m_drawedCells.Count == GameController.CurrentFigure.transform.childCount) {
 						Grid.instance.PlayerMove(m_drawedCells);
 						m_drawedCells.Clear();
 						GameController.instance.Tutorial.SetNextStep();

@@ -155,7 +155,7 @@ public abstract class Figure : MonoBehaviour {
     protected void SetGameControllerFigureWithType(FigureType type) {
         switch (type) {
             case FigureType.Current:
-                GameController.СurrentFigure = this;
+                GameController.CurrentFigure = this;
                 break;
             case FigureType.Next:
                 GameController.NextFigure = this;
@@ -178,7 +178,7 @@ public abstract class Figure : MonoBehaviour {
 
     IEnumerator reduceFigure() {
         m_isDrawed = true;
-        GameController.СurrentFigure = null;
+        GameController.CurrentFigure = null;
         while (transform.localScale.x > 0f) {
             transform.localScale -= new Vector3(0.05f, 0.05f, 0.05f);
             yield return null;

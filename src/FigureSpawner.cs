@@ -87,7 +87,7 @@ public abstract class FigureSpawner : MonoBehaviour
     {
         // This guard makes the event-driven calls do nothing while the current figure is still in
         // play.
-        if (GameController.СurrentFigure != null) return;
+        if (GameController.CurrentFigure != null) return;
         GameObject figure = GameController.instance.Tutorial == null || GameController.instance.Tutorial.IsEnd ? GetRandomFigurePrefab() : GetCurrTutorialFigurePrefab();
         SpawnFigure(figure);
     }
@@ -97,8 +97,8 @@ public abstract class FigureSpawner : MonoBehaviour
 
         if (GameController.NextFigure != null)
         {
-            GameController.СurrentFigure = GameController.NextFigure;
-            GameController.СurrentFigure.SetFigureType(FigureType.Current);
+            GameController.CurrentFigure = GameController.NextFigure;
+            GameController.CurrentFigure.SetFigureType(FigureType.Current);
         }
 
         GameController.NextFigure = InstantiateFigure(_figure, m_nextFigureZone.position);
@@ -181,8 +181,8 @@ public abstract class FigureSpawner : MonoBehaviour
     {
         // Clearing the slot lets the following Spawn pass its guard and move Next into the current
         // slot.
-        GameController.СurrentFigure.ReduceFigure();
-        GameController.СurrentFigure = null;
+        GameController.CurrentFigure.ReduceFigure();
+        GameController.CurrentFigure = null;
         Spawn();
     }
     #endregion
@@ -191,8 +191,8 @@ public abstract class FigureSpawner : MonoBehaviour
     {
         // All three slots are destroyed first; each is then recreated only when its name is
         // non-empty.
-        if (GameController.СurrentFigure != null)
-            Destroy(GameController.СurrentFigure.gameObject);
+        if (GameController.CurrentFigure != null)
+            Destroy(GameController.CurrentFigure.gameObject);
 
         if (GameController.NextFigure != null)
             Destroy(GameController.NextFigure.gameObject);
@@ -210,8 +210,8 @@ public abstract class FigureSpawner : MonoBehaviour
 
         if (!string.IsNullOrEmpty(currentFigureName))
         {
-            GameController.СurrentFigure = InstantiateFigure(GetFigureByName(currentFigureName), m_currentFigureZone.position);
-            GameController.СurrentFigure.SetFigureType(FigureType.Current);
+            GameController.CurrentFigure = InstantiateFigure(GetFigureByName(currentFigureName), m_currentFigureZone.position);
+            GameController.CurrentFigure.SetFigureType(FigureType.Current);
         }
 
         if(!string.IsNullOrEmpty(holdFigureName))

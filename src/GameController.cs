@@ -42,7 +42,7 @@ public abstract class GameController : MonoBehaviour
     public bool NextFigureAvailable { get; protected set; }
     public bool HoldZoneAvailable { get; protected set; }
 
-    public static Figure СurrentFigure { get; set; }
+    public static Figure CurrentFigure { get; set; }
     public static Figure NextFigure { get; set; }
     public static Figure HoldFigure { get; set; }
 

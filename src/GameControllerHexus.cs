@@ -16,19 +16,19 @@ public class GameControllerHexus : GameController
 	{
 		if (HoldZoneAvailable)
 		{
-			if (СurrentFigure == null || SecondFigure == null || СurrentFigure == SecondFigure)
+			if (CurrentFigure == null || SecondFigure == null || CurrentFigure == SecondFigure)
 				return false;
 
-			if (СurrentFigure.GetAvaliablePlaceOnGrid().Count < СurrentFigure.transform.childCount &&
+			if (CurrentFigure.GetAvaliablePlaceOnGrid().Count < CurrentFigure.transform.childCount &&
 				SecondFigure.GetAvaliablePlaceOnGrid().Count < SecondFigure.transform.childCount)
 				return true;
 		}
 		else
 		{
-			if (СurrentFigure == null)
+			if (CurrentFigure == null)
 				return false;
 
-			if (СurrentFigure.GetAvaliablePlaceOnGrid().Count < СurrentFigure.transform.childCount)
+			if (CurrentFigure.GetAvaliablePlaceOnGrid().Count < CurrentFigure.transform.childCount)
 				return true;
 		}
 

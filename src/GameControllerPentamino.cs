@@ -27,20 +27,20 @@ public class GameControllerPentamino : GameController {
 
     protected override bool GetGameOverState() {
         if (HoldZoneAvailable) {
-            if (GameController.СurrentFigure == null
+            if (GameController.CurrentFigure == null
                 || GameController.SecondFigure == null
-                || GameController.СurrentFigure == GameController.SecondFigure) {
+                || GameController.CurrentFigure == GameController.SecondFigure) {
                 return false;
             }
-            if (GameController.СurrentFigure.GetAvaliablePlaceOnGrid().Count < GameController.СurrentFigure.transform.childCount
+            if (GameController.CurrentFigure.GetAvaliablePlaceOnGrid().Count < GameController.CurrentFigure.transform.childCount
                 && GameController.SecondFigure.GetAvaliablePlaceOnGrid().Count < GameController.SecondFigure.transform.childCount) {
                 return true;
             }
         } else {
-            if (GameController.СurrentFigure == null) {
+            if (GameController.CurrentFigure == null) {
                 return false;
             }
-            if (GameController.СurrentFigure.GetAvaliablePlaceOnGrid().Count < GameController.СurrentFigure.transform.childCount) {
+            if (GameController.CurrentFigure.GetAvaliablePlaceOnGrid().Count < GameController.CurrentFigure.transform.childCount) {
                 return true;
             }
         }

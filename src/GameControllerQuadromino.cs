@@ -18,17 +18,17 @@ public class GameControllerQuadromino : GameController
     protected override bool GetGameOverState()
     {
         Debug.Log("HoldZone: " + HoldZoneAvailable);
-        Debug.Log("CurrentFigure: " + GameController.СurrentFigure);
+        Debug.Log("CurrentFigure: " + GameController.CurrentFigure);
         Debug.Log("SecondFigure: " + GameController.SecondFigure);
 
         if (HoldZoneAvailable)
         {
-            if (GameController.СurrentFigure == null || GameController.SecondFigure == null || GameController.СurrentFigure == GameController.SecondFigure)
+            if (GameController.CurrentFigure == null || GameController.SecondFigure == null || GameController.CurrentFigure == GameController.SecondFigure)
             {
                 return false;
             }
 
-            if (GameController.СurrentFigure.GetAvaliablePlaceOnGrid().Count < GameController.СurrentFigure.transform.childCount &&
+            if (GameController.CurrentFigure.GetAvaliablePlaceOnGrid().Count < GameController.CurrentFigure.transform.childCount &&
                 GameController.SecondFigure.GetAvaliablePlaceOnGrid().Count < GameController.SecondFigure.transform.childCount)
             {
                 return true;
@@ -37,12 +37,12 @@ public class GameControllerQuadromino : GameController
         else
         {
 
-            if (GameController.СurrentFigure == null)
+            if (GameController.CurrentFigure == null)
             {
                 return false;
             }
 
-            if (GameController.СurrentFigure.GetAvaliablePlaceOnGrid().Count < GameController.СurrentFigure.transform.childCount)
+            if (GameController.CurrentFigure.GetAvaliablePlaceOnGrid().Count < GameController.CurrentFigure.transform.childCount)
             {
                 return true;
             }

@@ -17,7 +17,7 @@ public class GameController_Quadris : GameController
 
     protected override bool GetGameOverState()
     {
-        var current = GameController.СurrentFigure;
+        var current = GameController.CurrentFigure;
         var second = GameController.SecondFigure;
 
         if (HoldZoneAvailable)

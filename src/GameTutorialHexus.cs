@@ -57,7 +57,7 @@ public class GameTutorialHexus : GameTutorialAbstract
                 return;
         }
 
-        SetFigureBlinkOnGrid(m_currentFigureCells, GameController.СurrentFigure.MySprite, 1f);
+        SetFigureBlinkOnGrid(m_currentFigureCells, GameController.CurrentFigure.MySprite, 1f);
         HandTutorial.instance.MoveThroughPoints(GetWorldCellsOnGridPosition(m_currentFigureCells));
     }
 

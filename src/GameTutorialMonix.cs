@@ -78,7 +78,7 @@ public class GameTutorialMonix : GameTutorialAbstract
 
         if (m_currentFigureCells != null)
         {
-            SetFigureBlinkOnGrid(m_currentFigureCells, GameController.СurrentFigure.MySprite, 1f, false);
+            SetFigureBlinkOnGrid(m_currentFigureCells, GameController.CurrentFigure.MySprite, 1f, false);
         }
         switch (tutorialStep)
         {
@@ -114,7 +114,7 @@ public class GameTutorialMonix : GameTutorialAbstract
                 return;
         }
 
-        SetFigureBlinkOnGrid(m_currentFigureCells, GameController.СurrentFigure.MySprite, 1f);
+        SetFigureBlinkOnGrid(m_currentFigureCells, GameController.CurrentFigure.MySprite, 1f);
         MoveHandOnTutorialStep.MoveHandEvent.SafeInvoke(m_currentFigureCells[0]);
         MoveHandOnTutorialStep.ShowClickEvent.SafeInvoke();
 

@@ -82,7 +82,7 @@ public class GameTutorialPentamino : GameTutorialAbstract
                 return;
         }
 
-        SetFigureBlinkOnGrid(m_currentFigureCells, GameController.СurrentFigure.MySprite, 1f);
+        SetFigureBlinkOnGrid(m_currentFigureCells, GameController.CurrentFigure.MySprite, 1f);
         HandTutorial.instance.MoveThroughPoints(m_currentFigureCells);
     }
 }

@@ -72,7 +72,7 @@ public class GameTutorialPentas : GameTutorialAbstract
                 }
         }
 
-        SetFigureBlinkOnGrid(m_currentFigureCells, GameController.СurrentFigure.MySprite, 1);
+        SetFigureBlinkOnGrid(m_currentFigureCells, GameController.CurrentFigure.MySprite, 1);
         HandTutorial.instance.MoveThroughPoints(m_currentFigureCells);
     }
 }

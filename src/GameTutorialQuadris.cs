@@ -97,7 +97,7 @@ public class GameTutorialQuadris : GameTutorialAbstract
     private void SetFigure(List<Vector2> figureCells)
     {
         m_currentFigureCells = figureCells;
-        SetFigureBlinkOnGrid(m_currentFigureCells, GameController.СurrentFigure.MySprite, 1);
+        SetFigureBlinkOnGrid(m_currentFigureCells, GameController.CurrentFigure.MySprite, 1);
     }
 
     protected override void EndTutorial()

@@ -3,7 +3,7 @@
  * PlayerMove paints the placed cells and removes the used figure. It then clears full rows from
  * the bottom up while the rows above slide down, spawns fresh empty rows at the top, and works out
  * combo and score before raising the static events. Cells write themselves into m_grid through
- * SetGridСoordinates. IsMoving stays true from the first row shift until the top-right cell
+ * SetGridCoordinates. IsMoving stays true from the first row shift until the top-right cell
  * reports that it has stopped.
  */
 using System.Collections;
@@ -118,7 +118,7 @@ public abstract class Grid : MonoBehaviour
         for (int x = 0; x < m_columns; ++x) {
             GridCell gridCell = m_grid[x, row];
             if (gridCell != null) {
-                gridCell.SetGridСoordinates(x, row - rowsCount);
+                gridCell.SetGridCoordinates(x, row - rowsCount);
                 float x_pos = gridCell.transform.position.x;
                 float y_pos = gridCell.transform.position.y - rowsCount;
                 gridCell.MoveTo(new Vector2(x_pos, y_pos));
@@ -165,14 +165,14 @@ public abstract class Grid : MonoBehaviour
         // sprites from it.
         PutFigureOnField(cells);
         if (GameController.DragFigure != null) {
-            if (GameController.DragFigure == GameController.СurrentFigure)
-                GameController.СurrentFigure = null;
+            if (GameController.DragFigure == GameController.CurrentFigure)
+                GameController.CurrentFigure = null;
             else if (GameController.DragFigure == GameController.HoldFigure)
                 GameController.HoldFigure = null;
             Destroy(GameController.DragFigure.gameObject);
         } else {            
             // Without a dragged figure, the current figure is reduced rather than destroyed.
-            GameController.СurrentFigure.ReduceFigure();
+            GameController.CurrentFigure.ReduceFigure();
         }
 
         int rowsDeleted = DeleteAllFullRows();
@@ -214,7 +214,7 @@ public abstract class Grid : MonoBehaviour
     virtual protected void PutFigureOnField(List<GridCell> cells)
     {
         // A dragged figure takes priority over the current one.
-        Figure figure = GameController.DragFigure != null? GameController.DragFigure : GameController.СurrentFigure;
+        Figure figure = GameController.DragFigure != null? GameController.DragFigure : GameController.CurrentFigure;
 
         for (int i = 0; i < cells.Count; i++) {
             cells[i].MySprite = figure.MySprite;
@@ -249,7 +249,7 @@ public abstract class Grid : MonoBehaviour
                 GridCell cellScript = cell.GetComponent<GridCell>();
                 cellScript.SetState(GridCellState.Empty);
                 cellScript.MoveTo(new Vector2(x, cell.transform.position.y - rowsCount));
-                cellScript.SetGridСoordinates(x, indexY);
+                cellScript.SetGridCoordinates(x, indexY);
             }
             indexY++;
         }
@@ -264,7 +264,7 @@ public abstract class Grid : MonoBehaviour
                 calss.transform.parent = this.transform;
                 m_grid[x, y] = calss.GetComponent<GridCell>();
                 m_grid[x, y].SetState(GridCellState.Empty);
-                m_grid[x, y].SetGridСoordinates(x, y);
+                m_grid[x, y].SetGridCoordinates(x, y);
             }
         }
     }

@@ -28,7 +28,7 @@ public class GridCell : MonoBehaviour
     protected GridCellMover cellMover;
 
     /// <summary>
-    /// Null until the first SetGridСoordinates call, so GridСoordinates must not be read before
+    /// Null until the first SetGridCoordinates call, so GridCoordinates must not be read before
     /// then.
     /// </summary>
     private int[] m_gridCoordinates;
@@ -42,7 +42,7 @@ public class GridCell : MonoBehaviour
         set { Renderer.sprite = value; }
     }
 
-    public Vector2 GridСoordinates {
+    public Vector2 GridCoordinates {
         get { return new Vector2(m_gridCoordinates[0], m_gridCoordinates[1]); }
     }
 
@@ -64,7 +64,7 @@ public class GridCell : MonoBehaviour
     }
 
     // Задать координаты ячейки в гриде
-    public void SetGridСoordinates(int x, int y)
+    public void SetGridCoordinates(int x, int y)
     {
         // The first call only writes. Later calls first empty the old slot, so the cell never sits
         // in two slots.
@@ -115,9 +115,9 @@ public class GridCell : MonoBehaviour
     {
         tag = "Full";
         State = GridCellState.Full;
-        // Needs DragFigure or СurrentFigure to be set; a random sprite of the dragged figure takes
+        // Needs DragFigure or CurrentFigure to be set; a random sprite of the dragged figure takes
         // priority.
-        MySprite = GameController.DragFigure!=null? GameController.DragFigure.RandomSprite : GameController.СurrentFigure.RandomSprite;
+        MySprite = GameController.DragFigure!=null? GameController.DragFigure.RandomSprite : GameController.CurrentFigure.RandomSprite;
         m_hintEffect.gameObject.SetActive(false);
     }
 
@@ -134,7 +134,7 @@ public class GridCell : MonoBehaviour
     {
         tag = "Drawed";
         State = GridCellState.Drawed;
-        MySprite = GameController.СurrentFigure.HighlightSprite;
+        MySprite = GameController.CurrentFigure.HighlightSprite;
         // Unlike the other states, this one leaves the hint overlay as it was.
         Renderer.color = Color.white;
     }
@@ -194,7 +194,7 @@ public class GridCell : MonoBehaviour
     {
         m_collider.enabled = true;
         // Only the cell at the top-right corner reports the whole grid as stopped.
-        if(GridСoordinates.x == Grid.instance.m_columns - 1 && GridСoordinates.y == Grid.instance.m_rows - 1) {
+        if(GridCoordinates.x == Grid.instance.m_columns - 1 && GridCoordinates.y == Grid.instance.m_rows - 1) {
             DelegateExtensions.SafeInvoke(StopGridEvent);
         }
     }

@@ -19,7 +19,7 @@ public class GridHexus : Grid {
             var cell = Instantiate(m_cellPrefab, pos, Quaternion.identity) as GameObject;
             cell.transform.SetParent(transform);
             var gridCell = cell.GetComponent<GridCell>();
-            gridCell.SetGridСoordinates(x, y);
+            gridCell.SetGridCoordinates(x, y);
             gridCell.SetState(GridCellState.Empty);
         }
     }
@@ -37,7 +37,7 @@ public class GridHexus : Grid {
                 var gridCell = cell.GetComponent<GridCell>();
                 gridCell.SetState(GridCellState.Empty);
                 gridCell.MoveTo(new Vector2(pos.x, pos.y - rowsCount));
-                gridCell.SetGridСoordinates(x, m_rows - rowsCount + i);
+                gridCell.SetGridCoordinates(x, m_rows - rowsCount + i);
             }
         }
     }
@@ -46,7 +46,7 @@ public class GridHexus : Grid {
     {
         EventManager.RollbackSaveFiguresEvent.SafeInvoke();
         PutFigureOnField(cells);
-        GameController.СurrentFigure.ReduceFigure();
+        GameController.CurrentFigure.ReduceFigure();
 
         int deletedRowsCount = DeleteAllFullRows();
         int comboLevel = 0;
@@ -178,7 +178,7 @@ public class GridHexus : Grid {
             else if (nulCellCount > 0)
             {
                 var gridCell = m_grid[x, y];
-                gridCell.SetGridСoordinates(x, y - nulCellCount);
+                gridCell.SetGridCoordinates(x, y - nulCellCount);
                 gridCell.MoveTo(new Vector2(gridCell.transform.position.x, gridCell.transform.position.y - nulCellCount));
             }
         }

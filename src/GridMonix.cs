@@ -30,8 +30,8 @@ public class GridMonix : Grid {
             PutFigureOnField(m_allMatchedCells);
 		}
 
-        Destroy(GameController.СurrentFigure.gameObject);
-        GameController.СurrentFigure = null;
+        Destroy(GameController.CurrentFigure.gameObject);
+        GameController.CurrentFigure = null;
 
         int rowToDelCount = DeleteAllFullRows();
 		int combo = 1;
@@ -154,7 +154,7 @@ public class GridMonix : Grid {
         if (cells.Count > 0) {
             for (int i = 0; i < cells.Count; i++) {
                 if (cells[i] != null) {
-                    cells[i].MySprite = GameController.СurrentFigure.MySprite;
+                    cells[i].MySprite = GameController.CurrentFigure.MySprite;
                     cells[i].SetState(GridCellState.Full);
                 }
             }
@@ -171,7 +171,7 @@ public class GridMonix : Grid {
                 GameObject newCell = Instantiate(m_cellPrefab, new Vector2(j, m_rows + i), Quaternion.identity);
                 GridCell newGridCell = newCell.GetComponent<GridCell>();
                 newGridCell.transform.parent = transform;
-                newGridCell.SetGridСoordinates(j, gridPositionY);
+                newGridCell.SetGridCoordinates(j, gridPositionY);
 
                 if (instantiatedCombo && j == r) {
                     newGridCell.SetState(GridCellState.Full);					
@@ -222,7 +222,7 @@ public class GridMonix : Grid {
             GameObject square = Instantiate(m_cellPrefab, randomPosition, Quaternion.identity);
             square.transform.parent = transform;
             square.GetComponent<GridCell>().SetState(GridCellState.Empty);
-            square.GetComponent<GridCell>().SetGridСoordinates((int)randomPosition.x, (int)randomPosition.y);
+            square.GetComponent<GridCell>().SetGridCoordinates((int)randomPosition.x, (int)randomPosition.y);
             square.GetComponent<Animator>().SetTrigger("Born");
             m_grid[(int)randomPosition.x, (int)randomPosition.y] = square.GetComponent<GridCell>();
             cellPositions.Remove(randomPosition);

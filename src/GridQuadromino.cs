@@ -52,14 +52,14 @@ public class GridQuadromino : Grid {
 		
 		if (GameController.DragFigure != null) // если это НЕ абилка
 		{
-            if (GameController.DragFigure == GameController.СurrentFigure) { GameController.СurrentFigure = null; }
+            if (GameController.DragFigure == GameController.CurrentFigure) { GameController.CurrentFigure = null; }
             else if (GameController.DragFigure == GameController.HoldFigure) { GameController.HoldFigure = null; }
 
 			Destroy(GameController.DragFigure.gameObject);
 		}
 		else //Определяет что это абилка если нет, то разрушает первую часть составной фигуры
 		{
-			GameController.СurrentFigure.ReduceFigure();
+			GameController.CurrentFigure.ReduceFigure();
 		}
 
 		int deletingRows = DeleteAllFullRows();
@@ -105,7 +105,7 @@ public class GridQuadromino : Grid {
 		var cellScript = cell.GetComponent<GridCellQuadromino>();
 		cellScript.transform.parent = transform;
 		cellScript.ShowCell();
-		cellScript.SetGridСoordinates(x, y);
+		cellScript.SetGridCoordinates(x, y);
 		m_grid[x, y] = cellScript;
 		m_grid[x, y].SetState(GridCellState.Empty);
 	}

@@ -57,7 +57,7 @@ public class Hint : MonoBehaviour {
 			// the current figure fits nowhere, an empty hold zone is flagged; otherwise the second
 			// figure is tried. If nothing fits, the search repeats every frame.
 			if (m_avaliableCells.Count == 0) {
-		        m_targetFigure = GameController.СurrentFigure;
+		        m_targetFigure = GameController.CurrentFigure;
 				m_avaliableCells = m_targetFigure.GetAvaliablePlaceOnGrid();
 				if (m_avaliableCells.Count == 0) {
 					if (GameController.HoldFigure == null) {

@@ -62,7 +62,7 @@ public class HoldZone : MonoBehaviour
 
             DelegateExtensions.SafeInvoke(EventManager.RollbackSaveFiguresEvent);
 
-            Figure currentFigure = GameController.СurrentFigure;
+            Figure currentFigure = GameController.CurrentFigure;
             Figure holdFigure = GameController.HoldFigure;
 
             // If both figures are present, they trade roles. If only the current one exists, it
@@ -73,7 +73,7 @@ public class HoldZone : MonoBehaviour
                 holdFigure.SetFigureType(FigureType.Current);
             } else if (currentFigure != null && holdFigure == null) {
                 currentFigure.SetFigureType(FigureType.Hold);
-                GameController.СurrentFigure = null;
+                GameController.CurrentFigure = null;
             }
             DelegateExtensions.SafeInvoke(FiguresWereSwitchedEvent);
         }

@@ -44,7 +44,7 @@ public abstract class RollBack : MonoBehaviour
             m_gridCellSprites = new Sprite[Grid.instance.m_columns, Grid.instance.m_rows];
         }
 
-        m_currentFigureName = NameOf(GameController.СurrentFigure);
+        m_currentFigureName = NameOf(GameController.CurrentFigure);
         m_nextFigureName = NameOf(GameController.NextFigure);
         m_holdFigureName = NameOf(GameController.HoldFigure);
         SaveGrid();

@@ -78,7 +78,7 @@ public class DrawGamesTests : GameTest
     {
         StartTests.Boot();
         Play("Pentas", TutorialScenario.PentasTutorial);
-        var figure = GameController.СurrentFigure;
+        var figure = GameController.CurrentFigure;
         var points = figure.Shapes.Last().m_points;
         var place = Place(figure, figure.Shapes.Length - 1, At(-(int)points.Min(p => p.x), -(int)points.Min(p => p.y)));
         for (int x = 0; x < 8; x++)
@@ -93,7 +93,7 @@ public class DrawGamesTests : GameTest
         int expected = GameController.instance.CalculateScore(1, 1);
         Assert.Equal(expected, SingletonGameObject<GameStatistics>.Instance.CurrScore);
         Assert.Contains("+" + expected, screen);
-        Assert.NotEqual(figure, GameController.СurrentFigure);
+        Assert.NotEqual(figure, GameController.CurrentFigure);
         Assert.Equal(place.Count(c => c.y > 0), Grid.instance.m_grid.Cast<GridCell>().Count(c => c.CompareTag("Full")));
     }
 
@@ -128,7 +128,7 @@ public class DrawGamesTests : GameTest
         SceneLoader.LoadScene((int)game);   // as bought
         Player.Run(1f);
         SetFigures(figure, figure);
-        int blocks = GameController.СurrentFigure.transform.childCount;
+        int blocks = GameController.CurrentFigure.transform.childCount;
 
         StartTests.Do(stroke);
 
@@ -159,15 +159,15 @@ public class DrawGamesTests : GameTest
         Balance.Instance.GetFeature((int)GameName.Pentas, 1).BuyFeature();
         Balance.Instance.GetFeature((int)GameName.Pentas, 5).BuyFeature();   // undo
         Play("Pentas", TutorialScenario.PentasTutorial);
-        string figure = GameController.СurrentFigure.name;
-        var place = Place(GameController.СurrentFigure, 0, At(3, 4));
+        string figure = GameController.CurrentFigure.name;
+        var place = Place(GameController.CurrentFigure, 0, At(3, 4));
         Draw(place);
         Assert.True(place.All(c => Is(c, "Full")));
 
         StartTests.Do("click Undo");
 
         Assert.True(place.All(c => Is(c, "Empty")));
-        Assert.Equal(figure, GameController.СurrentFigure.name);
+        Assert.Equal(figure, GameController.CurrentFigure.name);
     }
 
     [Fact]
@@ -218,7 +218,7 @@ public class DrawGamesTests : GameTest
         Play("Hexus", TutorialScenario.HexusTutorial);
         Assert.Contains(" 0.5  . . . .", Host.Screen.Print());   // the odd columns half a row lower
         SetFigures("FigureHexus_I_0", "FigureHexus_P_0");   // from an even column: (0,0) (0,1) (0,2) (1,2)
-        var place = Place(GameController.СurrentFigure, 0, At(4, 1));
+        var place = Place(GameController.CurrentFigure, 0, At(4, 1));
         for (int x = 0; x < 9; x++)
         {
             if (x != 4) Fill(At(x, 1));
@@ -242,16 +242,16 @@ public class DrawGamesTests : GameTest
         ShopTasksTests.Reveal();
         Play("Hexus", TutorialScenario.HexusTutorial);
         SetFigures("FigureHexus_P_60", "FigureHexus_P_60");
-        var figure = GameController.СurrentFigure;
+        var figure = GameController.CurrentFigure;
         var evenShapeAtOdd = figure.Shapes[0].m_points.Select(p => p + At(1, 0)).ToArray();
 
         Draw(evenShapeAtOdd);
-        Assert.Equal(figure, GameController.СurrentFigure);
+        Assert.Equal(figure, GameController.CurrentFigure);
         Assert.True(Grid.instance.m_grid.Cast<GridCell>().Count(c => c.CompareTag("Drawed")) < 4);
 
         var oddShape = Place(figure, 0, At(3, 4));
         Draw(oddShape);
-        Assert.NotEqual(figure, GameController.СurrentFigure);
+        Assert.NotEqual(figure, GameController.CurrentFigure);
         Assert.True(oddShape.All(c => Is(c, "Full")));
         Assert.Equal(oddShape.Select(c => c.y).OrderBy(y => y), new[] { 4f, 4f, 5f, 4f }.OrderBy(y => y));
     }
@@ -272,7 +272,7 @@ public class DrawGamesTests : GameTest
         var holes = Enumerable.Range(0, grid.m_rows)
             .Select(r => game == GameName.Hexus ? At(2 * (2 * r % 5), r) : At(3 * r % grid.m_columns, r)).ToList();
         var cells = Enumerable.Range(0, grid.m_columns * grid.m_rows).Select(i => At(i % grid.m_columns, i / grid.m_columns)).ToList();
-        var place = cells.Select(c => Place(GameController.СurrentFigure, 0, c))
+        var place = cells.Select(c => Place(GameController.CurrentFigure, 0, c))
             .First(p => p.All(Grid.InsideBorder) && !p.Any(holes.Contains));
         foreach (var cell in cells.Except(place).Except(holes))
         {
@@ -294,7 +294,7 @@ public class DrawGamesTests : GameTest
         Balance.Instance.GetFeature((int)GameName.Pentas, 1).BuyFeature();
         Balance.Instance.GetFeature((int)GameName.Pentas, 2).BuyFeature();   // the hold zone
         Play("Pentas", TutorialScenario.PentasTutorial);
-        foreach (var cell in Grid.instance.m_grid.Cast<GridCell>().Where(c => c.GridСoordinates.y > 0 || c.GridСoordinates.x > 4).ToList())
+        foreach (var cell in Grid.instance.m_grid.Cast<GridCell>().Where(c => c.GridCoordinates.y > 0 || c.GridCoordinates.x > 4).ToList())
         {
             cell.SetState(GridCellState.Full);
         }

@@ -60,7 +60,7 @@ public class GameSceneTests : GameTest
     /// <summary>The first place the current figure fits, block by block.</summary>
     static Vector2[] Place()
     {
-        return GameController.СurrentFigure.GetAvaliablePlaceOnGrid().ToArray();
+        return GameController.CurrentFigure.GetAvaliablePlaceOnGrid().ToArray();
     }
 
     /// <summary>Fills the rest of the place's lowest row (and column, for Quadromino), so that the move clears it.</summary>
@@ -80,7 +80,7 @@ public class GameSceneTests : GameTest
     /// blocks lie around it, and the finger one unit under that (a dragged figure rides above the finger).</summary>
     static string Drop(Vector2[] place)
     {
-        var figure = GameController.СurrentFigure;
+        var figure = GameController.CurrentFigure;
         Vector2 offset = figure.GetComponent<BoxCollider2D>().offset;
         Vector2 centre = place[0] - ((Vector2)figure.transform.GetChild(0).localPosition - offset);
         Vector2 from = figure.CenterOfFigure;
@@ -97,7 +97,7 @@ public class GameSceneTests : GameTest
     static Vector2[] FillAllButPlace()
     {
         var grid = Grid.instance;
-        var rel = GameController.СurrentFigure.Shapes[0].m_points;
+        var rel = GameController.CurrentFigure.Shapes[0].m_points;
         for (int y = 0; y < grid.m_rows; y++)
         {
             for (int x = 0; x < grid.m_columns; x++)
@@ -161,14 +161,14 @@ public class GameSceneTests : GameTest
     {
         StartTests.Boot();
         PlayQuadris();
-        var figure = GameController.СurrentFigure;
+        var figure = GameController.CurrentFigure;
         Vector2 zone = figure.CenterOfFigure;
         var place = Place();
         Fill((int)place[1].x, (int)place[1].y);
 
         string screen = Drop(place);
 
-        Assert.Equal(figure, GameController.СurrentFigure);
+        Assert.Equal(figure, GameController.CurrentFigure);
         Assert.False(IsFull(place[0]));
         Assert.True(Vector2.Distance(zone, figure.CenterOfFigure) < 0.1f);
         Assert.Contains("current figure " + figure.name, screen);
@@ -225,16 +225,16 @@ public class GameSceneTests : GameTest
     {
         StartTests.Boot();
         PlayQuadris(1, 2);   // next figure, hold zone
-        var first = GameController.СurrentFigure;
+        var first = GameController.CurrentFigure;
         var second = GameController.NextFigure;
 
         string screen = StartTests.Do("click Hold");
         Assert.Equal(first, GameController.HoldFigure);
-        Assert.Equal(second, GameController.СurrentFigure);
+        Assert.Equal(second, GameController.CurrentFigure);
         Assert.Contains("hold figure " + first.name, screen);
 
         StartTests.Do("drag 1.5 14 5.5 14");
-        Assert.Equal(first, GameController.СurrentFigure);
+        Assert.Equal(first, GameController.CurrentFigure);
         Assert.Equal(second, GameController.HoldFigure);
     }
 
@@ -255,11 +255,11 @@ public class GameSceneTests : GameTest
         var next = GameController.NextFigure;
 
         StartTests.Do("click Skip");
-        Assert.Equal(next, GameController.СurrentFigure);
+        Assert.Equal(next, GameController.CurrentFigure);
         Assert.Equal("0", GameObject.Find("Skip").GetComponentInChildren<UnityEngine.UI.Text>().text);
 
         Assert.Contains("No uses left in this game", StartTests.Do("click Skip"));
-        Assert.Equal(next, GameController.СurrentFigure);
+        Assert.Equal(next, GameController.CurrentFigure);
     }
 
     [Fact]
@@ -267,9 +267,9 @@ public class GameSceneTests : GameTest
     {
         StartTests.Boot();
         PlayQuadris(1, 5);   // next figure, undo
-        FigureSpawner.instance.SetFigureLine("Figure_SingleBlock", GameController.СurrentFigure.name, "");
+        FigureSpawner.instance.SetFigureLine("Figure_SingleBlock", GameController.CurrentFigure.name, "");
         Player.Run(0.5f);
-        string current = GameController.СurrentFigure.name;
+        string current = GameController.CurrentFigure.name;
         var place = Place();
         FillAround(place);
         Drop(place);
@@ -277,7 +277,7 @@ public class GameSceneTests : GameTest
 
         StartTests.Do("click Undo");
 
-        Assert.Equal(current, GameController.СurrentFigure.name);
+        Assert.Equal(current, GameController.CurrentFigure.name);
         Assert.Equal("Figure_SingleBlock", GameController.NextFigure.name);
         Assert.Equal(Grid.instance.m_columns - place.Count(c => c.y == place.Min(p => p.y)),
             Grid.instance.m_grid.Cast<GridCell>().Count(c => c.CompareTag("Full")));
@@ -441,7 +441,7 @@ public class GameSceneTests : GameTest
         StartTests.Boot();
         PlayQuadris();
         var achievement = GameController.instance.Achievements.First(a => a.nameKey == "ach_dropTopRows");
-        var rel = GameController.СurrentFigure.Shapes[0].m_points;
+        var rel = GameController.CurrentFigure.Shapes[0].m_points;
         float top = rel.Max(p => p.y), left = rel.Min(p => p.x);
         var place = rel.Select(p => p + new Vector2(-left, 9 - top)).ToArray();
         for (int x = 0; x < 8; x++)

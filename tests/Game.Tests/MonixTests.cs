@@ -65,10 +65,10 @@ public class MonixTests : GameTest
         string screen = PlayMonix();
         Assert.Equal("Monix", SceneManager.GetActiveScene().name);
         Assert.Contains("   0 .....\n", screen);
-        Assert.Equal(0.8f, GameController.СurrentFigure.transform.localScale.x, 2);   // born, at its zone's size
+        Assert.Equal(0.8f, GameController.CurrentFigure.transform.localScale.x, 2);   // born, at its zone's size
         Assert.Equal(0.5f, GameController.NextFigure.transform.localScale.x, 2);
         var next = GameController.NextFigure;
-        Sprite colour = GameController.СurrentFigure.MySprite;
+        Sprite colour = GameController.CurrentFigure.MySprite;
         Put(0, 0, colour);
         Put(1, 0, colour);
         Cell(3, 0).SetState(GridCellState.Full);
@@ -82,7 +82,7 @@ public class MonixTests : GameTest
         Assert.Contains("+18", screen);
         Assert.Equal(above, Cell(2, 0).MySprite);   // the rows above came down one
         Assert.Equal(1, Count("Drawed"));
-        Assert.Equal(next, GameController.СurrentFigure);
+        Assert.Equal(next, GameController.CurrentFigure);
         Assert.False(Grid.instance.IsMoving);
     }
 
@@ -90,7 +90,7 @@ public class MonixTests : GameTest
     public void TheMultiColourBlockMatchesAnyColourButTwoColoursNeverMatch()
     {
         PlayMonix();
-        Sprite colour = GameController.СurrentFigure.MySprite;
+        Sprite colour = GameController.CurrentFigure.MySprite;
         Put(0, 0, colour);
         Put(0, 1, BlockSpawnerMonix.MultiBlockSprite);
 
@@ -98,7 +98,7 @@ public class MonixTests : GameTest
         Assert.Equal(3, Count("Full"));
 
         Put(2, 4, new Sprite());
-        Put(3, 4, GameController.СurrentFigure.MySprite);
+        Put(3, 4, GameController.CurrentFigure.MySprite);
         Tap(4, 4);
         Assert.Equal(3, Count("Drawed"));
         Assert.Equal(3, Count("Full"));
@@ -108,7 +108,7 @@ public class MonixTests : GameTest
     public void WhatIsLeftToMatchFillsOnceTheGridStopsAndItsFullRowClearsToo()
     {
         PlayMonix();
-        Sprite colour = GameController.СurrentFigure.MySprite;
+        Sprite colour = GameController.CurrentFigure.MySprite;
         Put(0, 0, colour);
         Put(1, 0, colour);
         Cell(3, 0).SetState(GridCellState.Full);
@@ -167,20 +167,20 @@ public class MonixTests : GameTest
     public void UndoPutsTheBoardBackOneMoveForACharge()
     {
         PlayMonix(1, 5);   // next figure, undo (1 charge)
-        Sprite colour = GameController.СurrentFigure.MySprite;
+        Sprite colour = GameController.CurrentFigure.MySprite;
         Put(0, 0, colour);
         Put(1, 0, colour);
         Cell(3, 0).SetState(GridCellState.Full);
         Cell(4, 0).SetState(GridCellState.Full);
-        string placed = GameController.СurrentFigure.name, next = GameController.NextFigure.name;
+        string placed = GameController.CurrentFigure.name, next = GameController.NextFigure.name;
         Tap(2, 0);   // row 0 clears, new cells come down
         Assert.False(Cell(0, 0).CompareTag("Drawed"));
 
         StartTests.Do("click Undo");
 
-        Assert.Equal(placed, GameController.СurrentFigure.name);   // the blocks too
+        Assert.Equal(placed, GameController.CurrentFigure.name);   // the blocks too
         Assert.Equal(next, GameController.NextFigure.name);
-        Assert.Equal(0.8f, GameController.СurrentFigure.transform.localScale.x, 2);
+        Assert.Equal(0.8f, GameController.CurrentFigure.transform.localScale.x, 2);
         Assert.Equal(colour, Cell(0, 0).MySprite);
         Assert.Equal(colour, Cell(1, 0).MySprite);
         Assert.True(Cell(2, 0).CompareTag("Empty"));

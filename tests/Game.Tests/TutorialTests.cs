@@ -47,7 +47,7 @@ public class TutorialTests : GameTest
     /// unit above the finger).</summary>
     static string Drop(params Vector2[] cells)
     {
-        var figure = GameController.СurrentFigure;
+        var figure = GameController.CurrentFigure;
         Vector2 offset = figure.GetComponent<BoxCollider2D>().offset;
         var blocks = figure.transform.Cast<Transform>().Select(b => (Vector2)b.localPosition - offset).ToList();
         Vector2 centre = cells.Select(c => c - blocks[0])
@@ -261,10 +261,10 @@ public class TutorialTests : GameTest
     {
         Boot();
         Do("click Quadris/Play");
-        var figure = GameController.СurrentFigure;
+        var figure = GameController.CurrentFigure;
 
         Drop(V(3, 0), V(3, 1), V(3, 2), V(4, 2));   // the same figure, off the blinking cells
-        Assert.Same(figure, GameController.СurrentFigure);
+        Assert.Same(figure, GameController.CurrentFigure);
         Assert.False(IsFull(V(3, 0)));
 
         Drop(V(0, 2), V(0, 3), V(0, 4), V(1, 4));
@@ -275,7 +275,7 @@ public class TutorialTests : GameTest
         Assert.True(TutorialController.IsTutorialFinished(TutorialScenario.QuadisTutorial));
         Assert.False(IsFull(V(3, 4)));   // the row is cleared
         Assert.False(GameObject.Find("Inputs").GetComponent<DragFigure_Tutorial>().enabled);
-        var place = GameController.СurrentFigure.GetAvaliablePlaceOnGrid().ToArray();
+        var place = GameController.CurrentFigure.GetAvaliablePlaceOnGrid().ToArray();
         Drop(place);
         Assert.True(place.All(IsFull));
     }
