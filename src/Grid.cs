@@ -244,7 +244,7 @@ public abstract class Grid : MonoBehaviour
         int indexY = m_rows - rowsCount;
         for (int y = 0; y < rowsCount; ++y) {
             for (int x = 0; x < m_columns; ++x) {                
-                GameObject cell = Instantiate(m_cellPrefab.gameObject, (Vector2)new Vector2(x, m_rows + y), Quaternion.identity);                
+                GameObject cell = Instantiate(m_cellPrefab.gameObject, new Vector2(x, m_rows + y), Quaternion.identity);                
                 cell.transform.parent = this.transform;
                 GridCell cellScript = cell.GetComponent<GridCell>();
                 cellScript.SetState(GridCellState.Empty);
@@ -260,7 +260,7 @@ public abstract class Grid : MonoBehaviour
         for (int x = 0; x < m_columns; ++x) {
             // Only empty slots get a new cell.
             if (m_grid[x, y] == null) {
-                GameObject calss = Instantiate(m_cellPrefab.gameObject, (Vector2)new Vector2(x, y), Quaternion.identity);                
+                GameObject calss = Instantiate(m_cellPrefab.gameObject, new Vector2(x, y), Quaternion.identity);                
                 calss.transform.parent = this.transform;
                 m_grid[x, y] = calss.GetComponent<GridCell>();
                 m_grid[x, y].SetState(GridCellState.Empty);

@@ -16,7 +16,7 @@ public class GridHexus : Grid {
         {
             Vector2 pos = new Vector2(x * m_xDelta, x % 2 == 0 ? y : y - m_yDelta);
 
-            var cell = Instantiate(m_cellPrefab, pos, Quaternion.identity) as GameObject;
+            var cell = Instantiate(m_cellPrefab, pos, Quaternion.identity);
             cell.transform.SetParent(transform);
             var gridCell = cell.GetComponent<GridCell>();
             gridCell.SetGridCoordinates(x, y);
@@ -32,7 +32,7 @@ public class GridHexus : Grid {
             {
                 Vector2 pos = new Vector2(x * m_xDelta, x % 2 == 0 ? m_rows + i : m_rows + i - m_yDelta);
 
-                var cell = Instantiate(m_cellPrefab.gameObject, pos, Quaternion.identity) as GameObject;
+                var cell = Instantiate(m_cellPrefab.gameObject, pos, Quaternion.identity);
                 cell.transform.SetParent(transform);
                 var gridCell = cell.GetComponent<GridCell>();
                 gridCell.SetState(GridCellState.Empty);
