@@ -260,9 +260,9 @@ public abstract class Grid : MonoBehaviour
         for (int x = 0; x < m_columns; ++x) {
             // Only empty slots get a new cell.
             if (m_grid[x, y] == null) {
-                GameObject calss = Instantiate(m_cellPrefab.gameObject, new Vector2(x, y), Quaternion.identity);                
-                calss.transform.parent = this.transform;
-                m_grid[x, y] = calss.GetComponent<GridCell>();
+                GameObject cell = Instantiate(m_cellPrefab.gameObject, new Vector2(x, y), Quaternion.identity);                
+                cell.transform.parent = this.transform;
+                m_grid[x, y] = cell.GetComponent<GridCell>();
                 m_grid[x, y].SetState(GridCellState.Empty);
                 m_grid[x, y].SetGridCoordinates(x, y);
             }
