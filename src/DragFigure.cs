@@ -124,7 +124,7 @@ public class DragFigure : MonoBehaviour
     protected void MoveDragFigure()
     {
         if (GameController.DragFigure.IsActive == false) GameController.DragFigure.IsActive = true;
-        GameController.DragFigure.CachePosition = (Vector3)(this.TouchPosition - GameController.DragFigure.GetVectorToCenter(Vector2.one) + new Vector2(0f, 1f));
+        GameController.DragFigure.CachePosition = this.TouchPosition - GameController.DragFigure.GetVectorToCenter(Vector2.one) + new Vector2(0f, 1f);
     }
 
 

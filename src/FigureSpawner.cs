@@ -37,9 +37,9 @@ public abstract class FigureSpawner : MonoBehaviour
     [SerializeField]
     protected Transform m_holdFigureZone;
 
-    public static Vector2 NextFigurePosition { get { return (Vector2)instance.m_nextFigureZone.position; } }
-    public static Vector2 HoldZonePosition { get { return (Vector2)instance.m_holdFigureZone.position; } }
-    public static Vector2 CurrentFigurePosition { get { return (Vector2)instance.m_currentFigureZone.position; } }
+    public static Vector2 NextFigurePosition { get { return instance.m_nextFigureZone.position; } }
+    public static Vector2 HoldZonePosition { get { return instance.m_holdFigureZone.position; } }
+    public static Vector2 CurrentFigurePosition { get { return instance.m_currentFigureZone.position; } }
     #endregion
 
     Queue<GameObject> m_testFiguresQueue;
