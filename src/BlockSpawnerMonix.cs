@@ -55,10 +55,9 @@ public class BlockSpawnerMonix : FigureSpawner {
     }
 
     private GameObject GetCurrFigureToSpawn() {
-		GameObject rezault = 
+		return 
         (GameController.instance.Tutorial == null 
 		       || GameController.instance.Tutorial.IsEnd) ? GetRandomFigurePrefab () : GetCurrTutorialFigurePrefab ();
-        return rezault;
     }
 
     public override void SetFigureLine(string nextFigureName, string currentFigureName, string holdFigureName) {
