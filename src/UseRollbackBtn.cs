@@ -119,7 +119,7 @@ public class UseRollbackBtn : UseFeatureBtnAbstract
     /// <summary>
     /// Event, which invokes on player move.
     /// </summary>
-    private void OnPlayerMove(int i, int x, int f)
+    private void OnPlayerMove(int addedScore, int deletedRows, int combo)
     {
         // The three move values are ignored; any move arms the button.
         OnPlayerMove();
