@@ -42,18 +42,18 @@ public class FigureHexus : Figure
 	{
 		List<Vector2> availableList = new List<Vector2>();
 
-		for (int x = 0; x < Grid.instance.m_rows; x++)
+		for (int y = 0; y < Grid.instance.m_rows; y++)
 		{
-			for (int y = 0; y < Grid.instance.m_columns; y++)
+			for (int x = 0; x < Grid.instance.m_columns; x++)
 			{
 				//пропускаем ячейку, если она уже занята
-				if (Grid.instance.m_grid[y, x].tag == "Full")
+				if (Grid.instance.m_grid[x, y].tag == "Full")
 					continue;
 
-				Vector2 startPoint = new Vector2(y, x);
+				Vector2 startPoint = new Vector2(x, y);
 				availableList.Clear();
 
-				int index = (y % 2 == 0) ? 0 : 1;
+				int index = (x % 2 == 0) ? 0 : 1;
 
 				for (int i = 0; i < Shapes[index].m_points.Count; i++)
 				{

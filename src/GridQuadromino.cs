@@ -121,9 +121,9 @@ public class GridQuadromino : Grid {
 
 	private bool isColumnFull(int column)
 	{
-		for (int x = 0; x < instance.m_rows; x++)
+		for (int y = 0; y < instance.m_rows; y++)
 		{
-			if (instance.m_grid[column, x].tag != "Full")
+			if (instance.m_grid[column, y].tag != "Full")
 				return false;
 		}
 		return true;
