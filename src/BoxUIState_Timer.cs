@@ -55,7 +55,7 @@ public class BoxUIState_Timer : IBoxUIState
 			{
 				int timeLeft = this.m_box.TaskPack.GetTimeLeft();
 				this.m_box.m_speedUpPriceText.SetText(this.m_box.TaskPack.GetSpeedUpPrice());
-				this.m_box.m_timerText.SetText((timeLeft < 3600) ? UnixTimeConverter.ConvertToDateTime((long)timeLeft).ToString("mm:ss") : UnixTimeConverter.ConvertToDateTime((long)timeLeft).ToString("HH:mm:ss"));
+				this.m_box.m_timerText.SetText((timeLeft < 3600) ? UnixTimeConverter.ConvertToDateTime(timeLeft).ToString("mm:ss") : UnixTimeConverter.ConvertToDateTime(timeLeft).ToString("HH:mm:ss"));
 				if (timeLeft <= 0)
 				{
 					this.ToGetState();

@@ -53,9 +53,9 @@ public class FlyObjectsEffect : MonoBehaviour {
         var topCenterCoord = (Vector2) Camera.main.ScreenToWorldPoint(new Vector2(Screen.width*0.5f, Screen.height));
         var topLeftCornerCoord = (Vector2) Camera.main.ScreenToWorldPoint(new Vector2(0, Screen.height));
 
-        m_gemFieldPosition = (Vector2) rightUpCornerCoord;
-        m_goldFieldPosition = (Vector2) topCenterCoord;
-        m_expFieldPosition = (Vector2) topLeftCornerCoord;
+        m_gemFieldPosition = rightUpCornerCoord;
+        m_goldFieldPosition = topCenterCoord;
+        m_expFieldPosition = topLeftCornerCoord;
     }
 
     private IEnumerator CreateEffectCoroutine(Vector2 startPoint, Vector2 endPoint, FlyableObject objEffectPrefab, int objCount)

@@ -43,8 +43,8 @@ public class TaskUI : SliderElemet
 		// The localization key is the GameName enum name in lower case plus "_name".
 		m_gameName.SetText(Localization.Get(((GameName)_task.gameID).ToString().ToLower() + "_name"));
 		m_taskDescription.SetText(_task.GetNameTranslate());
-		m_awardGold.SetText((object)_task.AwardGold);
-		m_awardXP.SetText((object)_task.AwardXP);
+		m_awardGold.SetText(_task.AwardGold);
+		m_awardXP.SetText(_task.AwardXP);
 
 		SetStarsColor(MyTask.gameID);
 		SetDifficultyLevel(MyTask.taskLevel);
