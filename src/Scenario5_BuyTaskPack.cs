@@ -70,7 +70,7 @@ public class Scenario5_BuyTaskPack : TutorialScenarioAbstract
             }
         }
 
-        MoveHandOnTutorialStep.MoveHandEvent((Vector2)m_activeButton.transform.position);
+        MoveHandOnTutorialStep.MoveHandEvent(m_activeButton.transform.position);
         MoveHandOnTutorialStep.ShowClickEvent.SafeInvoke();
 
         ShowMessage(0);
@@ -120,7 +120,7 @@ public class Scenario5_BuyTaskPack : TutorialScenarioAbstract
         m_activeButton.enabled = true;
         m_activeButton.onClick.AddListener(OnTaskPackBtnDown);
 
-        MoveHandOnTutorialStep.MoveHandEvent((Vector2)m_activeButton.transform.position);
+        MoveHandOnTutorialStep.MoveHandEvent(m_activeButton.transform.position);
         MoveHandOnTutorialStep.ShowClickEvent.SafeInvoke();
 
         ShowMessage(2);

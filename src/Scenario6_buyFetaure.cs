@@ -64,7 +64,7 @@ public class Scenario6_buyFetaure : TutorialScenarioAbstract
                 m_activeButton = m_gameViews[i].PlayStateButtons[1];
                 m_activeButton.onClick.AddListener(OnClick_OpenFeatureDlg_btn);
 
-                MoveHandOnTutorialStep.MoveHandEvent((Vector2)m_activeButton.transform.position);
+                MoveHandOnTutorialStep.MoveHandEvent(m_activeButton.transform.position);
                 MoveHandOnTutorialStep.ShowClickEvent.SafeInvoke();
 
                 EventManager.MoveTutorialMaskEvent.SafeInvoke(m_activeButton.transform.position, new Vector2(4000, 4000));
@@ -167,7 +167,7 @@ public class Scenario6_buyFetaure : TutorialScenarioAbstract
 
                     EventManager.MoveTutorialMaskEvent.SafeInvoke(m_activeButton.transform.position, new Vector2(6000,6000));
                     EventManager.ShowMaskEvent.SafeInvoke();
-                    MoveHandOnTutorialStep.MoveHandEvent((Vector2)m_activeButton.transform.position);
+                    MoveHandOnTutorialStep.MoveHandEvent(m_activeButton.transform.position);
                     MoveHandOnTutorialStep.ShowClickEvent.SafeInvoke();
                 }
                 else
