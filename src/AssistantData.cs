@@ -41,8 +41,7 @@ public class AssistantData
                                                                       .ToList();
         if (itemsToBuy == null || itemsToBuy.Count == 0)
             return null;
-        Game game = itemsToBuy.ElementAt(m_random.Next(itemsToBuy.Count));
-        return game;
+        return itemsToBuy.ElementAt(m_random.Next(itemsToBuy.Count));
     }
 
     private Feature GetRandomAvailableFeature()
