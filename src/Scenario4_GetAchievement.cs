@@ -109,14 +109,14 @@ public class Scenario4_GetAchievement : TutorialScenarioAbstract {
         if(dlg is DlgAchievements)
         {
             m_achievementDlgBtns = dlg.GetComponentsInChildren<Button>();
-            bool buttonFinded = true;
+            bool buttonNotFound = true;
             foreach (var btn in m_achievementDlgBtns)
             {
-                if (btn.name == "GetAward_b" && buttonFinded)
+                if (btn.name == "GetAward_b" && buttonNotFound)
                 {
                     EventManager.DlgHasBeenOpenedEvent -= OnAchievementScreenOpened;
                     m_activeButton = btn;
-                    buttonFinded = false;
+                    buttonNotFound = false;
                     btn.enabled = true;
                     m_activeButton.onClick.AddListener(OnGetAwardBtnDown);
                     EventManager.MoveTutorialMaskEvent.SafeInvoke(btn.transform.position, new Vector2(7000, 3500));
