@@ -49,7 +49,7 @@ public class NotificationsService : SingletonGameObject<NotificationsService>
         for (int i = 0; i < m_timerPacks.Count; i++)
         {
             if(AppTimer.IsConnectedToServer && !m_timerPacks[i].IsTimerEnded)
-                this.SendMessage((int)m_timerPacks[i].GetTimeLeft(), i, m_title, m_message);
+                this.SendMessage(m_timerPacks[i].GetTimeLeft(), i, m_title, m_message);
         }
     }
 
