@@ -28,11 +28,11 @@ public static class DelegateExtensions
             _this(param0, param1);
         }
     }
-    public static void SafeInvoke<T1, T2, T3>(this Action<T1, T2, T3> _this, T1 param0, T2 param1, T3 param3)
+    public static void SafeInvoke<T1, T2, T3>(this Action<T1, T2, T3> _this, T1 param0, T2 param1, T3 param2)
     {
         if (_this != null)
         {
-            _this(param0, param1, param3);
+            _this(param0, param1, param2);
         }
     }
 }
