@@ -15,13 +15,13 @@ public class AchCleanField : AchievementTypeAbstract
         MakeProgress(1);
     }
 
-    protected override void MakeProgress(int dropedTopRowsCount)
+    protected override void MakeProgress(int cleanedFieldsCount)
     {
         if (AchievementIsDone())
             return;
 
         int taskValue = m_achievement.achValues[GetCurrentMadeTaskLevel()];
-        m_currentProgress += dropedTopRowsCount;
+        m_currentProgress += cleanedFieldsCount;
         SavedProgress = m_currentProgress;
 
         if (m_currentProgress >= taskValue)

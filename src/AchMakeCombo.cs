@@ -18,13 +18,13 @@ public class AchMakeCombo : AchievementTypeAbstract
         MakeProgress(1);
     }
 
-    protected override void MakeProgress(int dropedTopRowsCount)
+    protected override void MakeProgress(int madeCombosCount)
     {
         if (AchievementIsDone())
             return;
 
         int taskValue = m_achievement.achValues[GetCurrentMadeTaskLevel()];
-        m_currentProgress += dropedTopRowsCount;
+        m_currentProgress += madeCombosCount;
         SavedProgress = m_currentProgress;
 
         if (m_currentProgress >= taskValue)
